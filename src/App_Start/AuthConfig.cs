@@ -1,0 +1,9 @@
+namespace Allarel
+{
+    public static class AuthConfig
+    {
+        public static void RegisterAuth()
+        {
+        }
+    }
+}
