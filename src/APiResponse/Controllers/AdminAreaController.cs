@@ -10,6 +10,7 @@ using System.Configuration;
 using Newtonsoft.Json;
 using System.Data;
 using Allarel.Filters;
+using AdminModel = Allarel.Models.AdminModel;
 
 namespace Allarel.Controllers
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using MySqlHelper = Allarel.Models.MySqlHelper;
 using MySql.Data.MySqlClient;
 using System.Data;
 using Allarel.Models;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web;
+using MySqlHelper = Allarel.Models.MySqlHelper;
 
 namespace Allarel.BL.AppWebApi
 {

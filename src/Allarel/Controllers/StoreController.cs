@@ -20,10 +20,10 @@ namespace Allarel.Controllers
     {
         #region Variable
 
-        private readonly MySqlConnection _sqlConn;
-        private readonly MySqlDataAdapter _sqlAdp;
+        private MySqlConnection _sqlConn;
+        private MySqlDataAdapter _sqlAdp;
         private MySqlDataReader _sqlRdr;
-        private readonly MySqlCommand _sqlCmd;
+        private MySqlCommand _sqlCmd;
         private DataSet _ds = new DataSet();
         #endregion
 

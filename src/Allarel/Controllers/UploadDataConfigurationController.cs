@@ -5,7 +5,7 @@ using Allarel.Models;
 
 namespace Allarel.Controllers.Stores
 {
-    [Filters.SessionExpireFilterAttribute]
+    [Filters.SessionExpireFilter]
     [Filters.NoCacheFilter]
     [Filters.OpenDirectURLFilter]
     public class UploadDataConfigurationController : Controller

@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Security.Cryptography;
+using SMS = Allarel.SMSHelper.SMS;
 namespace Allarel.Models
 {
     public partial class DbCustomerCard

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web;
+using SMS = Allarel.SMSHelper.SMS;
 
 
 namespace Allarel.Models

@@ -424,8 +424,8 @@ namespace Allarel.Controllers
                 var res = CheckSessionValue();
                 if (res == 0)
                 {
-                    ReturnConformation result = new ReturnConformation();
-                    result.Status = Constant._sessionExpiredMessage;
+                    ReturnConformation sessionResult = new ReturnConformation();
+                    sessionResult.Status = Constant._sessionExpiredMessage;
                     return RedirectToAction("Login", "Home");
                 }
 

@@ -199,7 +199,7 @@ namespace Allarel.Models
                 _objListParam.Add(new MySqlParameter("@_total_Amount", Convert.ToDouble(_objInput.delchargeAmount) + Convert.ToDouble(_objInput.tipAmount)));
                 _objListParam.Add(new MySqlParameter("@_isPaid", 0));
                 _objListParam.Add(new MySqlParameter("@_entrydate", DateTime.Now));
-                DataTable dt = objDAL.SP_Responce_return("SP_App_SaveDeliveryChargeTipAmountDetails", _objListParam.ToArray());
+                int dt = objDAL.SP_Responce_return("SP_App_SaveDeliveryChargeTipAmountDetails", _objListParam.ToArray());
 
             }
             catch (Exception ex)

@@ -83,11 +83,11 @@ namespace Allarel.BL.AppWebApi
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 6));
             _objListParam.Add(new MySqlParameter("_RecipeID", _objInput.RecipesID));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
             _objListParam.Add(new MySqlParameter("_Image_Name", _objInput.Image_Name));
-            _objListParam.Add(new MySqlParameter("_CategoryID", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_CategoryID", DBNull.Value));
             int count = _objMysqlhelper.SP_Responce_return("Recipe_Opreations_Details", _objListParam.ToArray());
 
             if (count == 2)
@@ -107,11 +107,11 @@ namespace Allarel.BL.AppWebApi
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 4));
             _objListParam.Add(new MySqlParameter("_RecipeID", _objInput.RecipesID));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Image_Name", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_CategoryID", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Image_Name", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_CategoryID", DBNull.Value));
             int count = _objMysqlhelper.SP_Responce_return("Recipe_Opreations_Details", _objListParam.ToArray());
 
             if (count == 2)
@@ -131,11 +131,11 @@ namespace Allarel.BL.AppWebApi
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 5));
             _objListParam.Add(new MySqlParameter("_RecipeID", _objInput.RecipesID));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Image_Name", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_CategoryID", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Image_Name", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_CategoryID", DBNull.Value));
             int count = _objMysqlhelper.SP_Responce_return("Recipe_Opreations_Details", _objListParam.ToArray());
 
             if (count == 2)
@@ -157,11 +157,11 @@ namespace Allarel.BL.AppWebApi
             List<Recipe_Details_Model> _ListRecipe = new List<Recipe_Details_Model>();
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 10));
-            _objListParam.Add(new MySqlParameter("_RecipeID", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Image_Name", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipeID", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Image_Name", DBNull.Value));
             _objListParam.Add(new MySqlParameter("_CategoryID", _objInput.categoryID));
             _ds = new DataSet();
             _ds = _objMysqlhelper.SP_DataSet_return("Recipe_Opreations_Details", _objListParam.ToArray());
@@ -206,12 +206,12 @@ namespace Allarel.BL.AppWebApi
             List<Recipe_Details_Model> _ListRecipe = new List<Recipe_Details_Model>();
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 3));
-            _objListParam.Add(new MySqlParameter("_RecipeID", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Image_Name", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_CategoryID", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipeID", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Image_Name", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_CategoryID", DBNull.Value));
             _ds = new DataSet();
             _ds = _objMysqlhelper.SP_DataSet_return("Recipe_Opreations_Details", _objListParam.ToArray());
             if (_ds.Tables[0].Rows.Count > 0)
@@ -257,18 +257,18 @@ namespace Allarel.BL.AppWebApi
             if (_objInput.categoryID == null || _objInput.categoryID == "")
             {
                 _objListParam.Add(new MySqlParameter("_action", 9));
-                _objListParam.Add(new MySqlParameter("_CategoryID", MySqlDbType.Null));
+                _objListParam.Add(new MySqlParameter("_CategoryID", DBNull.Value));
             }
             else
             {
                 _objListParam.Add(new MySqlParameter("_action", 11));
                 _objListParam.Add(new MySqlParameter("_CategoryID", _objInput.categoryID));
             }
-            _objListParam.Add(new MySqlParameter("_RecipeID", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Image_Name", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipeID", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Image_Name", DBNull.Value));
             _ds = new DataSet();
             _ds = _objMysqlhelper.SP_DataSet_return("Recipe_Opreations_Details", _objListParam.ToArray());
             if (_ds.Tables[0].Rows.Count > 0)
@@ -395,10 +395,10 @@ namespace Allarel.BL.AppWebApi
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 8));
             _objListParam.Add(new MySqlParameter("_RecipeID", _objInput.RecipesID));
-            _objListParam.Add(new MySqlParameter("_RecipesTitle", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Ingredients", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Instrucation", MySqlDbType.Null));
-            _objListParam.Add(new MySqlParameter("_Image_Name", MySqlDbType.Null));
+            _objListParam.Add(new MySqlParameter("_RecipesTitle", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Ingredients", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Instrucation", DBNull.Value));
+            _objListParam.Add(new MySqlParameter("_Image_Name", DBNull.Value));
             _ds = new DataSet();          
             _ds = _objMysqlhelper.DataSet_return(sqlquery);
             if (_ds.Tables[0].Rows.Count > 0)

@@ -7,6 +7,7 @@ namespace Allarel.BL.AppWebApi
     using System.Data;
     using System.Linq;
     using System.Web;
+    using MySqlHelper = Allarel.Models.MySqlHelper;
 
     public class RequestGiftCardOrderistoryStoreWise
     {

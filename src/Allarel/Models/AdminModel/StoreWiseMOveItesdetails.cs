@@ -557,10 +557,4 @@ namespace Allarel.Models.AdminModel
             }
         }
     }
-    public class ReturnResponseAssignProductSize
-    {
-        public string status { get; set; }
-        public string errorMessage { get; set; }
-        public List<AssignProductSize> _objReturnList;
-    }
 }

@@ -3,6 +3,7 @@ using System.Data;
 using MySql.Data.MySqlClient;
 using System.Web;
 using System.Security.Cryptography;
+using SMS = Allarel.SMSHelper.SMS;
 
 namespace Allarel.Models
 {

@@ -4,7 +4,6 @@ using Allarel.Models.DAL;
 using System.Web;
 using System.Data;
 using System.Collections.Generic;
-using Allarel.Models.BL;
 using Allarel.BL.Doordash;
 
 namespace Allarel.Models

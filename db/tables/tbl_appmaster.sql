@@ -1,0 +1,5 @@
+CREATE TABLE IF NOT EXISTS tbl_appmaster (
+  AppID int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  App_Key varchar(100) NOT NULL,
+  Auth_Key varchar(100) NOT NULL
+) ENGINE=InnoDB;

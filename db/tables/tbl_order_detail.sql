@@ -1,0 +1,22 @@
+CREATE TABLE IF NOT EXISTS tbl_order_detail (
+  OrderDetailID bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  OrderID bigint NULL DEFAULT 0,
+  OrderNo bigint NOT NULL,
+  ProductId int NULL DEFAULT 0,
+  CategoryID int NULL DEFAULT 0,
+  BrandID int NULL DEFAULT 0,
+  UpcCode varchar(100) NULL,
+  Qty int NULL DEFAULT 0,
+  UnitPrice decimal(10,2) NULL DEFAULT 0,
+  ProductStoreID bigint NULL DEFAULT 0,
+  Product_Name varchar(500) NULL,
+  ImagePath varchar(500) NULL,
+  RegularPrice decimal(10,2) NULL DEFAULT 0,
+  Tax_Amount decimal(10,2) NULL DEFAULT 0,
+  Discount decimal(10,2) NULL DEFAULT 0,
+  Deposit_Amount decimal(10,2) NULL DEFAULT 0,
+  IsVirtual tinyint NOT NULL DEFAULT 0,
+  ItemTotalAmount decimal(10,2) NULL DEFAULT 0,
+  Item_Order_Date datetime NULL,
+  KEY IX_order_detail_orderno (OrderNo)
+) ENGINE=InnoDB;

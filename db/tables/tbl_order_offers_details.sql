@@ -1,0 +1,21 @@
+CREATE TABLE IF NOT EXISTS tbl_order_offers_details (
+  OrderOfferID bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  orderno bigint NOT NULL,
+  StoreID int NULL DEFAULT 0,
+  CustomerID bigint NULL DEFAULT 0,
+  OfferID int NULL DEFAULT 0,
+  TempleteID int NULL DEFAULT 0,
+  TempleteName varchar(200) NULL,
+  Offer_No varchar(100) NULL,
+  Offer_Title varchar(500) NULL,
+  Discount_Flat decimal(10,2) NULL DEFAULT 0,
+  Discount_Percentage decimal(10,2) NULL DEFAULT 0,
+  Use_Multiple varchar(20) NULL,
+  Exp_Date_From datetime NULL,
+  Exp_Date_To datetime NULL,
+  Min_Order_Amount decimal(10,2) NULL DEFAULT 0,
+  Max_Order varchar(20) NULL,
+  Max_Discount decimal(10,2) NULL DEFAULT 0,
+  Total_Offer_Amount decimal(10,2) NULL DEFAULT 0,
+  KEY IX_order_offers_orderno (orderno)
+) ENGINE=InnoDB;

@@ -1,0 +1,20 @@
+CREATE TABLE IF NOT EXISTS tbl_storemaster (
+  StoreID int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  StoreName varchar(200) NULL,
+  POSID varchar(50) NULL,
+  Address1 varchar(500) NULL,
+  Address2 varchar(500) NULL,
+  City varchar(100) NULL,
+  stateid int NULL,
+  ZipCode varchar(20) NULL,
+  EmailId varchar(150) NULL,
+  MobileNumber varchar(30) NULL,
+  Latitude decimal(12,8) NULL,
+  Longititude decimal(12,8) NULL,
+  ImagePath varchar(500) NULL,
+  BlkCustList varchar(4000) NULL,
+  Total_Rating decimal(5,2) NULL DEFAULT 0,
+  No_Of_Rating varchar(20) NULL,
+  Status int NOT NULL DEFAULT 1,
+  CreateDate datetime NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB;

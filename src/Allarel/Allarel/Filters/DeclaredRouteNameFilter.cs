@@ -1,0 +1,16 @@
+using System.Web.Mvc;
+
+namespace Allarel.Filters
+{
+    // View lookup builds paths from the route values, which keep the URL's casing;
+    // on a case-sensitive file system they must carry the declared names.
+    public class DeclaredRouteNameFilter : ActionFilterAttribute
+    {
+        public override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            ReflectedActionDescriptor _action = filterContext.ActionDescriptor as ReflectedActionDescriptor;
+            filterContext.RouteData.Values["controller"] = filterContext.ActionDescriptor.ControllerDescriptor.ControllerName;
+            filterContext.RouteData.Values["action"] = _action != null ? _action.MethodInfo.Name : filterContext.ActionDescriptor.ActionName;
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Allarel.MvcApplication" Language="C#" %>

@@ -1,0 +1,7 @@
+namespace Allarel.Models
+{
+    public class AllarelWebSiteGetProdDetailsIdList
+    {
+        public string ProductId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allarel.Models
+{
+    public class BulkOnSaleApplyProductModel
+    {
+        public bool IsSelected { get; set; }
+        public string ProductStoreId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allarel.Enums
+{
+    public enum EnumEnviromentType
+    {
+        TEST,
+        LIVE
+    }
+}

@@ -1,0 +1,7 @@
+namespace Allarel.Models
+{
+    public enum ItemListType
+    {
+        CategoryWiseItemRemoveScreenFood = 4
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allarel.Models
+{
+    public class RequestUpdateBrand
+    {
+        public string errorMessage { get; set; }
+        public string status { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allarel.Models
+{
+    public class ReturnCatMergeBrandList
+    {
+        public string categoryid { get; set; }
+        public string categoryname { get; set; }
+    }
+}

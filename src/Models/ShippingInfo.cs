@@ -1,0 +1,6 @@
+namespace Allarel.Models
+{
+    public class ShippingInfo
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allarel.Models
+{
+    public class SizeMaster
+    {
+        public string Id { get; set; }
+        public string Size { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allarel.Models
+{
+    public class StoreProfileDetail
+    {
+        public UpateStoreDetailProfile StoreDetail { get; set; }
+        public UpateStoreUserProfile StoreUserDetail { get; set; }
+    }
+}

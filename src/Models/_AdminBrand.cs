@@ -1,0 +1,15 @@
+namespace Allarel.Models
+{
+    public class _AdminBrand
+    {
+        public string BrandID { get; set; }
+        public string BrandName { get; set; }
+        public string CategoryID { get; set; }
+        public string CategoryName { get; set; }
+        public string Descripation { get; set; }
+        public string DisplayOrder { get; set; }
+        public string ImagePath { get; set; }
+        public string Status { get; set; }
+        public string Title { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Allarel.Models
+{
+    public class _StoreGetNewAddedItems
+    {
+        public int StoreID { get; set; }
+    }
+}

@@ -1,0 +1,85 @@
+#!/usr/bin/env bash
+# Starts Allarel on this machine: MariaDB, the database from db/, the stand-ins
+# under stubs/, fastcgi-mono-server4 and nginx on 127.0.0.1. Stop it with ./stop.sh.
+set -euo pipefail
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+RUN="$ROOT/.run"
+PORT=8080
+mkdir -p "$RUN"
+
+# MariaDB: table names are spelled in several cases by the code.
+CNF=/etc/mysql/mariadb.conf.d/99-allarel.cnf
+if [ ! -f "$CNF" ]; then
+  printf '[mysqld]\nlower_case_table_names=1\nbind-address=127.0.0.1\n' > "$CNF"
+  service mariadb stop >/dev/null 2>&1 || true
+fi
+service mariadb start >/dev/null
+mysql -uroot <<'SQL'
+CREATE DATABASE IF NOT EXISTS allarel CHARACTER SET utf8mb4;
+CREATE USER IF NOT EXISTS 'allarel'@'localhost' IDENTIFIED BY 'allarel';
+CREATE USER IF NOT EXISTS 'allarel'@'127.0.0.1' IDENTIFIED BY 'allarel';
+GRANT ALL PRIVILEGES ON allarel.* TO 'allarel'@'localhost';
+GRANT ALL PRIVILEGES ON allarel.* TO 'allarel'@'127.0.0.1';
+GRANT SELECT ON mysql.proc TO 'allarel'@'localhost';
+GRANT SELECT ON mysql.proc TO 'allarel'@'127.0.0.1';
+FLUSH PRIVILEGES;
+SQL
+cat "$ROOT"/db/tables/*.sql $(ls "$ROOT"/db/procedures/*.sql 2>/dev/null) "$ROOT"/db/seed/*.sql | mysql -uroot allarel
+
+# Stand-ins for the outside servers.
+for s in "$ROOT"/stubs/*/start.sh; do
+  [ -f "$s" ] && bash "$s" "$RUN"
+done
+
+# The site: Mono's FastCGI server behind nginx.
+if [ ! -f "$ROOT/src/bin/Allarel.dll" ]; then
+  dotnet build "$ROOT/src/Allarel.csproj" -v q -nologo
+fi
+# The web root is src/ as deployed: every entry but the source-only App_Code
+# folder (its classes are built into bin/Allarel.dll; ASP.NET would compile it again).
+mkdir -p "$ROOT/src/App_Data/Mail" "$RUN/nginx"
+SITE="$RUN/site"
+rm -rf "$SITE" && mkdir -p "$SITE"
+for e in "$ROOT"/src/*; do
+  case "$(basename "$e")" in App_Code|obj) ;; *) ln -s "$e" "$SITE/" ;; esac
+done
+nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:9000 /printlog=True \
+  > "$RUN/fastcgi.log" 2>&1 &
+echo $! > "$RUN/fastcgi.pid"
+cat > "$RUN/nginx.conf" <<CONF
+worker_processes 1;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx-error.log;
+events { worker_connections 256; }
+http {
+  access_log $RUN/nginx-access.log;
+  client_body_temp_path $RUN/nginx;
+  fastcgi_temp_path $RUN/nginx;
+  proxy_temp_path $RUN/nginx;
+  uwsgi_temp_path $RUN/nginx;
+  scgi_temp_path $RUN/nginx;
+  client_max_body_size 50m;
+  server {
+    listen 127.0.0.1:$PORT;
+    location / {
+      root $SITE;
+      fastcgi_pass 127.0.0.1:9000;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_read_timeout 300;
+    }
+  }
+}
+CONF
+nginx -c "$RUN/nginx.conf"
+
+for i in $(seq 1 120); do
+  if [ "$(curl -s -o /dev/null -w '%{http_code}' -m 60 "http://127.0.0.1:$PORT/Home/Login")" = 200 ]; then
+    echo "Allarel is running at http://127.0.0.1:$PORT/"
+    exit 0
+  fi
+  sleep 1
+done
+echo "Allarel did not answer; see $RUN/fastcgi.log" >&2
+exit 1
