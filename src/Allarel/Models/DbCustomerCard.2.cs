@@ -112,7 +112,7 @@ namespace Allarel.Models
                 objpay.shippingInfo = new ShippingInfo();
                 requestJson = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(objpay);
 
-                WebRequest httpWebRequest = WebRequest.Create("http://203.0.113.10:3033/api/transaction/create-transaction");
+                WebRequest httpWebRequest = WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["PaymentServiceUrl"] + "/api/transaction/create-transaction");
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/json";
 

@@ -49,7 +49,7 @@ namespace Allarel.Models
 
                     System.IO.Stream requestStream;
                     var requestContent = Encoding.ASCII.GetBytes(strParam);
-                    string _url = "https://secure.epx.com";
+                    string _url = ConfigurationManager.AppSettings["EpxUrl"];
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(_url);
                     request.Method = "POST";
                     request.ContentType = "application/x-www-form-urlencoded";

@@ -138,8 +138,8 @@ namespace Allarel.CygnusPaymentGateway.Controllers
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             string result = "";
             System.IO.StreamWriter myWriter = null;
-            string hostname = "https://pos.gateway.example/api/transact.php";
-            hostname = "https://secure.networkmerchants.com/api/transact.php";
+            string hostname = System.Configuration.ConfigurationManager.AppSettings["NmiGatewayUrl"];
+            hostname = System.Configuration.ConfigurationManager.AppSettings["NmiGatewayUrl"];
             System.Net.HttpWebRequest objRequest =
               (System.Net.HttpWebRequest)System.Net.WebRequest.Create(hostname);
             objRequest.Method = "POST";

@@ -14,7 +14,7 @@ namespace Allarel.CygnusPaymentGateway.Services
         public static void DoHttpTransaction(string postData, Action<Exception, Dictionary<string, string>> cb)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://pos.gateway.example/api/transact.php");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["NmiGatewayUrl"]);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
             byte[] dataBytes = Encoding.UTF8.GetBytes(postData);
