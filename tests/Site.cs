@@ -20,8 +20,16 @@ public static class Site
         return d?.FullName ?? ".";
     }
 
-    public static HttpClient Client() =>
-        new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Url), Timeout = TimeSpan.FromSeconds(120) };
+    // Panel pages are opened from the site's own pages, so requests carry its Referer.
+    public static HttpClient Client()
+    {
+        var c = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Url), Timeout = TimeSpan.FromSeconds(120) };
+        c.DefaultRequestHeaders.Referrer = new Uri(Url + "/Home/Login");
+        return c;
+    }
+
+    public static Task<HttpResponseMessage> PostJson(this HttpClient c, string path, object body) =>
+        c.PostAsync(path, new StringContent(JsonSerializer.Serialize(body), System.Text.Encoding.UTF8, "application/json"));
 
     public static Task<HttpResponseMessage> Post(this HttpClient c, string path, params (string, string)[] form) =>
         c.PostAsync(path, new FormUrlEncodedContent(form.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
