@@ -43,7 +43,13 @@ rm -rf "$SITE" && mkdir -p "$SITE"
 for e in "$ROOT"/src/*; do
   case "$(basename "$e")" in App_Code|obj) ;; *) ln -s "$e" "$SITE/" ;; esac
 done
-nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:9000 /printlog=True \
+# Mono's OleDb (the Excel import) throws from its finalizer; under the legacy unhandled-exception
+# policy that no longer ends the server process, as it would not on .NET.
+HOST="$RUN/fastcgi"
+mkdir -p "$HOST"
+cp /usr/lib/mono/4.5/fastcgi-mono-server4.exe "$HOST/"
+printf '<?xml version="1.0" encoding="utf-8"?>\n<configuration>\n  <dllmap dll="fpm_helper" target="libfpm_helper.so"/>\n  <runtime><legacyUnhandledExceptionPolicy enabled="1"/></runtime>\n</configuration>\n' > "$HOST/fastcgi-mono-server4.exe.config"
+nohup mono "$HOST/fastcgi-mono-server4.exe" /applications=/:"$SITE" /socket=tcp:127.0.0.1:9000 /printlog=True \
   > "$RUN/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 cat > "$RUN/nginx.conf" <<CONF

@@ -9,5 +9,8 @@ CREATE TABLE IF NOT EXISTS tbl_customer_master (
   storeid bigint NULL DEFAULT 0,
   Device_Token varchar(500) NULL,
   DeviceType varchar(20) NULL,
-  Status int NOT NULL DEFAULT 1
+  Status int NOT NULL DEFAULT 1,
+  Country varchar(100) NULL,
+  Notification_status varchar(10) NULL DEFAULT '1',
+  Create_Date datetime NULL
 ) ENGINE=InnoDB;

@@ -19,6 +19,7 @@ CREATE TABLE IF NOT EXISTS tbl_product_store_master (
   Exp_Date_To datetime NULL,
   Is_In_Feature tinyint(1) NOT NULL DEFAULT 0,
   Is_VirtualItem tinyint(1) NOT NULL DEFAULT 0,
+  VirtualProductName varchar(500) NULL,
   Is_Top_Pic tinyint(1) NOT NULL DEFAULT 0,
   Is_In_Offers tinyint(1) NOT NULL DEFAULT 0,
   NonInventory varchar(10) NULL,

@@ -14,7 +14,7 @@ CREATE TABLE IF NOT EXISTS tbl_storemaster (
   ImagePath varchar(500) NULL,
   BlkCustList varchar(4000) NULL,
   Total_Rating decimal(5,2) NULL DEFAULT 0,
-  No_Of_Rating varchar(20) NULL,
+  No_Of_Rating varchar(20) NULL DEFAULT '0',
   Status int NOT NULL DEFAULT 1,
   CreateDate datetime NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB;

@@ -154,18 +154,17 @@ namespace Allarel.Models
         }
 
         /// <summary>
-        /// MOVE THE SELECTED PRODUCTS (ids, cat, brand POSTED WITH THE REQUEST) TO ANOTHER CATEGORY / BRAND
+        /// MOVE THE SELECTED PRODUCTS (ids, cat, brand OF THE INPUT MODEL) TO ANOTHER CATEGORY / BRAND
         /// </summary>
         public responseMoveProduct MoveProductNew(responseMoveProduct _objinput)
         {
             responseMoveProduct objRetuen = new responseMoveProduct();
             try
             {
-                HttpRequest request = HttpContext.Current.Request;
-                string ids = SqlIdList(request["ids"]);
+                string ids = SqlIdList(_objinput.ids);
                 int cat = 0, brand = 0;
-                int.TryParse(request["cat"], out cat);
-                int.TryParse(request["brand"], out brand);
+                int.TryParse(_objinput.cat, out cat);
+                int.TryParse(_objinput.brand, out brand);
                 if (ids == string.Empty)
                 {
                     objRetuen.status = "Failed";
@@ -369,6 +368,16 @@ namespace Allarel.Models
                     int _storeID = 0;
                     int.TryParse(Convert.ToString(dr["StoreID"]), out _storeID);
                     ObjRe.StoreID = _storeID;
+                    ObjRe.ProductID = Convert.ToString(dr["ProductID"]);
+                    ObjRe.Upc_Code = Convert.ToString(dr["Upc_Code"]);
+                    ObjRe.ProductName = Convert.ToString(dr["Product_Name"]);
+                    ObjRe.Size = Convert.ToString(dr["Size"]);
+                    ObjRe.CategoryID = Convert.ToString(dr["CategoryID"]);
+                    ObjRe.CategoryName = Convert.ToString(dr["Category_Name"]);
+                    ObjRe.BrandID = Convert.ToString(dr["BrandID"]);
+                    ObjRe.BrandName = Convert.ToString(dr["BrandName"]);
+                    ObjRe.SalePrice = Convert.ToString(dr["saleprice"]);
+                    ObjRe.Item_Qty = Convert.ToString(dr["Item_Qty"]);
                     myList.Add(ObjRe);
                 }
             }

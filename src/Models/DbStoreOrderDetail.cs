@@ -164,6 +164,7 @@ namespace Allarel.Models
                 _objListParam.Add(new MySqlParameter("@_todate", string.Format("{0:yyyy/MM/dd}", DateTime.Now.Date.AddDays(1))));
                 _ds = new DataSet();
                 _ds = objDAL.SP_DataSet_return("SP_Store_ChartDetails", _objListParam.ToArray());
+                _lstobjChartDetail = new List<_StoreChartDetail>();
                 int totalqtyofall = 0;
                 if (_ds.Tables[0].Rows.Count > 0)
                 {

@@ -49,7 +49,7 @@ namespace Allarel.Models
             _objListParam.Add(new MySqlParameter("password", _objInput.password));
             _objListParam.Add(new MySqlParameter("phoneno", _objInput.PhoneNo));
             _objListParam.Add(new MySqlParameter("imagepath", _objInput.ProfileImage));
-            _objListParam.Add(new MySqlParameter("state", _objInput.status));
+            _objListParam.Add(new MySqlParameter("state", _objInput.State));
             _objListParam.Add(new MySqlParameter("_action", _action));
             _objListParam.Add(new MySqlParameter("customerid", MySqlDbType.Decimal));
             _objListParam.Add(new MySqlParameter("orderstatus", MySqlDbType.Decimal));
@@ -309,6 +309,7 @@ namespace Allarel.Models
 
             DelivaryBoyclass _Output = new DelivaryBoyclass();
 
+            _ds = AppDelevaryBoyDetail(_objInput, "1");
             if (_ds.Tables[0].Rows.Count > 0)
             {
                 AppDelevaryBoyAddUpdate(_objInput, "6");

@@ -86,7 +86,7 @@ namespace Allarel.Services
 
         public ResponseConform ReplyAskToSeller(AskToSellerViewModel _objInput)
         {
-            bool isTest = true;
+            bool isTest = false;
             ResponseConform objRes = new ResponseConform();
             long StoreId = 0;
             if (HttpContext.Current.Session["StoreID"] != null)

@@ -181,7 +181,7 @@ namespace Allarel.Models
             _query = "delete from tbl_brand_masterr where BrandID=" + _BrandID.ToString();
             _AdminBrand _objInput = new _AdminBrand();
             _objInput.BrandID = _BrandID.ToString();
-            AdminBrandAddData(_objInput, "6");
+            objDAL.ExecuteNonQuery_IUD(_query);
 
             int Resp = 1;
             if (Resp == 1)

@@ -315,7 +315,7 @@ namespace Allarel.Models
                         obj.TimeForItemUpdate = Convert.ToString(row["MinutesForItemUpdate"]);
                     }
                 }
-                if (obj.delivery_charge_constant != "" && obj.selfpicup_service_charge != "" && obj.delivery_charge_percent != "" && obj.delivery_miles_allowed != "" &&
+                if (resultset.Rows.Count > 0 && obj.delivery_charge_constant != "" && obj.selfpicup_service_charge != "" && obj.delivery_charge_percent != "" && obj.delivery_miles_allowed != "" &&
                     obj.Store_Order_Terms != "" && obj.purchase_limit != "" && obj.delivery_setup_minutes != "" && obj.StorePaymentKey != "" && obj.PaymentGatewayUsername != "" 
                     && obj.PaymentGatewayPassword != "" && obj.TimeForItemUpdate != "")
                 {

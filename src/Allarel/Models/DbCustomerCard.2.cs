@@ -125,6 +125,7 @@ namespace Allarel.Models
                 var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 var streamReader = new StreamReader(httpResponse.GetResponseStream());
                 responseJson = streamReader.ReadToEnd();
+                streamReader.Close();
 
                 paymentRes = new _paymentResDetails();
                 paymentRes = Newtonsoft.Json.JsonConvert.DeserializeObject<_paymentResDetails>(responseJson);
@@ -437,6 +438,7 @@ namespace Allarel.Models
                         objResult.OrderNo = _objin.OrderNo;
                         objResult.responsetext = paymentRes._paymentResponse.responsetext;
                         CommonMethods.ErrorLogEntryPanel("PaymentCard", "PaymentCard", paymentRes._paymentResponse.responsetext, "0", "0", "Servise Side");
+                        transaction.Commit();
                         return objResult;
                     }
                     transaction.Commit();
@@ -567,7 +569,7 @@ namespace Allarel.Models
                     {
                         _objListParam = new List<MySqlParameter>();
                         _objListParam.Add(new MySqlParameter("_action", 2));
-                        _objListParam.Add(new MySqlParameter("_OrderNo", objResponse.OrderNo));
+                        _objListParam.Add(new MySqlParameter("_OrderNo", _objin.OrderNo));
                         _objListParam.Add(new MySqlParameter("_ResponseID", (object)0));
                         _objListParam.Add(new MySqlParameter("_ResponseText", objResponse.responsetext));
                         _objListParam.Add(new MySqlParameter("_AuthCode", objResponse.authcode));

@@ -84,7 +84,7 @@ namespace Allarel.Models
             if (_appID > 0)
             {
 
-                _query = "update tbl_customer_card_detail set CardNo=@cardNo,Expiry_Date=@expiryDate,CardType=@cardType  where CardID=" + Convert.ToInt32(_objin.CardID) + "";
+                _query = "update tbl_customer_card_detail set CardNo=@cardNo,Expiry_Date=@expiryDate,Card_Type=@cardType  where CardID=" + Convert.ToInt32(_objin.CardID) + "";
 
                 int _id = MySql.Data.MySqlClient.MySqlHelper.ExecuteNonQuery(CommonMethods._ConStr, _query,
                     new MySqlParameter("@cardNo", _objin.CardNo ?? string.Empty),

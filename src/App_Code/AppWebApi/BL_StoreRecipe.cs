@@ -110,7 +110,7 @@ namespace Allarel.BL.AppWebApi
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 3));
             _objListParam.Add(new MySqlParameter("_RecipeID", _objInput.RecipesID));
-            _objListParam.Add(new MySqlParameter("_StoreID", MySqlDbType.Int32));
+            _objListParam.Add(new MySqlParameter("_StoreID", st));
             int id = _objMysqlhelper.SP_Responce_return("SP_Recipe_Store_List_Details", _objListParam.ToArray());
             if (id == 2)
             {

@@ -106,7 +106,7 @@ namespace Allarel.Controllers
         }
         public FileStreamResult GetHelpPdfFile()
         {
-            FileStream fs = new FileStream("c:\\HelpPDF2.pdf", FileMode.Open, FileAccess.Read);
+            FileStream fs = new FileStream(Server.MapPath("~/Help/HelpPDF2.pdf"), FileMode.Open, FileAccess.Read);
             return File(fs, "application/pdf");
         }
         public void TransferData()

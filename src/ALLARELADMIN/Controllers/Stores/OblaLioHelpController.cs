@@ -30,12 +30,12 @@ namespace Allarel.Controllers.Stores
         }
         public FileResult DownloadAdminApk()
         {
-            string FileVirtualPath = "~/Help/boozmeretail.apk"; return File(FileVirtualPath, "application/vnd.android.package-archive", "OblaLioStoreApp.apk");
+            string FileVirtualPath = "~/Help/boozmeretail.apk"; return File(Server.MapPath(FileVirtualPath), "application/vnd.android.package-archive", "OblaLioStoreApp.apk");
         }
 
         public FileResult DownloadDelBoyApk()
         {
-            string FileVirtualPath = "~/Help/driverapp.apk"; return File(FileVirtualPath, "application/vnd.android.package-archive", "OblaLioDriverApp.apk");
+            string FileVirtualPath = "~/Help/driverapp.apk"; return File(Server.MapPath(FileVirtualPath), "application/vnd.android.package-archive", "OblaLioDriverApp.apk");
         }
 
         public ActionResult DownloadAdminApk1()

@@ -107,6 +107,7 @@ namespace Allarel.Controllers
                 {
                     _objReturn.status = "Failed";
                     _objReturn.errorMessage = Constant._sessionExpiredMessage;
+                    return _objReturn;
                 }
                 _objReturn = _objStoreDetail.MrchGetStoreSettingDetail(_objInput);
                 if (_objReturn.status == "Error")

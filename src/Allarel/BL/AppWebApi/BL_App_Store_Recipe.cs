@@ -50,7 +50,7 @@ namespace Allarel.BL.AppWebApi
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_action", 3));
             _objListParam.Add(new MySqlParameter("_RecipeID", _objInput.RecipesID));
-            _objListParam.Add(new MySqlParameter("_StoreID", MySqlDbType.Decimal));
+            _objListParam.Add(new MySqlParameter("_StoreID", _objInput.StoreID));
 
             int Result = _objMysqlhelper.SP_Responce_return("SP_Recipe_Store_List_Details", _objListParam.ToArray());
 

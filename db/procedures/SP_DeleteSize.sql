@@ -1,0 +1,9 @@
+DROP PROCEDURE IF EXISTS SP_DeleteSize;
+DELIMITER $$
+CREATE PROCEDURE SP_DeleteSize(
+  IN id int
+)
+BEGIN
+  DELETE s FROM tbl_size_master s WHERE s.ID = id;
+END $$
+DELIMITER ;

@@ -1,0 +1,7 @@
+DROP PROCEDURE IF EXISTS SP_GetCatNameByID;
+DELIMITER $$
+CREATE PROCEDURE SP_GetCatNameByID(IN ID int)
+BEGIN
+  SELECT c.Category_Name FROM tbl_category_master c WHERE c.CategoryID = ID;
+END $$
+DELIMITER ;

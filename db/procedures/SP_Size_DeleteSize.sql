@@ -1,0 +1,9 @@
+DROP PROCEDURE IF EXISTS SP_Size_DeleteSize;
+DELIMITER $$
+CREATE PROCEDURE SP_Size_DeleteSize(
+  IN ID bigint
+)
+BEGIN
+  DELETE s FROM tbl_size_master s WHERE s.ID = ID;
+END $$
+DELIMITER ;

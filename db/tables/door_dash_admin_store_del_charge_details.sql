@@ -1,0 +1,22 @@
+CREATE TABLE IF NOT EXISTS door_dash_admin_store_del_charge_details (
+  ID int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  orderno bigint NOT NULL,
+  StoreID int NOT NULL DEFAULT 0,
+  totalmiles decimal(10,2) NULL DEFAULT 0,
+  ThirdParty_First_Mile_charge decimal(10,2) NULL DEFAULT 0,
+  ThirdParty_After_First_Miles_Charge decimal(10,2) NULL DEFAULT 0,
+  ThirdParty_First_Miles_Value decimal(10,2) NULL DEFAULT 0,
+  Third_party_fee_doller_value decimal(10,2) NULL DEFAULT 0,
+  Admin_First_Mile_charge decimal(10,2) NULL DEFAULT 0,
+  Admin_After_First_Miles_Charge decimal(10,2) NULL DEFAULT 0,
+  Admin_Miles_Value decimal(10,2) NULL DEFAULT 0,
+  Admin_Total_Charge decimal(10,2) NULL DEFAULT 0,
+  Store_First_Mile_charge decimal(10,2) NULL DEFAULT 0,
+  Store_After_First_Miles_Charge decimal(10,2) NULL DEFAULT 0,
+  Store_First_Miles_Value decimal(10,2) NULL DEFAULT 0,
+  Store_total_charge decimal(10,2) NULL DEFAULT 0,
+  TipsAmount decimal(10,2) NULL DEFAULT 0,
+  Entry_Date datetime NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_dd_charge_order (orderno),
+  KEY IX_dd_charge_store (StoreID)
+) ENGINE=InnoDB;
