@@ -363,7 +363,7 @@ public class PosDoorDashServiceTests
     [Fact]
     public async Task DeveloperDataFixScriptsRunAsWritten()
     {
-        // AllarelApi.UpdateData: categories and brands per UPC from temp_prod_master (Store.TransferData is never called: it connects to two LAN servers)
+        // AllarelApi.UpdateData: categories and brands per UPC from temp_prod_master
         var category = Random.Shared.Next(100000, 999999);
         string a = Upc(), b = Upc();
         Product(a, "A");

@@ -115,8 +115,8 @@ namespace Allarel.Controllers
             string UPCCode, ProductName;
             string stMaster = string.Empty;
             string date = "2019-11-22";
-            string CS = "Data Source='192.168.2.79';UserID='root';password='<password>';Database='ecom_cosmetic';Connect Timeout=12000;";
-            string CS1 = "Data Source='192.168.2.159';UserID='root';password='<password>';Database='ecom_cosmetic';Connect Timeout=12000;";
+            string CS = System.Configuration.ConfigurationManager.ConnectionStrings["TransferDataSource"].ConnectionString;
+            string CS1 = System.Configuration.ConfigurationManager.ConnectionStrings["TransferDataTarget"].ConnectionString;
             string st1 = "SELECT * from tbl_product_master_newitems;";
             MySqlConnection myConn = new MySqlConnection();
             _ds = new DataSet();
