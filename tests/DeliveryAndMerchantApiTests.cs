@@ -440,10 +440,9 @@ public class DeliveryAndMerchantApiTests
         Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,CategoryID,Upc_Code,SalePrice,Item_Qty) values (@s,0,0,@u,5,5)", ("@s", store), ("@u", upc));
         var none = await Api("AddProductInOffer", new() { ["StoreID"] = store.ToString(), ["UpcCode"] = "no-such-upc" });
         Assert.Equal("Item not Added in offer", S(none, "errorMessage"));
-        // (Sp_Allarel_OfferDetail reports 2 rows changed, which the caller reads as its error code; the item is put in the offer all the same)
-        await Api("AddProductInOffer", new() { ["StoreID"] = store.ToString(), ["UpcCode"] = upc });
+        Assert.Equal("Success", S(await Api("AddProductInOffer", new() { ["StoreID"] = store.ToString(), ["UpcCode"] = upc }), "status"));
         Assert.Equal(1L, Convert.ToInt64(Col("select count(*) from allarel_app_offer_details where storeid=@s and upc_code=@u", ("@s", store), ("@u", upc))));
-        await Api("RemoveProductInOffer", new() { ["StoreID"] = store.ToString(), ["UpcCode"] = upc });
+        Assert.Equal("Success", S(await Api("RemoveProductInOffer", new() { ["StoreID"] = store.ToString(), ["UpcCode"] = upc }), "status"));
         Assert.Equal(0L, Convert.ToInt64(Col("select count(*) from allarel_app_offer_details where storeid=@s and upc_code=@u", ("@s", store), ("@u", upc))));
     }
 
