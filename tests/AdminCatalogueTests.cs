@@ -191,7 +191,7 @@ public class AdminCatalogueTests
 
         var cat = Category(size + "Cat");
         var product = Product(size + "U", cat, 0, size);
-        Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,Upc_Code,Size,Status) values (1,@p,@u,@s,1)", ("@p", product), ("@u", size + "U"), ("@s", size));
+        Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,Upc_Code,Size,Status) values (900010,@p,@u,@s,1)", ("@p", product), ("@u", size + "U"), ("@s", size));
         Assert.Equal("Success", Str(await c.Post("/AdminArea/CreateSize", ("ID", id.ToString()), ("sizename", size + "B"), ("description", "big")).Json(), "status"));
         Assert.Equal(size + "B", One("select SizeName from tbl_size_master where ID=@i and Descripation='big'", ("@i", id)));
         Assert.Equal(size + "B", One("select Size from tbl_product_master where ProductID=@p", ("@p", product)));
@@ -308,7 +308,7 @@ public class AdminCatalogueTests
         var (u1, u2) = (tag + "1", tag + "2");
         var p1 = Product(u1, cat, brand);
         Product(u2, cat, brand);
-        Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,CategoryID,BrandID,Upc_Code,Status) values (1,@p,@c,@b,@u,1)", ("@p", p1), ("@c", cat), ("@b", brand), ("@u", u1));
+        Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,CategoryID,BrandID,Upc_Code,Status) values (900011,@p,@c,@b,@u,1)", ("@p", p1), ("@c", cat), ("@b", brand), ("@u", u1));
 
         Assert.Contains("searchProducts", await (await c.GetAsync("/AdminArea/StoreSearchProduct")).Content.ReadAsStringAsync());
         var found = await Page(c, "/ProductSearch/ProductTable", ("name", tag));

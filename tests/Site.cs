@@ -10,6 +10,15 @@ public static class Site
     public static readonly string Url = (Environment.GetEnvironmentVariable("ALLAREL_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
     static readonly string Db = Environment.GetEnvironmentVariable("ALLAREL_DB") ?? "Server=127.0.0.1;Database=allarel;Uid=allarel;Pwd=allarel";
 
+    // Store 1 is the store the payment test endpoint (AllarelApi.TestEPXCancel) names; it is made
+    // before any test runs, so that no test's own store is given that id.
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void ReserveStoreOne()
+    {
+        try { Exec("insert into tbl_storemaster (StoreID,StoreName,Status) select 1,'EPX test store',1 where not exists (select 1 from tbl_storemaster where StoreID=1)"); }
+        catch (MySqlException) { } // no database yet: the tests themselves will say so
+    }
+
     public static string MailDir => Environment.GetEnvironmentVariable("ALLAREL_MAIL_DIR")
         ?? Path.Combine(RepoRoot(), "src", "App_Data", "Mail");
 
