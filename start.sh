@@ -6,6 +6,7 @@ ROOT="$(cd "$(dirname "$0")" && pwd)"
 RUN="$ROOT/.run"
 PORT=8080
 mkdir -p "$RUN"
+"$ROOT/stop.sh"   # an instance left running from an earlier start
 
 # MariaDB: table names are spelled in several cases by the code.
 CNF=/etc/mysql/mariadb.conf.d/99-allarel.cnf

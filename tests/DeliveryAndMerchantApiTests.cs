@@ -4,6 +4,8 @@ using System.Text.Json;
 namespace Allarel.Tests;
 
 // Delivery-boy app (D1-D3) and merchant app (M1-M7) JSON APIs.
+// Expects the payment stand-ins to decline: runs apart from the tests that switch them to approve.
+[Collection("payment stand-ins")]
 public class DeliveryAndMerchantApiTests
 {
     static string StandIn(string env, int port) => "http://127.0.0.1:" + (Environment.GetEnvironmentVariable(env) ?? port.ToString());
@@ -27,9 +29,10 @@ public class DeliveryAndMerchantApiTests
 
     static long OrderNo() => Random.Shared.NextInt64(100000000000, 999999999999);
 
+    // An active store with a POS id (the app's order numbers start with it).
     static long NewStore() =>
-        Site.Exec("insert into tbl_storemaster (StoreName,Address1,City,stateid,ZipCode,EmailId,MobileNumber,Status) values (@n,'1 Main St','Springfield',0,'62701',@e,'5550100',1)",
-            ("@n", Site.Unique("Store ")), ("@e", Site.Unique("shop") + "@test.local"));
+        Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,stateid,ZipCode,EmailId,MobileNumber,Status) values (@n,@p,'1 Main St','Springfield',0,'62701',@e,'5550100',1)",
+            ("@n", Site.Unique("Store ")), ("@p", Random.Shared.Next(100000, 999999).ToString()), ("@e", Site.Unique("shop") + "@test.local"));
 
     // The store's settings and its merchant-app login (the push token the store's notifications go to).
     static string MerchantDevice(long store)
@@ -58,13 +61,46 @@ public class DeliveryAndMerchantApiTests
         return (id, email, token);
     }
 
-    static long Order(long store, long customer, string status, long dboy = 0, string payment = "CASH", string through = "STORE DELIVERY")
+    // The customer app's checkout (seeded app keys, db/seed/i9.sql): the order with its two-item cart, In Queue,
+    // then the payment call, cash on delivery, or for a card the sale result the EPX page hands the app. Then it is Pending.
+    static async Task<long> Order(long store, long customer, string payment = "CASH", string through = "STORE DELIVERY")
+    {
+        var keys = new Dictionary<string, object> { ["AppKey"] = "ALLAREL-CUSTOMER-APP", ["AuthKey"] = "ALLAREL-CUSTOMER-AUTH" };
+        var placed = await Api("SaveOrderDetails", new(keys)
+        {
+            ["StoreID"] = store.ToString(), ["CustomerID"] = customer.ToString(), ["Order_Source_Type"] = "APP", ["DeliveryMethodID"] = "HOME DELIVERY", ["Delivery_Through_Type"] = through,
+            ["total_Unit_Price"] = "25", ["total_Delivery_Charge"] = "4", ["total_Payment_Amount"] = "31.5",
+            ["_objCustDetail"] = new { Email = (string)Col("select Email from tbl_customer_master where CustomerID=@c", ("@c", customer)), Firstname = "Cara", Lastname = "Client", Phone = "5550111" },
+            ["_objShipAdress"] = new { Address1 = "2 Oak St", City = "Springfield", State = "IL", ZipCode = "62701" },
+            ["_ShoppingCart"] = new[] { new { UpcNumber = "111", ProductName = "Red Wine", Qty = "2", SalesPrice = "10" }, new { UpcNumber = "222", ProductName = "Lager", Qty = "1", SalesPrice = "5" } }
+        });
+        Assert.Equal("Success", S(placed, "Status"));
+        var no = S(placed, "OrderNumber");
+        var paid = payment == "CASH"
+            ? await Api("PaymentCard", new(keys) { ["OrderNo"] = no, ["storeID"] = store.ToString(), ["Amount"] = "31.5", ["tipAmount"] = "2.5", ["pamentType"] = "CASH ON DELIVERY" })
+            : await Api("EPXSaveSaleTransaction", new(keys) { ["ORDER_NO"] = no, ["TRAN_NBR"] = S(placed, "Transaction_Number"), ["TRAN_TYPE"] = "CCE1", ["AUTH_RESP"] = "00", ["AMOUNT"] = "31.5", ["Tip_Amount"] = "2.5",
+                ["AUTH_GUID"] = Site.Unique("GUID"), ["BATCH_ID"] = "1", ["Auth"] = new { CUST_NBR = "C1", MERCH_NBR = "M1", DBA_NBR = "D1", TERMINAL_NBR = "T1" } });
+        Assert.Equal("Success", S(paid, payment == "CASH" ? "Status" : "status"));
+        Assert.Equal("Pending", Col("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", no)));
+        return long.Parse(no);
+    }
+
+    // An order row as D3 reads it back (history and wallet of orders already through the flow).
+    static long OrderRow(long store, long customer, string status, long dboy)
     {
         var no = OrderNo();
-        Site.Exec("insert into tbl_order_master (OrderNo,CustomerID,StoreID,ProcessStatus,Order_Delivary_Type,Delivery_Through_Type,Payment_Type,Total_Unit_Price,Total_Payment_Amount,Total_Delivery_Charge,Order_Tip_Amount,DelivaryboyID,Shipping_First_name,Shipping_Last_name,Shipping_Address1,Shipping_City,Shipping_State,Shipping_Zip,phone_number) " +
-                  "values (@o,@c,@s,@st,'HOME DELIVERY',@th,@p,25,31.5,4,2.5,@d,'Cara','Client','2 Oak St','Springfield','IL','62701','5550111')",
-            ("@o", no), ("@c", customer), ("@s", store), ("@st", status), ("@th", through), ("@p", payment), ("@d", dboy));
-        Site.Exec("insert into tbl_order_detail (OrderNo,ProductId,UpcCode,Qty,UnitPrice,Product_Name) values (@o,1,'111',2,10,'Red Wine'),(@o,2,'222',1,5,'Lager')", ("@o", no));
+        Site.Exec("insert into tbl_order_master (OrderNo,CustomerID,StoreID,ProcessStatus,Order_Delivary_Type,Delivery_Through_Type,Payment_Type,Total_Payment_Amount,Total_Delivery_Charge,Order_Tip_Amount,DelivaryboyID) " +
+                  "values (@o,@c,@s,@st,'HOME DELIVERY','STORE DELIVERY','CASH',31.5,4,2.5,@d)", ("@o", no), ("@c", customer), ("@s", store), ("@st", status), ("@d", dboy));
+        return no;
+    }
+
+    // The store confirms a customer's order and assigns it to the delivery boy (merchant app): where D2 starts.
+    static async Task<long> AssignedOrder(long store, long customer, long dboy)
+    {
+        var no = await Order(store, customer);
+        var req = new Dictionary<string, object> { ["StoreID"] = store.ToString(), ["OrderNumber"] = no.ToString() };
+        Assert.Equal("Success", S(await Api("MrchConfrimOrderDetail", new(req) { ["Pickup_Instruction"] = "" }), "status"));
+        Assert.Equal("Success", S(await Api("MrchOrderAssignDetail", new(req) { ["DelivaryBoyId"] = dboy.ToString() }), "status"));
         return no;
     }
 
@@ -117,9 +153,8 @@ public class DeliveryAndMerchantApiTests
     {
         var store = NewStore(); var mtok = MerchantDevice(store);
         var (cust, ctok) = Customer();
-        var (dboy, _, _) = DeliveryBoy(store);
-        var no = Order(store, cust, "Assigned", dboy);
-        Site.Exec("insert into tbl_delivaryboy_volet_detail (DeliveryBoyID,StoreID,OrderNo,Del_Charge_Amount,Tip_Amount,Total_Amount,EntryDate) values (@d,@s,@o,4,2.5,6.5,now())", ("@d", dboy), ("@s", store), ("@o", no));
+        var (dboy, _, _) = DeliveryBoy(store, "BOTH TIP AND DELIVERY CHARGE");
+        var no = await AssignedOrder(store, cust, dboy);
         var msg = new Dictionary<string, object> { ["OrderNo"] = no.ToString(), ["StoreID"] = store.ToString(), ["DeliveryBoyId"] = dboy.ToString(), ["CustomerId"] = cust.ToString() };
 
         Assert.Equal("Success", S(await Api("DeliveryBoyAcceptOrder", new(msg) { ["AcceptStatus"] = "1" }), "status"));
@@ -139,7 +174,7 @@ public class DeliveryAndMerchantApiTests
         Assert.Equal("Success", S(fin, "status"));
         Assert.Equal("Delivered", Col("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", no)));
         Assert.Equal(1L, Convert.ToInt64(Col("select IsComplete from tbl_delivaryboy_volet_detail where OrderNo=@o", ("@o", no))));
-        Assert.Equal(3L, Convert.ToInt64(Col("select count(*) from tbl_order_history_details where OrderNo=@o", ("@o", no))));
+        Assert.Equal("Pending,Accepted,Assigned,Accepted,Dispatched,Delivered", Col("select group_concat(Process_Status order by HistoryID) from tbl_order_history_details where OrderNo=@o", ("@o", no)));
         Assert.Contains($"Has Delivered Your Order #{no}", await Sent(Push));
         Assert.NotNull(Site.MailWith((string)Col("select Email from tbl_customer_master where CustomerID=@c", ("@c", cust))));
     }
@@ -149,9 +184,8 @@ public class DeliveryAndMerchantApiTests
     {
         var store = NewStore(); MerchantDevice(store);
         var (cust, _) = Customer();
-        var (dboy, _, _) = DeliveryBoy(store);
-        var no = Order(store, cust, "Assigned", dboy);
-        Site.Exec("insert into tbl_delivaryboy_volet_detail (DeliveryBoyID,StoreID,OrderNo,Total_Amount,EntryDate) values (@d,@s,@o,6.5,now())", ("@d", dboy), ("@s", store), ("@o", no));
+        var (dboy, _, _) = DeliveryBoy(store, "BOTH TIP AND DELIVERY CHARGE");
+        var no = await AssignedOrder(store, cust, dboy);
         var r = await Api("DeliveryBoyAcceptOrder", new() { ["OrderNo"] = no.ToString(), ["StoreID"] = store.ToString(), ["DeliveryBoyId"] = dboy.ToString(), ["CustomerId"] = cust.ToString(), ["AcceptStatus"] = "3", ["ReasonForReject"] = "flat tyre" });
         Assert.Equal("Reject By DeliveryBoy.", S(r, "errorMessage"));
         Assert.Equal("In Process", Col("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", no)));
@@ -167,10 +201,10 @@ public class DeliveryAndMerchantApiTests
         var (cust, _) = Customer();
         var (dboy, _, _) = DeliveryBoy(store);
         var (other, _, _) = DeliveryBoy(store);
-        var open = Order(store, cust, "Assigned", dboy);
-        Order(store, cust, "Assigned", other);
-        var done1 = Order(store, cust, "Delivered", dboy);
-        var done2 = Order(store, cust, "Delivered", dboy);
+        var open = OrderRow(store, cust, "Assigned", dboy);
+        OrderRow(store, cust, "Assigned", other);
+        var done1 = OrderRow(store, cust, "Delivered", dboy);
+        var done2 = OrderRow(store, cust, "Delivered", dboy);
         foreach (var (o, isPaid) in new[] { (done1, 0), (done2, 1) })
             Site.Exec("insert into tbl_delivaryboy_volet_detail (DeliveryBoyID,StoreID,OrderNo,Del_Charge_Amount,Tip_Amount,Total_Amount,EntryDate,IsComplete,IsPaid) values (@d,@s,@o,4,2.5,6.5,now(),1,@p)", ("@d", dboy), ("@s", store), ("@o", o), ("@p", isPaid));
 
@@ -229,7 +263,7 @@ public class DeliveryAndMerchantApiTests
         var store = NewStore(); MerchantDevice(store);
         var (cust, ctok) = Customer();
         var (dboy, _, dtok) = DeliveryBoy(store, "BOTH TIP AND DELIVERY CHARGE");
-        var no = Order(store, cust, "Pending");
+        var no = await Order(store, cust);
         var req = new Dictionary<string, object> { ["StoreID"] = store.ToString(), ["OrderNumber"] = no.ToString() };
 
         var list = await Api("MrchNewOnGoingOrderList", new() { ["StoreID"] = store.ToString(), ["IsNewOrderDetails"] = "1", ["pageNO"] = "0" });
@@ -264,23 +298,22 @@ public class DeliveryAndMerchantApiTests
     {
         var store = NewStore(); MerchantDevice(store);
         var (cust, ctok) = Customer();
-        var cash = Order(store, cust, "Pending");
+        var cash = await Order(store, cust);
         var r = await Api("MrchRejectOrderDetail", new() { ["StoreID"] = store.ToString(), ["OrderNumber"] = cash.ToString(), ["ReasonForReject"] = "closed early" });
         Assert.Equal("Ok", S(r, "status"));
         Assert.Equal("Not Accept", Col("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", cash)));
-        Assert.Equal("closed early", Col("select RejectReason from tbl_order_history_details where OrderNo=@o", ("@o", cash)));
+        Assert.Equal("closed early", Col("select RejectReason from tbl_order_history_details where OrderNo=@o and Process_Status='Not Accept'", ("@o", cash)));
         Assert.Contains($"Your Order #{cash}Has Been Rejected By Store", await Sent(Push));
 
         // a card order is voided at EPX first; the stand-in declines, so the order stays
-        var card = Order(store, cust, "Pending", 0, "CARD");
-        var guid = Site.Unique("GUID");
-        Site.Exec("insert into tbl_epx_transaction_detail (Order_No,TRAN_TYPE,AUTH_RESP,AUTH_GUID,BATCH_ID,TRAN_NBR) values (@o,'CCE1','00',@g,'1','2')", ("@o", card.ToString()), ("@g", guid));
+        var card = await Order(store, cust, "CARD");
+        var guid = (string)Col("select AUTH_GUID from tbl_epx_transaction_detail where Order_No=@o", ("@o", card.ToString()));
         var rc = await Api("MrchRejectOrderDetail", new() { ["StoreID"] = store.ToString(), ["OrderNumber"] = card.ToString(), ["ReasonForReject"] = "x" });
         Assert.Contains(guid, await Sent(Epx));
         Assert.Equal("Failed", S(rc, "status"));
         Assert.Equal("Pending", Col("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", card)));
 
-        var dd = Order(store, cust, "Pending", 0, "CASH", "DOOR DASH DELIVERY");
+        var dd = await Order(store, cust, "CASH", "DOOR DASH DELIVERY");
         await Api("MrchConfrimOrderDetail", new() { ["StoreID"] = store.ToString(), ["OrderNumber"] = dd.ToString(), ["Pickup_Instruction"] = "" });
         Assert.Contains(dd.ToString(), await Sent(DoorDash));
     }

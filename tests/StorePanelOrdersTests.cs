@@ -4,6 +4,8 @@ using System.Text.Json;
 namespace Allarel.Tests;
 
 // Store panel: dashboard, orders, customers, reports, POS log, help (S1-S4, S21, S24-S27).
+// Expects the payment stand-ins to decline: runs apart from the tests that switch them to approve.
+[Collection("payment stand-ins")]
 public class StorePanelOrdersTests
 {
     static string StandIn(string env, int port) => "http://127.0.0.1:" + (Environment.GetEnvironmentVariable(env) ?? port.ToString());
@@ -22,8 +24,8 @@ public class StorePanelOrdersTests
     static async Task<Shop> NewShop(string zip = "62701")
     {
         var s = new Shop { Day = Convert.ToDateTime(Site.Scalar("select curdate()")).ToString("yyyy-MM-dd") };
-        s.Store = Site.Exec("insert into tbl_storemaster (StoreName,Address1,City,ZipCode,MobileNumber,EmailId,Latitude,Longititude) values (@n,'1 Main St','Springfield',@z,'5550100',@e,40.1,-75.1)",
-            ("@n", Site.Unique("Store ")), ("@z", zip), ("@e", Site.Unique("shop") + "@test.local"));
+        s.Store = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Status,Address1,City,ZipCode,MobileNumber,EmailId,Latitude,Longititude) values (@n,@p,1,'1 Main St','Springfield',@z,'5550100',@e,40.1,-75.1)",
+            ("@n", Site.Unique("Store ")), ("@p", Random.Shared.Next(100000, 999999).ToString()), ("@z", zip), ("@e", Site.Unique("shop") + "@test.local"));
         for (int i = 0; i < 2; i++)
         {
             s.Cat[i] = Site.Exec("insert into tbl_category_master (Category_Name) values (@n)", ("@n", Site.Unique(i == 0 ? "CatA" : "CatB")));
@@ -56,6 +58,31 @@ public class StorePanelOrdersTests
                 ("@id", id), ("@o", no), ("@p", s.Prod[i]), ("@c", s.Cat[i]), ("@b", s.Brand[i]), ("@u", s.Upc[i]), ("@q", i == 0 ? 2 : 3), ("@pr", i == 0 ? 10 : 2), ("@t", i == 0 ? 1 : 0.5), ("@tot", i == 0 ? 21 : 6.5));
         Site.Exec("insert into tbl_order_notification_details (OrderNo,StoreID,Notification_Action,ProcessStatus) values (@o,@s,1,@st)", ("@o", no), ("@s", s.Store), ("@st", status));
         return no;
+    }
+
+    // The customer app's checkout (SaveOrderDetails with the cart, then PaymentCard cash on delivery): 2 x item 0 and 1 x item 1 at $10, $31.50 to pay.
+    static async Task<long> AppOrder(Shop s, string type = "HOME DELIVERY")
+    {
+        async Task<JsonElement> Call(string api, object body)
+        {
+            var json = JsonSerializer.SerializeToNode(body)!.AsObject();
+            json["AppKey"] = "ALLAREL-CUSTOMER-APP"; json["AuthKey"] = "ALLAREL-CUSTOMER-AUTH";
+            var r = await Site.Client().PostJson("/api/AllarelApi/" + api, json).Json();
+            Assert.Equal("Success", r.GetProperty("Status").GetString());
+            return r;
+        }
+        var order = (await Call("SaveOrderDetails", new
+        {
+            StoreID = s.Store.ToString(), CustomerID = s.Cust.ToString(), Order_Source_Type = "APP", DeliveryMethodID = type, Delivery_Through_Type = "STORE DELIVERY",
+            total_Unit_Price = "30", total_Tax_Amount = "1.5", total_Payment_Amount = "31.5",
+            _objCustDetail = new { Email = s.CustEmail, Firstname = "Cara", Lastname = "Client", Phone = "5550111" },
+            _objShipAdress = new { Address1 = "2 Oak St", City = "Springfield", State = "IL", ZipCode = "62701", Latitude = "40.3", Longititude = "-75.3" },
+            _ShoppingCart = new[] {
+                new { UpcNumber = s.Upc[0], ProductID = s.Prod[0].ToString(), ProductName = "Red Wine", Qty = "2", SalesPrice = "10", TaxAmount = "1", CategoryID = s.Cat[0].ToString(), BrandID = s.Brand[0].ToString() },
+                new { UpcNumber = s.Upc[1], ProductID = s.Prod[1].ToString(), ProductName = "Lager", Qty = "1", SalesPrice = "10", TaxAmount = "0.5", CategoryID = s.Cat[1].ToString(), BrandID = s.Brand[1].ToString() } }
+        })).GetProperty("OrderNumber").GetString();
+        await Call("PaymentCard", new { OrderNo = order, storeID = s.Store.ToString(), Amount = "31.5", tipAmount = "0", pamentType = "CASH ON DELIVERY" });
+        return long.Parse(order);
     }
 
     static string Status(long no) => Convert.ToString(Site.Scalar("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", no)));
@@ -110,15 +137,17 @@ public class StorePanelOrdersTests
     {
         var s = await NewShop();
         var idle = Site.Exec("insert into tbl_deliveryboy_detail (StoreID,FirstName,LastName,IsActive,IsAproved) values (@s,'Ida','Idle',0,1)", ("@s", s.Store));
-        var a = Order(s); var b = Order(s);
+        var a = await AppOrder(s); var b = await AppOrder(s);
+        Assert.Equal("Pending|Pending", Status(a) + "|" + Status(b));
+        Assert.Equal(16, Convert.ToInt32(Site.Scalar("select Item_Qty from tbl_product_store_master where StoreID=@s and Upc_Code=@u", ("@s", s.Store), ("@u", s.Upc[0]))));
 
         var view = await Html(s.C.Post("/Store/getStoreOrders", ("ordid", a.ToString())));
         Assert.Contains("Order " + a, view); Assert.Contains("Red Wine", view); Assert.Contains("Lager", view);
 
         Assert.Equal(("Success", "Order Confirmed Successfully !!"), await Act(s.C, "/Store/ConfirmOrder", ("id", a.ToString())));
         Assert.Equal("In Process", Status(a));
-        Assert.Contains(await Pushes("android", s.CustToken), p => p.Contains("Your Order #" + a + " Of Amount $27.50 Has Been Confirmed By Store."));
-        Assert.Equal("Accepted", Site.Scalar("select Process_Status from tbl_order_history_details where OrderNo=@o", ("@o", a)));
+        Assert.Contains(await Pushes("android", s.CustToken), p => p.Contains("Your Order #" + a + " Of Amount $31.50 Has Been Confirmed By Store."));
+        Assert.Equal("Pending,Accepted", Site.Scalar("select group_concat(Process_Status order by HistoryID) from tbl_order_history_details where OrderNo=@o", ("@o", a)));
 
         var boys = JsonDocument.Parse(await Html(s.C.PostAsync("/Store/GetDelivaryBoyList", null))).RootElement.EnumerateArray().Select(x => x.GetProperty("DeliveryBoyID").GetString()).ToList();
         Assert.Equal(new[] { s.Boy.ToString() }, boys);
@@ -137,8 +166,8 @@ public class StorePanelOrdersTests
         var rejected = JsonDocument.Parse(await Html(s.C.Post("/Store/RejectOrder", ("OrderNo", b.ToString()), ("ReasonForReject", "Out of stock")))).RootElement;
         Assert.Equal("Order Rejected Successfully !!", rejected.GetProperty("ErrorMsg").GetString());
         Assert.Equal("Not Accept", Status(b));
-        Assert.Equal(22, Convert.ToInt32(Site.Scalar("select Item_Qty from tbl_product_store_master where StoreID=@s and Upc_Code=@u", ("@s", s.Store), ("@u", s.Upc[0]))));
-        Assert.Contains(await Pushes("android", s.CustToken), p => p.Contains("Your Order #" + b + " Of Amount $27.50 Has Been Rejected By Store."));
+        Assert.Equal(18, Convert.ToInt32(Site.Scalar("select Item_Qty from tbl_product_store_master where StoreID=@s and Upc_Code=@u", ("@s", s.Store), ("@u", s.Upc[0]))));
+        Assert.Contains(await Pushes("android", s.CustToken), p => p.Contains("Your Order #" + b + " Of Amount $31.50 Has Been Rejected By Store."));
         Assert.Equal("Record not found", JsonDocument.Parse(await Html(s.C.Post("/Store/RejectOrder", ("OrderNo", "0"))))
             .RootElement.GetProperty("ErrorMsg").GetString());
     }
@@ -147,7 +176,7 @@ public class StorePanelOrdersTests
     public async Task S2_store_completes_a_picked_up_order_and_mails_the_invoice()
     {
         var s = await NewShop();
-        var no = Order(s, type: "SELF PICKUP");
+        var no = await AppOrder(s, "SELF PICKUP");
         // Not confirmed yet: nothing to complete.
         Assert.Equal(("Failed", "This Order Is Cancelled by Customer !!"), await Act(s.C, "/Store/CompleteOrder", ("id", no.ToString())));
         Assert.Equal("Pending", Status(no));
