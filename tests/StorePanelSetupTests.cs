@@ -88,7 +88,9 @@ public class StorePanelSetupTests
         var tax = One("select ID from tbl_taxcode_master where StoreID=@s and TaxCode='VAT'", ("@s", store));
         await Json(c, "/Store/CreateTaxCode", ("ID", tax), ("taxcode", "VAT"), ("percentage", "8.25"), ("description", "state"));
         Assert.Equal("8.250", One("select Percentage from tbl_taxcode_master where ID=@i", ("@i", tax)));
-        Assert.Contains("value=\"VAT\"", await Page(c, "/Store/TaxCodeTemp"));
+        var codes = await Page(c, "/Store/TaxCodeTemp");
+        Assert.Contains("value=\"VAT\"", codes);
+        Assert.Contains("name=\"description\" value=\"state\"", codes);
 
         Assert.Equal("Success", S(await Json(c, "/Store/CreateTaxCodeSetting", ("ID", "0"), ("Category", cat.ToString()), ("taxcode", tax)), "status"));
         Assert.Equal("Failed", S(await Json(c, "/Store/CreateTaxCodeSetting", ("ID", "0"), ("Category", cat.ToString()), ("taxcode", tax)), "status"));
@@ -347,7 +349,11 @@ public class StorePanelSetupTests
         Assert.Equal("Success", S(await Json(c, "/Store/CreateCoupan", Coupon("0", "10", "")), "status"));
         Assert.Equal("Coupon Code Already Exists !!", S(await Json(c, "/Store/CreateCoupan", Coupon("0", "", "5")), "errorMessage"));
         var id = One("select CouponID from tbl_coupon_master where StoreID=@s", ("@s", store));
-        Assert.Contains(code, await Page(c, "/Store/CoupanTable"));
+        var other = Site.Unique("X");
+        Site.Exec("insert into tbl_coupon_master (StoreID,Coupon_No,Coupon_Title) values (@s,@n,'Other store')", ("@s", store + 100000), ("@n", other));
+        var list = await Page(c, "/Store/CoupanTable");
+        Assert.Contains(code, list);
+        Assert.DoesNotContain(other, list); // only the store's own coupons
 
         Assert.Equal("Success", S(await Json(c, "/Store/CreateCoupan", Coupon(id, "", "5")), "status"));
         Assert.Equal("0.00|5.00", One("select concat(Discount_Flat,'|',Discount_Percent) from tbl_coupon_master where CouponID=@i", ("@i", id)));

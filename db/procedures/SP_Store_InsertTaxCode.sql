@@ -18,7 +18,7 @@ BEGIN
     UPDATE tbl_taxcode_master t SET t.TaxCode = TaxCode_1, t.Percentage = Percentage_1, t.Description = Description WHERE t.ID = _id;
     UPDATE tbl_taxcode_setting SET TaxCode = TaxCode_1, Percentage = Percentage_1 WHERE TaxCodeID = _id;
   ELSEIF _action = 5 THEN
-    SELECT ID, TaxCode, Percentage, Description FROM tbl_taxcode_master WHERE StoreID = _storeID ORDER BY ID;
+    SELECT t.ID, t.TaxCode, t.Percentage, t.Description FROM tbl_taxcode_master t WHERE t.StoreID = _storeID ORDER BY t.ID;
   END IF;
 END $$
 DELIMITER ;
