@@ -1524,25 +1524,7 @@ namespace Allarel.Models
 
         public void SaveOrderDetailsForHistory(string _orderNo, string _storeID, string _dlBoyID, string _rejReason, string _procesStatus, string _desc)
         {
-            List<MySqlParameter> _listParams;
-            MySqlHelper _objDal = new MySqlHelper();
-
-            try
-            {
-                _listParams = new List<MySqlParameter>();
-                _listParams.Add(new MySqlParameter("@_action", "1"));
-                _listParams.Add(new MySqlParameter("@_orderNo", _orderNo));
-                _listParams.Add(new MySqlParameter("@_dlboyID", _dlBoyID));
-                _listParams.Add(new MySqlParameter("@_rejectedReason", _rejReason));
-                _listParams.Add(new MySqlParameter("@_processStatus", _procesStatus));
-                _listParams.Add(new MySqlParameter("@_storeID", _storeID));
-                _listParams.Add(new MySqlParameter("@_Descripation", _desc));
-                _objDal.SP_Responce_return("SP_App_Add_Order_History_Details", _listParams.ToArray());
-            }
-            catch (Exception ex)
-            {
-                CommonMethods.ErrorLogEntry("SaveOrderDetailsForHistory ", "SaveOrderDetailsForHistory", ex.Message, "0", _storeID, "Mobile Side");
-            }
+            new MrchCustOrderDetails().SaveOrderDetailsForHistory(_orderNo, _storeID, _dlBoyID, _rejReason, _procesStatus, _desc);
         }
 
         #endregion
