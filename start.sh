@@ -50,7 +50,12 @@ HOST="$RUN/fastcgi"
 mkdir -p "$HOST"
 cp /usr/lib/mono/4.5/fastcgi-mono-server4.exe "$HOST/"
 printf '<?xml version="1.0" encoding="utf-8"?>\n<configuration>\n  <dllmap dll="fpm_helper" target="libfpm_helper.so"/>\n  <runtime><legacyUnhandledExceptionPolicy enabled="1"/></runtime>\n</configuration>\n' > "$HOST/fastcgi-mono-server4.exe.config"
-nohup mono "$HOST/fastcgi-mono-server4.exe" /applications=/:"$SITE" /socket=tcp:127.0.0.1:9000 /printlog=True \
+# The code falls back to the Windows zone id "Central Standard Time": Mono finds it in a zoneinfo
+# folder (TZDIR) that adds that name for America/Chicago beside the system's zones.
+ZONES="$RUN/zoneinfo"
+rm -rf "$ZONES" && mkdir -p "$ZONES"
+ln -s /usr/share/zoneinfo/* "$ZONES/" && ln -s America/Chicago "$ZONES/Central Standard Time"
+TZDIR="$ZONES" nohup mono "$HOST/fastcgi-mono-server4.exe" /applications=/:"$SITE" /socket=tcp:127.0.0.1:9000 /printlog=True \
   > "$RUN/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 cat > "$RUN/nginx.conf" <<CONF

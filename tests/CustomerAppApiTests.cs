@@ -46,7 +46,7 @@ public class CustomerAppApiTests
         do id = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,stateid,EmailId,MobileNumber,Latitude,Longititude,Status) values (@n,@p,'1 Main St','Chicago',14,@e,@m,41.88,-87.63,1)",
             ("@n", tag + " Liquors"), ("@p", pos), ("@e", tag + "@store.test.local"), ("@m", phone));
         while (id == 52); // the store list leaves store 52 out
-        Site.Exec("insert into tbl_store_setting_details (StoreID,delivery_charge_constant,delivery_charge_percent,IsNotificationAllowed,Time_Zone) values (@s,4.5,0,1,'America/Chicago')", ("@s", id));
+        Site.Exec("insert into tbl_store_setting_details (StoreID,delivery_charge_constant,delivery_charge_percent,IsNotificationAllowed) values (@s,4.5,0,1)", ("@s", id));
         var cat = Site.Exec("insert into tbl_category_master (Category_Name,Title,Status,Display_Order) values (@n,'Beer',1,1)", ("@n", tag + " Beer"));
         var wine = Site.Exec("insert into tbl_category_master (Category_Name,Title,Status,Display_Order) values (@n,'Wine',1,2)", ("@n", tag + " Wine"));
         var bud = Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID,Status) values (@n,@c,1)", ("@n", tag + " Bud"), ("@c", cat));
@@ -66,6 +66,16 @@ public class CustomerAppApiTests
             ("@s", id), ("@c", cat), ("@u", upc["Deposit"]));
         Site.Exec("insert into tbl_sizedetails (StoreID,Item_Code,Size,Active_Status) values (@s,@u,'6PK',1)", ("@s", id), ("@u", upc["Deposit"]));
         return new Shop(id, pos, tag, tag + "@store.test.local", phone, cat, bud, upc);
+    }
+
+    // The store's own admin saves its settings page (S8) with a card gateway (1 CYGNUS, 2 EPX) and a time zone.
+    static async Task<HttpClient> SaveSettings(Shop shop, string gateway, string zone)
+    {
+        var owner = Site.StoreUser("STOREADMIN", (int)shop.Id);
+        var store = await Site.LogIn(owner.email, owner.password);
+        await store.Post("/Store/CreateStoreSetting", ("delivery_charge_constant", "4.5"), ("purchase_limit", "500"), ("ncust_min_order_amount", "0"), ("delivey_allowed_time_from", "09:00"),
+            ("delivey_allowed_time_to", "21:00"), ("TimeZone", zone), ("PaymentGatewayType", gateway), ("PaymentGatewayUsername", "store-gw"), ("PaymentGatewayPassword", "pw"), ("isselfpickupallowed", "0"), ("Is_Recipe_Allowed", "0"));
+        return store;
     }
 
     // A customer registered through the app; returns the customer's id and e-mail.
@@ -212,6 +222,12 @@ public class CustomerAppApiTests
         var settings = Rows(await Call(App + "GetStoreSettingDetail", new { StoreID = shop.Id.ToString() }), "_objReturn").Single();
         Assert.Equal("4.50|1|" + shop.Pos, Str(settings, "delivery_charge_constant") + "|" + Str(settings, "TotalCouponCount") + "|" + Str(settings, "StoreNo"));
         Assert.Equal(new[] { "MONDAY", "TUESDAY" }, Rows(settings, "_objDeliveryTime").Select(d => Str(d, "dayname")));
+        // delivery hours go out in UTC: from the store's time zone, else from US Central time
+        string Utc(string zone) => TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(DateTime.Today.AddHours(10), DateTimeKind.Unspecified), TimeZoneInfo.FindSystemTimeZoneById(zone)).ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+        Assert.Equal(Utc("America/Chicago"), Str(Rows(settings, "_objDeliveryTime")[0], "fromtime"));
+        await SaveSettings(shop, "2", "America/New_York");
+        settings = Rows(await Call(App + "GetStoreSettingDetail", new { StoreID = shop.Id.ToString() }), "_objReturn").Single();
+        Assert.Equal(Utc("America/New_York"), Str(Rows(settings, "_objDeliveryTime")[0], "fromtime"));
 
         var hours = await Call(Api + "GetStoreOpen_ClostTime_Details", new { StoreID = shop.Id.ToString() });
         Assert.Equal("09:00-21:00", Rows(hours, "_objStoreOpenClostTimeList").Select(h => Str(h, "starttime") + "-" + Str(h, "endtime")).Single());
@@ -418,6 +434,35 @@ public class CustomerAppApiTests
         await Call(App + "DeleteCustomerCardDetail", new { CardID = Str(cards[1], "CardID") });
         var left = Rows(await Call(App + "GetCustomerCardDetail", new { CustomerID = id }), "_objReturn").Single();
         Assert.Equal("AMEX|12/31", Str(left, "Cardtype") + "|" + Str(left, "ExpiryDate"));
+    }
+
+    [Fact] // S8 -> A2, S2, M2, C9: the gateway the store chose on its settings page refunds rejected and cancelled card orders
+    public async Task CardOrdersAreRefundedThroughTheGatewayTheStoreSavedWhenRejectedOrCancelled()
+    {
+        var shop = NewShop();
+        var store = await SaveSettings(shop, "1", "America/New_York");
+        Assert.Equal("CYGNUS|America/New_York", Db("select concat(PaymentGatewayType,'|',Time_Zone) from tbl_store_setting_details where StoreID=@s", ("@s", shop.Id)));
+        var (id, _, _) = await NewCustomer(shop.Id);
+        var orders = new List<string>();
+        try
+        {
+            await Approve(Tunnel, true);
+            for (int i = 0; i < 4; i++)
+            {
+                orders.Add(await PlaceOrder(shop, id));
+                Assert.Equal("Success", Str(await Call(Api + "PaymentCard", Payment(shop, orders[i], "CARD")), "Status"));
+            }
+            Assert.Equal("Success", Str(await (await Site.LogIn("admin@allarel.local", "admin123")).Post("/AdminArea/RejectOrder", ("OrderNo", orders[0]), ("ReasonForReject", "x")).Json(), "Status"));
+            Assert.Equal("Success", Str(await store.Post("/Store/RejectOrder", ("OrderNo", orders[1]), ("ReasonForReject", "x")).Json(), "Status"));
+            Assert.Equal("Ok", Str(await Call("/api/AllarelApi/MrchRejectOrderDetail", new { StoreID = shop.Id.ToString(), OrderNumber = orders[2], ReasonForReject = "x" }), "status"));
+            Assert.Equal("Your Order Has Been Cancelled Successfully.", Str(await Call(Api + "CancelCustomerOrderDetail", new { CustomerID = id, OrderNumber = orders[3] }), "ErrorMessage"));
+        }
+        finally { await Approve(Tunnel, false); }
+        Assert.Equal("Not Accept,Not Accept,Not Accept,Cancelled", string.Join(",", orders.Select(o => Db("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", o)))));
+        var refunds = (await Sent(Tunnel)).Where(b => b.Contains("\"refund\"")).ToList();
+        // the TEST environment refunds with the seeded test login, the merchant app with the store's own
+        foreach (var (o, user) in orders.Zip(new[] { "allarel-test", "allarel-test", "store-gw", "allarel-test" }))
+            Assert.Contains(refunds, b => b.Contains("\"username\":\"" + user + "\"") && b.Contains(Db("select TransactonID from tbl_payment_transaction_details where OrderNo=@o and IsSuccess=1 limit 1", ("@o", o))));
     }
 
     [Fact] // C9

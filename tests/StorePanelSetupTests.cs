@@ -108,16 +108,19 @@ public class StorePanelSetupTests
     public async Task S8_store_settings_are_created_then_updated()
     {
         var (c, store, _) = await Store();
-        (string, string)[] Form(string charge, string cod) => new[] { ("StoreDetailsID", ""), ("delivery_charge_constant", charge), ("delivery_miles_allowed", "10"),
-            ("delivey_allowed_time_from", "09:00"), ("delivey_allowed_time_to", "21:00"), ("delivery_setup_minutes", "30"), ("ncust_min_order_amount", "15"),
-            ("Is_For_Next_Day", "false"), ("iscodallowed", cod), ("smtp_server_name", "mail.test"), ("StorePaymentKey", "key-" + charge) };
-        await c.Post("/Store/CreateStoreSetting", Form("5", "1"));
-        Assert.Equal("5.00|1|mail.test", One("select concat(delivery_charge_constant,'|',IsCodAllowed,'|',smtp_server_name) from tbl_store_setting_details where StoreID=@s", ("@s", store)));
-        await c.Post("/Store/CreateStoreSetting", Form("7.5", "0"));
-        Assert.Equal("1|7.50|0|key-7.5", One("select concat(count(*),'|',max(delivery_charge_constant),'|',max(IsCodAllowed),'|',max(PaymentGetwayKey)) from tbl_store_setting_details where StoreID=@s", ("@s", store)));
+        (string, string)[] Form(string charge, string percent, string cod, string gateway) => new[] { ("StoreDetailsID", ""), ("delivery_charge_constant", charge), ("delivery_charge_percent", percent), ("delivery_miles_allowed", "10"),
+            ("delivey_allowed_time_from", "09:00"), ("delivey_allowed_time_to", "21:00"), ("delivery_setup_minutes", "30"), ("purchase_limit", "500"), ("ncust_min_order_amount", "15"),
+            ("iscodallowed", cod), ("isselfpickupallowed", "0"), ("Is_Recipe_Allowed", "1"), ("StorePaymentKey", "key-" + charge), ("PaymentGatewayType", gateway),
+            ("Cust_Nbr", "9001"), ("Dba_Nbr", "2"), ("Merch_Nbr", "900300"), ("Terminal_Nbr", "21"), ("Mac_Address", "AA:BB"), ("TimeZone", "America/Denver") };
+        await c.Post("/Store/CreateStoreSetting", Form("5", "2", "1", "1"));
+        Assert.Equal("5.00|1|CYGNUS|America/Denver", One("select concat(delivery_charge_constant,'|',IsCodAllowed,'|',PaymentGatewayType,'|',Time_Zone) from tbl_store_setting_details where StoreID=@s", ("@s", store)));
+        await c.Post("/Store/CreateStoreSetting", Form("7.5", "3", "0", "2"));
+        Assert.Equal("1|7.50|3.00|0|key-7.5|EPX|9001|2|900300|21", One("select concat_ws('|',count(*),max(delivery_charge_constant),max(delivery_charge_percent),max(IsCodAllowed),max(PaymentGetwayKey),max(PaymentGatewayType),max(CUST_NBR),max(DBA_NBR),max(MERCH_NBR),max(TERMINAL_NBR)) from tbl_store_setting_details where StoreID=@s", ("@s", store)));
         var page = await Get(c, "/Store/StoreSetting");
         Assert.Contains("name=\"delivery_charge_constant\" value=\"7.50\"", page);
         Assert.Contains("value=\"09:00\"", page);
+        Assert.Contains("<option value=\"2\" selected", page);
+        Assert.Contains("<option value=\"America/Denver\" selected", page);
     }
 
     [Fact]

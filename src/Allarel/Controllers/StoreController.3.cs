@@ -273,7 +273,7 @@ namespace Allarel.Controllers
         [HttpGet]
         public ActionResult StoreSetting()
         {
-            _StoreSettingDetail _objStoreDetails = new _StoreSettingDetail();
+            Models.StoreDetals.ReturnStoreSettingDetail _objStoreDetails = new Models.StoreDetals.ReturnStoreSettingDetail();
             try
             {
                 int check = CheckSessionValue();
@@ -290,7 +290,7 @@ namespace Allarel.Controllers
                     {
                         storeid = Convert.ToInt64(System.Web.HttpContext.Current.Session["StoreID"]);
                     }
-                    _objStoreDetails = _objSotreSetting.GetStoreSetting(storeid);
+                    _objStoreDetails = new Models.StoreDetals.StoreSettingDetailsNew().GetStoreSetting(storeid);
                     return View(_objStoreDetails);
                 }
             }
@@ -307,13 +307,13 @@ namespace Allarel.Controllers
         [HttpPost]
         public PartialViewResult StoreSettingTable()
         {
-            _StoreSettingDetail _objStoreDetails = new _StoreSettingDetail();
+            Models.StoreDetals.ReturnStoreSettingDetail _objStoreDetails = new Models.StoreDetals.ReturnStoreSettingDetail();
             int userid = Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]);
             int storeid = Convert.ToInt32(System.Web.HttpContext.Current.Session["StoreID"]);
             try
             {
 
-                _objStoreDetails = _objSotreSetting.GetStoreSetting(Convert.ToUInt32(storeid));
+                _objStoreDetails = new Models.StoreDetals.StoreSettingDetailsNew().GetStoreSetting(Convert.ToUInt32(storeid));
                 return PartialView("_StoreSettingPartial", _objStoreDetails);
             }
             catch (Exception ex)
@@ -325,7 +325,7 @@ namespace Allarel.Controllers
         }
 
         [HttpPost]
-        public JsonResult CreateStoreSetting(_StoreSettingDetail _objInput)
+        public JsonResult CreateStoreSetting(Models.StoreDetals.ReturnStoreSettingDetail _objInput)
         {
 
             int result = 0;
@@ -360,7 +360,7 @@ namespace Allarel.Controllers
                 {
                     _objInput.isVertualllowed = "0";
                 }
-                _objSotreSetting.SaveStoreSettingDetails(_objInput);
+                new Models.StoreDetals.StoreSettingDetailsNew().SaveUpdateStoreSettingDetils(_objInput);
                 return Json(result);
             }
             catch (Exception ex)

@@ -329,6 +329,7 @@ namespace Allarel.Models.StoreDetals
 
                     _update = "UPDATE tbl_store_setting_details SET " +
                         "delivery_charge_constant =" + Convert.ToDecimal(_objInput.delivery_charge_constant).ToString() + " ," +
+                        "delivery_charge_percent=" + Convert.ToDecimal(_objInput.delivery_charge_percent).ToString() + " ," +
                         "delivery_miles_allowed=" + Convert.ToInt32(_objInput.delivery_miles_allowed).ToString() + " ," +
                         "ncust_discount_percent=" + Convert.ToDecimal(_objInput.ncust_discount_percent).ToString() + " ," +
                         "ncust_discount_constant=" + Convert.ToDecimal(_objInput.ncust_discount_constant).ToString() + " ," +
