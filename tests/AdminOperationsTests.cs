@@ -297,7 +297,9 @@ public class AdminOperationsTests
     public async Task PosUploadCategoriesAreSetPerStore_AndUploadLogsShown()
     {
         var c = await Admin();
-        long store = Store(), cat = Category();
+        var name = Site.Unique("Cat ");
+        Assert.Equal("Success", S(await (await c.PostAsync("/AdminArea/CreateCategory", WithFile(Form(("CategoryName", name), ("Title", ""), ("Description", ""), ("DisplayOrder", "1")), "file", "cat.png", "png"u8.ToArray()))).Content.ReadAsStringAsync().ContinueWith(t => JsonDocument.Parse(t.Result).RootElement), "status"));
+        long store = Store(), cat = Convert.ToInt64(Site.Scalar("select CategoryID from tbl_category_master where Category_Name=@n", ("@n", name)));
         var posId = Str(Site.Scalar("select POSID from tbl_storemaster where StoreID=@s", ("@s", store)));
         StoreItem(store, 0, Site.Unique("P"), cat, 0);
         Site.Exec("insert into tbl_inventor_upate_detail (POSID,StoreID,TotalRecors,TotalNewAded,`DateTime`) values (@p,@s,12,3,now())", ("@p", posId), ("@s", store));

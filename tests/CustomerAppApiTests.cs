@@ -436,6 +436,33 @@ public class CustomerAppApiTests
         Assert.Equal("AMEX|12/31", Str(left, "Cardtype") + "|" + Str(left, "ExpiryDate"));
     }
 
+    [Fact] // S19 -> C7: a birthday offer is offered until the customer has used it that day
+    public async Task BirthdayOfferIsNotOfferedAgainOnceUsedThatDay()
+    {
+        var shop = NewShop();
+        var owner = Site.StoreUser("STOREADMIN", (int)shop.Id);
+        var store = await Site.LogIn(owner.email, owner.password);
+        var template = (await store.Post("/RaltetiaOffers/GetTempletedetils").Json()).GetProperty("_objtemp").EnumerateArray().Single(t => Str(t, "tempname") == "Birthday offer");
+        await store.Post("/RaltetiaOffers/CreateOffer", ("TempleteID", Str(template, "tempid")), ("Offer_No", "BDAY"), ("Offer_Title", "Happy birthday"), ("Discount_Flat", "3"),
+            ("Exp_Date_From", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")), ("Exp_Date_To", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")), ("Is_Birthday_Offer", "1"));
+        var email = Site.Unique("bday") + "@test.local";
+        await Call(Api + "SaveCustomerDetails", new { Firstname = "Bea", Lastname = "Day", Email = email, Phone = "555" + Random.Shared.Next(1000000, 9999999), Password = "pw1", DOB = DateTime.Today.AddYears(-30).ToString("yyyy-MM-dd"), StoreID = shop.Id.ToString() });
+        var id = Db("select CustomerID from tbl_customer_master where Email=@e", ("@e", email));
+        async Task<List<JsonElement>> Birthday() => Rows(await Call(Api + "GetStoreCouponOfferList", new { StoreID = shop.Id.ToString(), CustomerID = id }), "_objBirthdayOfferList");
+
+        var offer = (await Birthday()).Single();
+        var order = await Call(Api + "SaveOrderDetails", new
+        {
+            StoreID = shop.Id.ToString(), CustomerID = id, Order_Source_Type = "APP", total_Unit_Price = "9", total_Payment_Amount = "6", offerTotalAmount = "3",
+            _objCustDetail = new { Email = email, Firstname = "Bea", Lastname = "Day", Phone = "5551112222" },
+            _objShipAdress = new { Address1 = "5 Elm St", City = "Chicago", State = "IL", ZipCode = "60601" },
+            _ShoppingCart = new[] { new { UpcNumber = shop.Upc["Bud Light"], ProductName = "Bud Light", Qty = "1", SalesPrice = "9", CategoryID = shop.Cat.ToString(), BrandID = shop.Brand.ToString() } },
+            _objOrderOfferDetails = new[] { new { OfferID = Str(offer, "OfferID"), TempleteID = Str(offer, "TempleteID"), Offer_No = "BDAY", Offer_Title = "Happy birthday", Discount_Flat = "3", Total_Offer_Amount = "3" } }
+        });
+        await Call(Api + "PaymentCard", new { OrderNo = Str(order, "OrderNumber"), storeID = shop.Id.ToString(), Amount = "6", tipAmount = "0", pamentType = "CASH ON DELIVERY" });
+        Assert.Empty(await Birthday());
+    }
+
     [Fact] // S8 -> A2, S2, M2, C9: the gateway the store chose on its settings page refunds rejected and cancelled card orders
     public async Task CardOrdersAreRefundedThroughTheGatewayTheStoreSavedWhenRejectedOrCancelled()
     {

@@ -55,7 +55,7 @@ public class DeliveryAndMerchantApiTests
     {
         var email = Site.Unique("dboy") + "@test.local";
         var token = Site.Unique("dtok");
-        long termId = term == null ? 0 : Site.Exec("insert into tbl_payment_term_master (PaymentTermText) values (@t)", ("@t", term));
+        long termId = term == null ? 0 : Convert.ToInt64(Site.Scalar("select PaymentTermID from tbl_payment_term_master where PaymentTermText=@t", ("@t", term))); // seeded terms
         var id = Site.Exec("insert into tbl_deliveryboy_detail (StoreID,FirstName,LastName,Email_address,password,IsActive,IsAproved,CreateDate,TokenID,DeviceType,PaymentTermID) values (@s,'Dan','Driver',@e,'pw1',1,1,curdate(),@t,'ANDROID',@p)",
             ("@s", store), ("@e", email), ("@t", token), ("@p", termId));
         return (id, email, token);
@@ -357,7 +357,7 @@ public class DeliveryAndMerchantApiTests
     public async Task M4_MerchantManagesStoreProductsAndCategorySaleHours()
     {
         var store = NewStore();
-        var cat = Site.Exec("insert into tbl_category_master (Category_Name,NoDisplayInApp,Status) values (@n,1,1)", ("@n", Site.Unique("Cat")));
+        var cat = Site.Exec("insert into tbl_category_master (Category_Name,Status) values (@n,1)", ("@n", Site.Unique("Cat")));
         long Item(string upc) => Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,CategoryID,Upc_Code,RegularPrice,SalePrice,Item_Qty,Status) values (@s,0,@c,@u,12,10,5,1)", ("@s", store), ("@c", cat), ("@u", upc));
         var p1 = Item(Site.Unique("U")); Item(Site.Unique("U"));
         var list = await Api("GetStoreProductDetailsList", new() { ["StoreID"] = store.ToString(), ["CategoryID"] = cat.ToString(), ["PageNo"] = "0" });

@@ -110,7 +110,11 @@ public class PosDoorDashServiceTests
         Assert.Equal(6, Item(storeId, onShelf, "Item_Qty"));
         Assert.Equal(0, Item(storeId, notUploaded, "Item_Qty")); // the last lot zeroes what the POS no longer has
         Assert.Null(Item(storeId, unknown, "Item_Qty"));
-        Assert.Equal("New Gin", Site.Scalar("select Product_Name from tbl_product_master_newitems where StoreID=@s and upc_code=@u and Status=1", ("@s", storeId), ("@u", unknown)));
+        var waiting = Site.Scalar("select ProductID from tbl_product_master_newitems where StoreID=@s and upc_code=@u and Status=1 and Product_Name='New Gin'", ("@s", storeId), ("@u", unknown));
+        // the admin approves it (A12) and it reaches the store with the stock and size the POS sent
+        var admin = await Site.LogIn("admin@allarel.local", "admin123");
+        await admin.Post("/AdminArea/MoveProducttoProductMaster", ("ids", waiting.ToString()), ("cat", "31"), ("brand", "0"), ("size", ""));
+        Assert.Equal("2|1L", Site.Scalar("select concat(Item_Qty,'|',Size) from tbl_product_store_master where StoreID=@s and Upc_Code=@u", ("@s", storeId), ("@u", unknown)));
         Assert.Equal(3, Convert.ToInt32(Site.Scalar("select TotalRecors from tbl_inventor_upate_detail where StoreID=@s order by ID limit 1", ("@s", storeId))));
         Assert.Equal(0L, Site.Scalar("select count(*) from store_inv_update_temp_upc_list where storeid=@s", ("@s", storeId)));
     }

@@ -40,9 +40,12 @@ public class StorePanelSetupTests
         var (c, store, _) = await Store();
         var email = Site.Unique("clerk") + "@test.local";
         var user = new[] { ("UserID", "0"), ("fname", "Clerk"), ("lname", "One"), ("email", email), ("password", "pw9"), ("phone", "555"), ("address", "1 Road"), ("city", "Town"), ("state", "3") };
-        Assert.Equal("Record Saved Successfully !!", S(await Json(c, "/Store/CreateUser", user), "errorMessage"));
+        var form = new MultipartFormDataContent { { new ByteArrayContent(Png), "ProfileimgUpload", "me.png" } };
+        foreach (var (k, v) in user) form.Add(new StringContent(v), k);
+        Assert.Equal("Record Saved Successfully !!", S(JsonDocument.Parse(await (await c.PostAsync("/Store/CreateUser", form)).Content.ReadAsStringAsync()).RootElement, "errorMessage"));
         Assert.Equal("Record Not Saved !!", S(await Json(c, "/Store/CreateUser", user), "errorMessage"));
         var uid = One("select UserID from tbl_user_master where EmailID=@e and StoreID=@s and UserType='STOREUSER'", ("@e", email), ("@s", store));
+        Assert.True(File.Exists(Path.Combine(ImagesDir, "StoreUserProfile", One("select ProfileImagePath from tbl_user_master where UserID=@u", ("@u", uid)))));
         Assert.Contains(email, await Page(c, "/Store/UserTable"));
         Assert.Contains("name=\"fname\"", await Get(c, "/Store/StoreUser"));
 
@@ -226,8 +229,11 @@ public class StorePanelSetupTests
         var (c, store, _) = await Store();
         var cat = Category(); var brand = Brand(cat);
         var upc = Site.Unique("n");
-        var p = Site.Exec("insert into tbl_product_master (Upc_Code,Product_Name,CategoryID,BrandID,Status) values (@u,@n,@c,@b,1)", ("@u", upc), ("@n", "Sizeless " + upc), ("@c", cat), ("@b", brand));
-        Stocked(store, p, cat, brand, upc);
+        // the admin adds it with "--Select Size--" (A9), the store stocks it (S12)
+        var admin = await Site.LogIn("admin@allarel.local", "admin123");
+        await admin.Post("/AdminArea/CreateProduct", ("cat", cat.ToString()), ("brand", brand.ToString()), ("prodName", "Sizeless " + upc), ("upcCode", upc), ("smalldesc", ""), ("detaildesc", ""), ("size", "0"));
+        var p = Convert.ToInt64(One("select ProductID from tbl_product_master where Upc_Code=@u", ("@u", upc)));
+        await Json(c, "/Store/CreateItemInStore", ("ProductStoreID", "0"), ("ProductID", p.ToString()), ("CategoryID", cat.ToString()), ("BrandID", brand.ToString()), ("UpcCode", upc), ("SalesPrice", "5"), ("Discount", "0"), ("Deposit", "0"), ("StockQty", "3"));
         var found = await Json(c, "/Store/GetAssignSizeRecords", ("ProductName", "Sizeless " + upc), ("UpcCode", ""));
         Assert.Equal(upc, S(found.EnumerateArray().Single(), "UpcCode"));
         Assert.Equal("Success", S(await Json(c, "/Store/UpdateAssignSizeRecords", ("UpcCode", upc), ("Size", "1.75L")), "status"));
@@ -253,10 +259,10 @@ public class StorePanelSetupTests
         await c.Post("/Store/BulkStockUpdate", ("btnMode", "update"), ("CalculationMethod", "1"), ("UpdateQty", "9"), ("ProductList[0].IsSelected", "true"), ("ProductList[0].ProductStoreId", b.ToString()), ("ProductList[0].Qty", "4"));
         Assert.Equal("15|0", One("select group_concat(Item_Qty order by ProductStoreID separator '|') from tbl_product_store_master where StoreID=@s", ("@s", store)));
 
-        var sale = await Page(c, "/Store/BulkOnSaleApply", ("btnMode", "add"), ("CalculationType", "1"), ("Value", "10"), ("ExpDateFrom", "2026-01-01"), ("ExpDateTo", "2026-12-31"),
+        var sale = await Page(c, "/Store/BulkOnSaleApply", ("btnMode", "add"), ("CalculationType", "1"), ("Value", "2.5"), ("ExpDateFrom", "2026-01-01"), ("ExpDateTo", "2026-12-31"),
             ("ProductList[0].IsSelected", "true"), ("ProductList[0].ProductStoreId", a.ToString()), ("ProductList[1].IsSelected", "true"), ("ProductList[1].ProductStoreId", b.ToString()));
         Assert.Contains("Success", sale);
-        Assert.Equal("2|10.00|2026-12-31", One("select concat(sum(Is_In_Sale),'|',max(Discount_Percentage),'|',date(max(Exp_Date_To))) from tbl_product_store_master where StoreID=@s", ("@s", store)));
+        Assert.Equal("2|2.50|2026-12-31", One("select concat(sum(Is_In_Sale),'|',max(Discount_Percentage),'|',date(max(Exp_Date_To))) from tbl_product_store_master where StoreID=@s", ("@s", store)));
         await c.Post("/Store/BulkOnSaleApply", ("btnMode", "remove"), ("ProductList[0].IsSelected", "true"), ("ProductList[0].ProductStoreId", b.ToString()));
         Assert.Equal("0", One("select Is_In_Sale+0 from tbl_product_store_master where ProductStoreID=@p", ("@p", b)));
         Assert.Contains("name=\"btnMode\"", await Get(c, "/Store/BulkOnSaleApply"));
@@ -397,7 +403,7 @@ public class StorePanelSetupTests
     {
         var (c, store, _) = await Store();
         var other = await Store();
-        JsonElement Recipe(JsonElement j) => j.GetProperty("_objRecipeList").EnumerateArray().First();
+        JsonElement Recipe(JsonElement j) => j.GetProperty("_objRecipeList").EnumerateArray().First(r => S(r, "RecipesTitle") == "Beer Shandy"); // seeded
         var first = Recipe(await Json(c, "/StoreRecipe/StoreGetRecipeDetails"));
         var id = S(first, "RecipesID");
         Assert.Equal("0", S(first, "isremove"));
@@ -406,6 +412,9 @@ public class StorePanelSetupTests
         await Json(other.c, "/StoreRecipe/AddRecipeDetails", ("RecipesID", id));
         Assert.Equal("1", S(Recipe(await Json(c, "/StoreRecipe/StoreGetRecipeDetails")), "isremove"));
         Assert.Equal("1", One("select count(*) from recipe_store_list_details where storeid=@s and RecipeID=@r", ("@s", store), ("@r", id)));
+        // the customer app finds it under its recipe category (C11)
+        var app = await Site.Client().PostJson("/api/AllarelApi/GetRecipe_CategoryList", new { AppKey = "ALLAREL-CUSTOMER-APP", AuthKey = "ALLAREL-CUSTOMER-AUTH", StoreID = store.ToString() }).Json();
+        Assert.Equal("Success", S(app, "Status"));
 
         await Json(c, "/StoreRecipe/DeleteRecipeDetails", ("RecipesID", id));
         Assert.Equal("0", One("select count(*) from recipe_store_list_details where storeid=@s", ("@s", store)));

@@ -16,7 +16,7 @@ BEGIN
     SELECT cm.CategoryID AS categoryid, cm.Category_Name, cm.TaxID, cm.Title, cm.Small_Description, cm.Display_Order,
            COUNT(DISTINCT IF(psm.BrandID > 0, psm.BrandID, NULL)) AS tot_count, MAX(psm.SalePrice) AS maxprice, MIN(psm.SalePrice) AS minprice, cm.ImagePath
       FROM tbl_category_master cm JOIN tbl_product_store_master psm ON psm.CategoryID = cm.CategoryID
-     WHERE psm.StoreID = _StoreID AND psm.Status = 1 AND psm.Is_VirtualItem = 0 AND cm.Status = 1 AND cm.NoDisplayInApp = 0
+     WHERE psm.StoreID = _StoreID AND psm.Status = 1 AND psm.Is_VirtualItem = 0 AND cm.Status = 1 AND cm.NoDisplayInApp = 1
      GROUP BY cm.CategoryID, cm.Category_Name, cm.TaxID, cm.Title, cm.Small_Description, cm.Display_Order, cm.ImagePath
      ORDER BY cm.Display_Order, cm.Category_Name;
   ELSEIF _action = '5' THEN

@@ -6,6 +6,6 @@ CREATE TABLE IF NOT EXISTS tbl_category_master (
   ImagePath varchar(500) NULL,
   TaxID int NULL,
   Display_Order int NULL,
-  NoDisplayInApp int NOT NULL DEFAULT 0,
+  NoDisplayInApp int NOT NULL DEFAULT 1,
   Status int NOT NULL DEFAULT 1
 ) ENGINE=InnoDB;

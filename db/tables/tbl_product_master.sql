@@ -20,3 +20,9 @@ CREATE TABLE IF NOT EXISTS tbl_product_master (
   KEY IX_product_upc (Upc_Code),
   KEY IX_product_cat_brand (CategoryID, BrandID)
 ) ENGINE=InnoDB;
+-- A product without a size ('' from an empty field, '0' from "--Select Size--") is kept with Size NULL,
+-- as the store products are and as the size searches read it.
+DROP TRIGGER IF EXISTS tbl_product_master_size_insert;
+CREATE TRIGGER tbl_product_master_size_insert BEFORE INSERT ON tbl_product_master FOR EACH ROW SET NEW.Size = NULLIF(NULLIF(NEW.Size, ''), '0');
+DROP TRIGGER IF EXISTS tbl_product_master_size_update;
+CREATE TRIGGER tbl_product_master_size_update BEFORE UPDATE ON tbl_product_master FOR EACH ROW SET NEW.Size = NULLIF(NULLIF(NEW.Size, ''), '0');

@@ -11,6 +11,6 @@ namespace Allarel.Models
         public string ExpDateTo { get; set; }
         public List<BulkOnSaleApplyProductModel> ProductList { get; set; }
         public string Size { get; set; }
-        public int Value { get; set; }
+        public decimal Value { get; set; }
     }
 }

@@ -505,7 +505,7 @@ namespace Allarel.Models
                     foreach (DataRow dr in _dtNew.Rows)
                     {
                         string _itemUpc = (_upc != string.Empty && _dtNew.Rows.Count == 1) ? _upc : Convert.ToString(dr["upc_code"]).Trim();
-                        string _itemSize = _size != string.Empty ? _size : Convert.ToString(dr["Size"]);
+                        object _itemSize = _size != string.Empty ? _size : dr["Size"];
                         string _itemStore = Convert.ToString(dr["StoreID"]);
                         decimal _salePrice = 0;
                         decimal.TryParse(Convert.ToString(dr["saleprice"]), out _salePrice);
@@ -528,7 +528,7 @@ namespace Allarel.Models
                                     _itemBrand = Convert.ToInt32(rd["BrandID"]);
                                 }
                                 if (Convert.ToString(rd["Size"]) != string.Empty)
-                                    _itemSize = Convert.ToString(rd["Size"]);
+                                    _itemSize = rd["Size"];
                             }
                         }
                         if (_productID == 0)

@@ -1137,6 +1137,10 @@ namespace Allarel.Models
                 _objListParam.Add(new MySqlParameter("_isnewitem", 1));
                 _objListParam.Add(new MySqlParameter("_storeID", _storeidst));
                 _objListParam.Add(new MySqlParameter("_itemPrice", _itemPrice));
+                _objListParam.Add(new MySqlParameter("_item_qty", _stockQty));
+                _objListParam.Add(new MySqlParameter("_categorName", _CatName));
+                _objListParam.Add(new MySqlParameter("_brandname", _brandName));
+                _objListParam.Add(new MySqlParameter("_size", MySqlDbType.VarChar));
 
                 response = _objMySqlHelper.SP_Responce_return("Add_New_Item_In_tbl_Prodcut_Mast", _objListParam.ToArray());
 
