@@ -49,6 +49,9 @@ public class AdminCatalogueTests
         var orderNo = Random.Shared.NextInt64(100000000000, 999999999999);
         Site.Exec("insert into tbl_order_master (OrderNo,Order_Date,StoreID) values (@o,date_sub(curdate(), interval 1 day),@s)", ("@o", orderNo), ("@s", store));
         Site.Exec("insert into tbl_order_detail (OrderNo,CategoryID,Qty) values (@o,@c,3),(@o,@c,2)", ("@o", orderNo), ("@c", cat));
+        var today = Category(tag + "Beer"); // today's order is of another category
+        Site.Exec("insert into tbl_order_master (OrderNo,Order_Date,StoreID) values (@o,curdate(),@s)", ("@o", orderNo + 1), ("@s", store));
+        Site.Exec("insert into tbl_order_detail (OrderNo,CategoryID,Qty) values (@o,@c,1)", ("@o", orderNo + 1), ("@c", today));
 
         var page = await (await c.GetAsync("/AdminArea/Index")).Content.ReadAsStringAsync();
         Assert.Matches(@"Stores: <b>[1-9]\d*</b> \| Categories: <b>[1-9]\d*</b>", page);
@@ -59,9 +62,11 @@ public class AdminCatalogueTests
 
         Assert.Contains(tag, await Page(c, "/AdminArea/GetAllStores"));
 
-        var selling = (await c.Post("/AdminArea/GetStoreSellingChart", ("ID", store.ToString())).Json()).EnumerateArray().Single();
-        Assert.Equal(new[] { tag + "Cat" }, selling.GetProperty("Category").EnumerateArray().Select(x => x.GetString()));
-        Assert.Equal(new[] { "5" }, selling.GetProperty("Qty").EnumerateArray().Select(x => x.GetString()));
+        // each day pairs its own categories (CategoryName, which the page reads) with its quantities
+        var days = (await c.Post("/AdminArea/GetStoreSellingChart", ("ID", store.ToString())).Json()).EnumerateArray()
+            .Select(d => string.Join(",", d.GetProperty("CategoryName").EnumerateArray().Zip(d.GetProperty("Qty").EnumerateArray(), (n, q) => n + ":" + q)));
+        Assert.Equal(new[] { tag + "Cat:5", tag + "Beer:1" }, days);
+        Assert.Contains("d.CategoryName", page);
     }
 
     [Fact]

@@ -197,6 +197,11 @@ public class CustomerAppApiTests
         await Call(Api + "SaveShippingAddressDetails", new { Customer_id = id, ShippingID = work, Name = "Office", Address1 = "10 Oak Ave", City = "Evanston", State = "IL", ZipCode = "60201", AddressType = "WORK" });
         var one = Rows(await Call(Api + "GetShippingAddressDetailWebSiteApi", new { Customer_id = id, ShippingID = work }), "_objReturn");
         Assert.Equal("Office|10 Oak Ave", Str(one.Single(), "Name") + "|" + Str(one.Single(), "Address1"));
+        // another customer can neither change nor delete it
+        var (stranger, _, _) = await NewCustomer(NewShop().Id);
+        await Call(Api + "SaveShippingAddressDetails", new { Customer_id = stranger, ShippingID = work, Name = "Mine", Address1 = "1 Bad St", City = "X", State = "IL", ZipCode = "1", AddressType = "HOME" });
+        await Call(Api + "DeleteShippingAddressDetails", new { Customer_id = stranger, ShippingID = work });
+        Assert.Equal("Office|1", Db("select concat(Name,'|',Status) from tbl_customer_shipping_address where ShippingID=@w", ("@w", work)));
 
         Assert.Equal("Address Deleted Successully", Str(await Call(Api + "DeleteShippingAddressDetails", new { Customer_id = id, ShippingID = work }), "errorMessage"));
         Assert.Equal(new[] { "Home" }, Rows(await Call(Api + "GetShippingAddressDetail", new { Customer_id = id }), "_objReturn").Select(a => Str(a, "Name")));
@@ -538,6 +543,9 @@ public class CustomerAppApiTests
         Assert.Equal("Receiver Does Not Exists !!", Str(await Call(Api + "CheckReceiverExists", new { CustomerMobile = "000" }), "ErrorMessage"));
         Assert.Equal(receiver.id, Str(await Call(Api + "CheckReceiverExists", new { CustomerMobile = receiver.phone }), "CustomerRecvID"));
 
+        // a store with the same POS id already has today's first order number: the gift-card order is saved under the next one
+        var twin = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Status) values ('Twin',@p,1)", ("@p", shop.Pos));
+        await PlaceOrder(shop with { Id = twin }, sender);
         var placed = await Call(Api + "SaveGiftCardOrderDetails", new
         {
             StoreID = shop.Id.ToString(), CustomerID = sender, Order_Source_Type = "APP", total_Unit_Price = "25", total_Payment_Amount = "25", DeivceToken = "tok", DeviceType = "ANDROID",

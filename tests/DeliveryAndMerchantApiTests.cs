@@ -31,7 +31,7 @@ public class DeliveryAndMerchantApiTests
 
     // An active store with a POS id (the app's order numbers start with it).
     static long NewStore() =>
-        Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,stateid,ZipCode,EmailId,MobileNumber,Status) values (@n,@p,'1 Main St','Springfield',0,'62701',@e,'5550100',1)",
+        Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,stateid,ZipCode,EmailId,MobileNumber,Status) values (@n,@p,'1 Main St','Springfield',14,'62701',@e,'5550100',1)",
             ("@n", Site.Unique("Store ")), ("@p", Random.Shared.Next(100000, 999999).ToString()), ("@e", Site.Unique("shop") + "@test.local"));
 
     // The store's settings and its merchant-app login (the push token the store's notifications go to).
@@ -197,11 +197,12 @@ public class DeliveryAndMerchantApiTests
     [Fact]
     public async Task D3_DashboardHistoryAndWalletShowOnlyTheDeliveryBoysOwnOrders()
     {
-        var store = NewStore();
+        var store = NewStore(); MerchantDevice(store);
         var (cust, _) = Customer();
         var (dboy, _, _) = DeliveryBoy(store);
         var (other, _, _) = DeliveryBoy(store);
-        var open = OrderRow(store, cust, "Assigned", dboy);
+        var open = await AssignedOrder(store, cust, dboy);
+        await Api("DeliveryBoyLatLongUpdate", new() { ["DeliveryBoyID"] = dboy.ToString(), ["Latitude"] = "39.78", ["Longitude"] = "-89.65" });
         OrderRow(store, cust, "Assigned", other);
         var done1 = OrderRow(store, cust, "Delivered", dboy);
         var done2 = OrderRow(store, cust, "Delivered", dboy);
@@ -212,6 +213,10 @@ public class DeliveryAndMerchantApiTests
         var orders = dash.GetProperty("_objNewOrder");
         Assert.Equal(1, orders.GetArrayLength());
         Assert.Equal(open.ToString(), S(orders[0], "OrderNumber"));
+        // both lines of the order, the store's state and where the delivery boy is
+        Assert.Equal("Red Wine,Lager", string.Join(",", orders[0].GetProperty("_objItemDetail").EnumerateArray().Select(i => S(i, "ProductName"))));
+        Assert.Equal("IL", S(orders[0], "StoreState"));
+        Assert.Equal("39.78|-89.65", S(orders[0].GetProperty("_objDelivaryBoyDetails"), "Latitude") + "|" + S(orders[0].GetProperty("_objDelivaryBoyDetails"), "Longititude"));
 
         var hist = await Api("GetDeliveryBoyOrderHistory", new() { ["delivaryBoyID"] = dboy.ToString(), ["storeID"] = store.ToString(), ["IsDelivered"] = "1", ["pageNo"] = "0" });
         Assert.Equal("2", S(hist, "totalCount"));
@@ -315,7 +320,8 @@ public class DeliveryAndMerchantApiTests
 
         var dd = await Order(store, cust, "CASH", "DOOR DASH DELIVERY");
         await Api("MrchConfrimOrderDetail", new() { ["StoreID"] = store.ToString(), ["OrderNumber"] = dd.ToString(), ["Pickup_Instruction"] = "" });
-        Assert.Contains(dd.ToString(), await Sent(DoorDash));
+        var booked = JsonDocument.Parse(await Sent(DoorDash)).RootElement.EnumerateArray().Select(e => e.GetProperty("body").GetString()).Last(b => b.Contains(dd.ToString()));
+        Assert.Contains("\"name\":\"Red Wine\"", booked); // the cart's items are not in the catalogue: their names come from the order
     }
 
     [Fact]
@@ -340,6 +346,8 @@ public class DeliveryAndMerchantApiTests
         form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "kyc", "id.jpg");
         await Site.Client().PostAsync("/api/AllarelApi/UploadDeliveryboyKYCImage", form);
         Assert.EndsWith(".jpg", (string)Col("select KYCImagePath from tbl_deliveryboy_detail where DeliveryBoyID=@i", ("@i", id)));
+        var kyc = S((await Api("GetDelivaryBoyDetails", new() { ["DeliveryBoyID"] = id.ToString() })).GetProperty("_objReturn")[0], "KycImage"); // D1 links it
+        Assert.Equal(System.Net.HttpStatusCode.OK, (await Site.Client().GetAsync(new Uri(kyc).PathAndQuery)).StatusCode);
 
         var v1 = Site.Exec("insert into tbl_delivaryboy_volet_detail (DeliveryBoyID,StoreID,OrderNo,Del_Charge_Amount,Tip_Amount,Total_Amount,EntryDate,IsComplete) values (@d,@s,1,4,1,5,now(),1)", ("@d", other), ("@s", store));
         Site.Exec("insert into tbl_delivaryboy_volet_detail (DeliveryBoyID,StoreID,OrderNo,Del_Charge_Amount,Tip_Amount,Total_Amount,EntryDate,IsComplete) values (@d,@s,2,3,0,3,now(),1)", ("@d", other), ("@s", store));
@@ -351,6 +359,11 @@ public class DeliveryAndMerchantApiTests
         Assert.Equal(1, paid.GetProperty("TrnsectionList").GetArrayLength());
         var wallet = await Api("MrchGetDeliveryBoyVoletList", new() { ["StoreID"] = store.ToString() });
         Assert.Equal(1, wallet.GetProperty("DeliveryboyVoletList").GetArrayLength());
+
+        // "pay all" pays the two entries left
+        Site.Exec("insert into tbl_delivaryboy_volet_detail (DeliveryBoyID,StoreID,OrderNo,Del_Charge_Amount,Tip_Amount,Total_Amount,EntryDate,IsComplete) values (@d,@s,3,2,0,2,now(),1)", ("@d", other), ("@s", store));
+        Assert.Equal("Success", S(await Api("MrchSavePaidVolet", new() { ["StoreID"] = store.ToString(), ["DeliveryBoyID"] = other.ToString(), ["IsPayAll"] = "1", ["UserID"] = "1" }), "status"));
+        Assert.Equal("0", Convert.ToString(Col("select count(*) from tbl_delivaryboy_volet_detail where DeliveryBoyID=@d and IsPaid=0", ("@d", other))));
     }
 
     [Fact]

@@ -32,7 +32,8 @@ public class LoginTests
     {
         var r = await Site.Client().Post("/Home/Login", ("UserName", "admin@allarel.local"), ("Password", "wrong"));
         Assert.Equal(HttpStatusCode.OK, r.StatusCode);
-        Assert.Contains("The user name or password provided is incorrect.", await r.Content.ReadAsStringAsync());
+        var page = await r.Content.ReadAsStringAsync();
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(page, "The user name or password provided is incorrect."));
     }
 
     [Fact]

@@ -252,7 +252,7 @@ public class PosDoorDashServiceTests
         var street = Site.Unique("Quote St ");
         var quote = await Call("GetDoorDashEstimatetion", new
         {
-            storeid = storeId.ToString(), order_value = "25.50",
+            storeid = storeId.ToString(), order_value = "25", // dollars, as "25.00" would be
             pickup_address = new { street = "1 Main St", city = "Springfield", state = "IL", zip_code = "62701" },
             dropoff_address = new { street, city = "Springfield", state = "IL", zip_code = "62702" },
             Storelatitude = "40.0", Storelongititude = "-89.0", ShipAdressLatitude = "40.05", ShipAdressLongititude = "-89.0"
@@ -262,7 +262,7 @@ public class PosDoorDashServiceTests
         var miles = double.Parse(quote.GetProperty("MilesForStoreChargecal").GetString()!);
         Assert.InRange(miles, 3.3, 3.6);
         Assert.Equal((2 + (miles - 2) * 1).ToString("0.00"), quote.GetProperty("StoreDelChargAmount").GetString());
-        Assert.Contains(await Sent(DoorDash), s => s.StartsWith("/drive/v1/estimates ") && s.Contains(street) && s.Contains("\"order_value\":2550"));
+        Assert.Contains(await Sent(DoorDash), s => s.StartsWith("/drive/v1/estimates ") && s.Contains(street) && s.Contains("\"order_value\":2500"));
 
         Site.Exec("delete from tbl_order_master where OrderNo=" + FixedDoorDashOrder);
         Site.Exec("delete from tbl_order_detail where OrderNo=" + FixedDoorDashOrder);

@@ -431,17 +431,18 @@ public class WebsiteApiTests
         try
         {
             await Approve(Nmi, false);
-            var declined = await Call(Cygnus + "CreateTransaction", new { Username = user, Password = "pw1", BillingInfo = new { }, CardInfo = new { } });
-            Assert.Equal("Success", Str(declined, "status"));
-            Assert.Equal("2|DECLINE|200|sale", string.Join("|", new[] { "response", "responsetext", "response_code", "type" }.Select(k => Str(Result(declined), k))));
-            Assert.Contains($"username={user}&password=pw1", await Sent(Nmi));
+            var declined = await (await Site.Client().PostAsync(Cygnus + "runSaleTransaction", null)).Content.ReadAsStringAsync();
+            Assert.Contains("response=2&responsetext=DECLINE", declined);
 
             await Approve(Nmi, true);
+            // CreateTransaction passes the login only: the gateway refuses a sale without amount and card, approved or not
             var sale = await Call(Cygnus + "CreateTransaction", new { Username = user, Password = "pw1", BillingInfo = new { }, CardInfo = new { } });
-            Assert.Equal("1|SUCCESS|100", string.Join("|", new[] { "response", "responsetext", "response_code" }.Select(k => Str(Result(sale), k))));
-            Assert.Equal("Transaction complete", Str(sale.GetProperty("_objReturn"), "message"));
-            var id = Str(Result(sale), "transactionid");
-            Assert.False(string.IsNullOrEmpty(id));
+            Assert.Equal("Success", Str(sale, "status"));
+            Assert.Equal("3|Invalid amount|300|sale", string.Join("|", new[] { "response", "responsetext", "response_code", "type" }.Select(k => Str(Result(sale), k))));
+            Assert.Contains($"username={user}&password=pw1", await Sent(Nmi));
+            var approved = System.Web.HttpUtility.ParseQueryString((await (await Site.Client().PostAsync(Cygnus + "runSaleTransaction", null)).Content.ReadAsStringAsync()).Trim('"'));
+            Assert.Equal("1", approved["response"]);
+            var id = approved["transactionid"];
 
             var refund = await Call(Cygnus + "RefundTransaction", new { TransactionId = id, Amount = "7.50" });
             Assert.Equal("Success", Str(refund, "status"));

@@ -22,7 +22,7 @@ BEGIN
      LIMIT 1;
   -- 2: the order's items
   ELSEIF _action = 2 THEN
-    SELECT d.OrderNo, d.ProductId, d.UpcCode, d.Qty, d.UnitPrice, p.Product_Name, p.Size
+    SELECT d.OrderNo, d.ProductId, d.UpcCode, d.Qty, d.UnitPrice, IFNULL(NULLIF(p.Product_Name, ''), d.Product_Name) AS Product_Name, p.Size
       FROM tbl_order_detail d
       LEFT JOIN tbl_product_master p ON p.ProductID = d.ProductId
      WHERE d.OrderNo = _orderno;

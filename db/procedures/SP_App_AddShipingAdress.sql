@@ -12,12 +12,12 @@ BEGIN
   ELSEIF _Action = '2' THEN
     UPDATE tbl_customer_shipping_address SET Name = _name, Address1 = _adress1, Address2 = _adress2, City = _city, State = _state, ZipCode = _zip,
       Country = _country, PhoneNo = _phone, Latitude = _latitue, Longititude = _longititude, AdressType = _addressType
-    WHERE ShippingID = _shhipingID;
+    WHERE ShippingID = _shhipingID AND Customer_id = _custID;
   ELSEIF _Action = '3' THEN
     SELECT ShippingID, Address1, Address2, Shipping_No, Customer_id, Name, City, State, ZipCode, Country, PhoneNo, Latitude, Longititude, AdressType
     FROM tbl_customer_shipping_address WHERE Customer_id = _custID AND Status = 1 ORDER BY ShippingID;
   ELSEIF _Action = '4' THEN
-    UPDATE tbl_customer_shipping_address SET Status = 0 WHERE ShippingID = _shhipingID;
+    UPDATE tbl_customer_shipping_address SET Status = 0 WHERE ShippingID = _shhipingID AND Customer_id = _custID;
   END IF;
 END $$
 DELIMITER ;

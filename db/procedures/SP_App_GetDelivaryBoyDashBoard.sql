@@ -48,9 +48,9 @@ BEGIN
     SELECT p.PaymentDetailID, p.OrderNumber, p.Payment_Type, p.Amount, p.Date
       FROM tbl_payment_details p WHERE p.OrderNumber = _ono;
   ELSEIF _action = 5 THEN
-    SELECT s.StoreID, s.StoreName, s.Address1, s.Address2, s.City, s.MobileNumber, s.StoreName AS ShortName, s.ZipCode,
+    SELECT s.StoreID, s.StoreName, s.Address1, s.Address2, s.City, s.MobileNumber, st.ShortName, s.ZipCode,
            s.Latitude, s.Longititude
-      FROM tbl_storemaster s WHERE s.StoreID = _store;
+      FROM tbl_storemaster s LEFT JOIN tbl_state_master st ON st.ID = s.stateid WHERE s.StoreID = _store;
   END IF;
 END $$
 DELIMITER ;

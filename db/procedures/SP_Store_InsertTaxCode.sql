@@ -15,8 +15,8 @@ BEGIN
       SELECT _storeID, TaxCode_1, Percentage_1, Description FROM DUAL
       WHERE NOT EXISTS (SELECT 1 FROM tbl_taxcode_master t WHERE t.StoreID = _storeID AND t.TaxCode = TaxCode_1);
   ELSEIF _action = 2 THEN
-    UPDATE tbl_taxcode_master t SET t.TaxCode = TaxCode_1, t.Percentage = Percentage_1, t.Description = Description WHERE t.ID = _id;
-    UPDATE tbl_taxcode_setting SET TaxCode = TaxCode_1, Percentage = Percentage_1 WHERE TaxCodeID = _id;
+    UPDATE tbl_taxcode_master t SET t.TaxCode = TaxCode_1, t.Percentage = Percentage_1, t.Description = Description WHERE t.ID = _id AND t.StoreID = _storeID;
+    UPDATE tbl_taxcode_setting SET TaxCode = TaxCode_1, Percentage = Percentage_1 WHERE TaxCodeID = _id AND StoreID = _storeID;
   ELSEIF _action = 5 THEN
     SELECT t.ID, t.TaxCode, t.Percentage, t.Description FROM tbl_taxcode_master t WHERE t.StoreID = _storeID ORDER BY t.ID;
   END IF;

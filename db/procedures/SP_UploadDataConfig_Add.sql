@@ -19,7 +19,7 @@ BEGIN
     UPDATE tbl_store_category_ids_for_data_upload t
        SET t.posid = PosId, t.storeid = StoreId, t.CategoryID = CategoryId, t.isbuydown = IFNULL(IsBuydown, 0),
            t.allarelcatid = NULLIF(AllaRelCatid, ''), t.AllaRelCategory = AllaRelCategory
-     WHERE t.id = Id;
+     WHERE t.id = Id AND t.storeid = StoreId;
   END IF;
 END $$
 DELIMITER ;

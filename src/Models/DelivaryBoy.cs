@@ -217,7 +217,7 @@ namespace Allarel.Models
                     _objTemp.PhoneNo = Convert.ToString(toRow["PhoneNo"]);
                     _objTemp.Email = Convert.ToString(toRow["Email_address"]);
                     _objTemp.ProfileImage = _ServerURl + _PathProfileImage + Convert.ToString(toRow["ProfileImagePath"]);
-                    _objTemp.KycImage = _ServerURl + _PathProfileImage + Convert.ToString(toRow["KYCImagePath"]);
+                    _objTemp.KycImage = _ServerURl + "/Images/DeliveryBoyKYC/" + Convert.ToString(toRow["KYCImagePath"]);
                     _objTemp.Latitude = Convert.ToString(toRow["Latitude"]);
                     _objTemp.Longititude = Convert.ToString(toRow["Longititude"]);
                     _objTemp.TotalRating = Convert.ToString(toRow["Total_Rating"]);
@@ -434,9 +434,9 @@ namespace Allarel.Models
                         _tempDsOrderItems = _objMysqlhelper.SP_DataSet_return("SP_App_GetDelivaryBoyDashBoard", _objListParam.ToArray());
                         if (_tempDsOrderItems.Tables[0].Rows.Count > 0)
                         {
+                            _objItemDetailList = new List<OrderHistoryItemDetails>();
                             foreach (DataRow _objItemDetailsRow in _tempDsOrderItems.Tables[0].Rows)
                             {
-                                _objItemDetailList = new List<OrderHistoryItemDetails>();
                                 _objItemDetails = new OrderHistoryItemDetails();
                                 _objItemDetails.CategoryID = Convert.ToString(_objItemDetailsRow["CategoryID"]);
                                 _objItemDetails.BrandID = Convert.ToString(_objItemDetailsRow["BrandID"]);
@@ -549,8 +549,8 @@ namespace Allarel.Models
                                 _objDelBoyDetails.City = Convert.ToString(_objDelivery["City"]);
                                 _objDelBoyDetails.Email = Convert.ToString(_objDelivery["Email_address"]);
                                 _objDelBoyDetails.PhoneNo = Convert.ToString(_objDelivery["PhoneNo"]);
-                                _objDelBoyDetails.Longititude = Convert.ToString(_objDelivery["Latitude"]);
-                                _objDelBoyDetails.Latitude = Convert.ToString(_objDelivery["Longititude"]);
+                                _objDelBoyDetails.Longititude = Convert.ToString(_objDelivery["Longititude"]);
+                                _objDelBoyDetails.Latitude = Convert.ToString(_objDelivery["Latitude"]);
 
                                 _objDelBoyDetails.DeliveryBoyID = _objOrderHost.DelivaryboyID;
 
@@ -748,9 +748,9 @@ namespace Allarel.Models
                         }
                         if (_dss.Tables[0].Rows.Count > 0)
                         {
+                            _objItemDetailList = new List<OrderHistoryItemDetails>();
                             foreach (DataRow _objItemDetailsRow in _dss.Tables[0].Rows)
                             {
-                                _objItemDetailList = new List<OrderHistoryItemDetails>();
                                 _objItemDetails = new OrderHistoryItemDetails();
                                 _objItemDetails.CategoryID = Convert.ToString(_objItemDetailsRow["CategoryID"]);
                                 _objItemDetails.BrandID = Convert.ToString(_objItemDetailsRow["BrandID"]);
@@ -863,8 +863,8 @@ namespace Allarel.Models
                                 _objDelBoyDetails.City = Convert.ToString(_objDelivery["City"]);
                                 _objDelBoyDetails.Email = Convert.ToString(_objDelivery["Email_address"]);
                                 _objDelBoyDetails.PhoneNo = Convert.ToString(_objDelivery["PhoneNo"]);
-                                _objDelBoyDetails.Longititude = Convert.ToString(_objDelivery["Latitude"]);
-                                _objDelBoyDetails.Latitude = Convert.ToString(_objDelivery["Longititude"]);
+                                _objDelBoyDetails.Longititude = Convert.ToString(_objDelivery["Longititude"]);
+                                _objDelBoyDetails.Latitude = Convert.ToString(_objDelivery["Latitude"]);
                                 _objDelBoyDetails.DeliveryBoyID = _objOrderHost.DelivaryboyID;
                             }
                             _objOrderHost._objDelivaryBoyDetails = _objDelBoyDetails;

@@ -764,8 +764,8 @@ namespace Allarel.Models
             {
                 if (_objInput.IsPayAll == "1" || string.Equals(_objInput.IsPayAll, "true", StringComparison.OrdinalIgnoreCase))
                 {
-                    if (objDAL.SP_Responce_return("SP_Store_DeliveryboyVolet", VoletParams(5, _objInput.StoreID, Convert.ToInt64(_objInput.DeliveryBoyID), DBNull.Value, _objInput.UserID)) == 2)
-                        throw new Exception("SP_Store_DeliveryboyVolet action 5 failed");
+                    // returns the number of entries paid (as the store panel's pay-all, no check)
+                    objDAL.SP_Responce_return("SP_Store_DeliveryboyVolet", VoletParams(5, _objInput.StoreID, Convert.ToInt64(_objInput.DeliveryBoyID), DBNull.Value, _objInput.UserID));
                 }
                 else
                 {

@@ -613,13 +613,9 @@ namespace Allarel.BL.Doordash
             return string.Join("; ", _messages);
         }
 
+        // the order value in dollars ("140" or "140.00") as DoorDash's cents
         private static object ToOrderValue(string _value)
         {
-            long _cents;
-            if (long.TryParse(_value, out _cents))
-            {
-                return _cents;
-            }
             double _amount;
             if (double.TryParse(_value, out _amount))
             {

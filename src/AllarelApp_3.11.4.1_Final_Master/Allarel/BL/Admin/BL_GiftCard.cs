@@ -641,7 +641,7 @@ namespace Allarel.BL.AppWebApi
 
                     _objReturn.ErrorMessage = "OK";
                     _objReturn.Status = "Success";
-                    _objReturn.OrderNumber = newOrderNo;
+                    _objReturn.OrderNumber = _objInput.orderNo;
                     _objReturn.PaymentAmountTotal = _objInput.total_Payment_Amount;
                     _objReturn.Transaction_Number = Trans_No;
                 }
