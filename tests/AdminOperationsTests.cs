@@ -359,27 +359,55 @@ public class AdminOperationsTests
     public async Task DoorDashChargeSummaryDetailsAndImportedSummaryByStore()
     {
         var c = await Admin();
-        long store = Store(), o1 = Num(), o2 = Num(); var dd = Site.Unique("DD");
-        foreach (var (o, miles, tip) in new[] { (o1, 3, 2), (o2, 4, 1) })
-            Site.Exec("insert into door_dash_admin_store_del_charge_details (orderno,StoreID,totalmiles,Third_party_fee_doller_value,Admin_Total_Charge,Store_total_charge,TipsAmount,Entry_Date) values (@o,@s,@m,5,6,7,@t,now())",
-                ("@o", o), ("@s", store), ("@m", miles), ("@t", tip));
+        var store = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,ZipCode,MobileNumber,Status) values (@n,@p,'1 Main St','Springfield','62701','5550100',1)",
+            ("@n", Site.Unique("Store ")), ("@p", Random.Shared.Next(100000, 999999).ToString()));
+        // A20: the store delivers through DoorDash, whose charges (type 1) the admin has saved once
+        var type = (await c.Post("/AdminArea/GetDeliveryThroughList").Json()).GetProperty("_objReturn")[0];
+        await c.Post("/AdminArea/AddDeliveryThroughStore", ("StoreId", store.ToString()), ("DeliveryThroughId", type.GetProperty("Id").GetString()), ("DeliveryThroughName", "DOOR DASH DELIVERY"), ("Id", "0"), ("update", "false"));
+        await c.Post("/AdminArea/SaveDeliveryThroughChargeMaster", ("DeliveryThroughId", type.GetProperty("Id").GetString()), ("DeliveryThroughName", "DOOR DASH DELIVERY"), ("FirstMileCharge", "5"),
+            ("AfterFirstMileCharge", "1"), ("FirstMile", "3"), ("AdminFirstMileCharge", "6"), ("AdminAfterFirstMileCharge", "1.5"), ("AdminFirstMile", "3"));
+        var master = Str(Site.Scalar("select concat_ws('|',Door_Dash_First_Miles_Charge,Door_Dash_After_First_miles_charge,Door_Dash_First_Miles_Value,Admin_First_Miles_Charge,Admin_After_First_miles_charge,Admin_First_Miles_value) from door_dash_charge_admin_master where Delivery_Through_Type_ID=@t and IsActive=1 order by ID desc limit 1", ("@t", type.GetProperty("Id").GetString()))).Split('|').Select(decimal.Parse).ToArray();
+        decimal Charge(decimal first, decimal after, decimal value, decimal miles) => first + Math.Max(miles - value, 0) * after;
+
+        // customers order through the app; the merchant app confirms, which books DoorDash
+        async Task<string> Order(string through, string miles, string tip)
+        {
+            var keys = new { AppKey = "ALLAREL-CUSTOMER-APP", AuthKey = "ALLAREL-CUSTOMER-AUTH" };
+            var placed = await Site.Client().PostJson("/api/AllarelApi/SaveOrderDetails", new
+            {
+                keys.AppKey, keys.AuthKey, StoreID = store.ToString(), CustomerID = "0", Order_Source_Type = "APP", DeliveryMethodID = "HOME DELIVERY", Delivery_Through_Type = through, TotalMiles = miles,
+                total_Unit_Price = "20", total_Payment_Amount = "20", _objCustDetail = new { Email = "dd@test.local", Firstname = "Dee", Lastname = "Dash", Phone = "5550111" },
+                _objShipAdress = new { Address1 = "2 Oak St", City = "Springfield", State = "IL", ZipCode = "62702" }, _ShoppingCart = new[] { new { UpcNumber = "111", ProductName = "Red Wine", Qty = "2", SalesPrice = "10" } }
+            }).Json();
+            var no = S(placed, "OrderNumber");
+            await Site.Client().PostJson("/api/AllarelApi/PaymentCard", new { keys.AppKey, keys.AuthKey, OrderNo = no, storeID = store.ToString(), Amount = "20", tipAmount = tip, pamentType = "CASH ON DELIVERY" });
+            Assert.Equal("Success", S(await Site.Client().PostJson("/api/AllarelApi/MrchConfrimOrderDetail", new { StoreID = store.ToString(), OrderNumber = no, Pickup_Instruction = "" }).Json(), "status"));
+            return no;
+        }
+        var (near, far) = (await Order("DOOR DASH DELIVERY", "2", "2"), await Order("DOOR DASH DELIVERY", "7.5", "1"));
+        var own = await Order("STORE DELIVERY", "4", "3");
         var day = DateTime.Today.ToString("yyyy-MM-dd");
 
         var sum = (await c.Post("/AdminArea/GetDoorDashChargeSummary", ("startDate", day), ("endDate", day)).Json()).GetProperty("_objReturn")
             .EnumerateArray().Single(x => x.GetProperty("storeid").GetString() == store.ToString());
-        Assert.Equal("2", sum.GetProperty("totaltransactions").GetString());
-        Assert.Contains("12.00", sum.GetProperty("totaladmincharge").GetString());
-        Assert.Contains("15.00", sum.GetProperty("adminsubtotal").GetString());
-        var det = (await c.Post("/AdminArea/GetDoorDashChargeDetails", ("startDate", day), ("endDate", day), ("storeid", store.ToString())).Json()).GetProperty("_objReturn");
-        Assert.Equal(new[] { o1.ToString(), o2.ToString() }, det.EnumerateArray().Select(x => x.GetProperty("orderno").GetString()).OrderBy(x => x == o2.ToString()).ToArray());
+        Assert.Equal("2|9.50", sum.GetProperty("totaltransactions").GetString() + "|" + sum.GetProperty("totalmiles").GetString());
+        var admin = Charge(master[3], master[4], master[5], 2) + Charge(master[3], master[4], master[5], 7.5m);
+        Assert.Equal(admin.ToString("C", new System.Globalization.CultureInfo("en-US")), sum.GetProperty("totaladmincharge").GetString());
+        Assert.Equal((admin + 3).ToString("C", new System.Globalization.CultureInfo("en-US")), sum.GetProperty("adminsubtotal").GetString());
+        var det = (await c.Post("/AdminArea/GetDoorDashChargeDetails", ("startDate", day), ("endDate", day), ("storeid", store.ToString())).Json()).GetProperty("_objReturn").EnumerateArray().ToList();
+        Assert.Equal(new[] { near, far }, det.Select(x => x.GetProperty("orderno").GetString()).OrderBy(x => x == far));
+        var farRow = det.Single(x => x.GetProperty("orderno").GetString() == far);
+        Assert.Equal(Charge(master[0], master[1], master[2], 7.5m).ToString("C", new System.Globalization.CultureInfo("en-US")), farRow.GetProperty("doordashcharge").GetString());
+        Assert.DoesNotContain(det, x => x.GetProperty("orderno").GetString() == own);
 
-        Site.Exec("insert into tbl_order_master (OrderNo,StoreID,ProcessStatus,DoorDash_Orderid) values (@o,@s,'Delivered',@d)", ("@o", o1), ("@s", store), ("@d", dd));
+        // DoorDash's own summary of the delivery (its import needs the OLE DB provider) is shown beside the charges
+        var dd = Str(Site.Scalar("select DoorDash_Orderid from tbl_order_master where OrderNo=@o", ("@o", near)));
         Site.Exec("insert into tbl_doordash_summary (Start_Date,End_Date,Doordash_Id,Storeid,Order_Total,Commision_Total,Dasher_Tip,Total_Charge,OrderNo) values (@d1,@d1,@dd,@s,30,5,2,7,@o)",
-            ("@d1", day), ("@dd", dd), ("@s", store), ("@o", o1));
+            ("@d1", day), ("@dd", dd), ("@s", store), ("@o", near));
         var imp = await c.Post("/AdminArea/GetDoorDashSummaryImportedByStore", ("storeid", store.ToString()), ("startDate", day), ("endDate", day)).Json();
         var line = imp.GetProperty("_objReturn").EnumerateArray().Single();
         Assert.Equal(dd, line.GetProperty("Doordash_Id").GetString());
-        Assert.Contains("8.00", line.GetProperty("AdminTotalCharge").GetString());
+        Assert.Equal((Charge(master[3], master[4], master[5], 2) + 2).ToString("C", new System.Globalization.CultureInfo("en-US")), line.GetProperty("AdminTotalCharge").GetString());
     }
 
     // ---------- A22 ----------

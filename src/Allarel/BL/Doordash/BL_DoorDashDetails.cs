@@ -443,6 +443,26 @@ namespace Allarel.BL.Doordash
                 new MySqlParameter("@url", _objDelivery.delivery_tracking_url),
                 new MySqlParameter("@quantity", ToInt(_objDelivery.quantity)),
                 new MySqlParameter("@fee", ToInt(_objDelivery.fee)));
+
+            // the order's DoorDash charges for the charge report: per party (DoorDash and admin from the charge master of the
+            // store's delivery-through type, the store from its own charge) the first-miles charge, the charge for the miles
+            // beyond the first-miles value, that value and their total; and the tip
+            _query = "insert into door_dash_admin_store_del_charge_details (orderno, StoreID, totalmiles, ThirdParty_First_Mile_charge, ThirdParty_After_First_Miles_Charge, " +
+                     "ThirdParty_First_Miles_Value, Third_party_fee_doller_value, Admin_First_Mile_charge, Admin_After_First_Miles_Charge, Admin_Miles_Value, Admin_Total_Charge, " +
+                     "Store_First_Mile_charge, Store_After_First_Miles_Charge, Store_First_Miles_Value, Store_total_charge, TipsAmount, Entry_Date) " +
+                     "select OrderNo, StoreID, miles, ddFirst, ddAfter, ddMiles, ddFirst + ddAfter, adFirst, adAfter, adMiles, adFirst + adAfter, stFirst, stAfter, stMiles, stFirst + stAfter, tip, now() from " +
+                     "(select o.OrderNo, o.StoreID, o.miles, o.tip, ifnull(m.Door_Dash_First_Miles_Charge, 0) ddFirst, ifnull(m.Door_Dash_First_Miles_Value, 0) ddMiles, " +
+                     "greatest(o.miles - ifnull(m.Door_Dash_First_Miles_Value, 0), 0) * ifnull(m.Door_Dash_After_First_miles_charge, 0) ddAfter, " +
+                     "ifnull(m.Admin_First_Miles_Charge, 0) adFirst, ifnull(m.Admin_First_Miles_value, 0) adMiles, " +
+                     "greatest(o.miles - ifnull(m.Admin_First_Miles_value, 0), 0) * ifnull(m.Admin_After_First_miles_charge, 0) adAfter, " +
+                     "ifnull(s.Store_FirstMilesCharge, 0) stFirst, ifnull(s.First_Miles_value, 0) stMiles, " +
+                     "greatest(o.miles - ifnull(s.First_Miles_value, 0), 0) * ifnull(s.Store_AfterFirstCharge, 0) stAfter " +
+                     "from (select OrderNo, StoreID, ifnull(Total_Miles, 0) miles, ifnull(Order_Tip_Amount, 0) tip from tbl_order_master where OrderNo=@orderNo) o " +
+                     "left join door_dash_charge_admin_master m on m.ID = (select c.ID from door_dash_charge_admin_master c join tbl_store_delivery_through_master t " +
+                     "on t.Delivery_Through_Type_ID = c.Delivery_Through_Type_ID where t.StoreID = o.StoreID and c.IsActive = 1 order by c.ID desc limit 1) " +
+                     "left join tbl_store_delivery_through_charge_details s on s.ID = (select d.ID from tbl_store_delivery_through_charge_details d " +
+                     "where d.StoreID = o.StoreID and d.IsActive = 1 order by d.ID desc limit 1)) x";
+            ExecuteQuery(_query, new MySqlParameter("@orderNo", _orderNo));
         }
 
         private void SaveDasherDetails(string _orderNo, JObject _dasher)
