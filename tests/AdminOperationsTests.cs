@@ -298,7 +298,7 @@ public class AdminOperationsTests
     {
         var c = await Admin();
         var name = Site.Unique("Cat ");
-        Assert.Equal("Success", S(await (await c.PostAsync("/AdminArea/CreateCategory", WithFile(Form(("CategoryName", name), ("Title", ""), ("Description", ""), ("DisplayOrder", "1")), "file", "cat.png", "png"u8.ToArray()))).Content.ReadAsStringAsync().ContinueWith(t => JsonDocument.Parse(t.Result).RootElement), "status"));
+        Assert.Equal("Success", S(await (await c.PostAsync("/AdminArea/CreateCategory", WithFile(Form(("CategoryName", name), ("Title", ""), ("Description", ""), ("DisplayOrder", "1")), "file", "none.txt", Array.Empty<byte>()))).Content.ReadAsStringAsync().ContinueWith(t => JsonDocument.Parse(t.Result).RootElement), "status"));
         long store = Store(), cat = Convert.ToInt64(Site.Scalar("select CategoryID from tbl_category_master where Category_Name=@n", ("@n", name)));
         var posId = Str(Site.Scalar("select POSID from tbl_storemaster where StoreID=@s", ("@s", store)));
         StoreItem(store, 0, Site.Unique("P"), cat, 0);

@@ -450,12 +450,14 @@ public class CustomerAppApiTests
         var template = (await store.Post("/RaltetiaOffers/GetTempletedetils").Json()).GetProperty("_objtemp").EnumerateArray().Single(t => Str(t, "tempname") == "Birthday offer");
         await store.Post("/RaltetiaOffers/CreateOffer", ("TempleteID", Str(template, "tempid")), ("Offer_No", "BDAY"), ("Offer_Title", "Happy birthday"), ("Discount_Flat", "3"),
             ("Exp_Date_From", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")), ("Exp_Date_To", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")), ("Is_Birthday_Offer", "1"));
+        await store.Post("/RaltetiaOffers/CreateOffer", ("TempleteID", "1"), ("Offer_No", "FLAT"), ("Offer_Title", "Two off"), ("Discount_Flat", "2"),
+            ("Exp_Date_From", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")), ("Exp_Date_To", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")), ("Is_Birthday_Offer", "0"));
         var email = Site.Unique("bday") + "@test.local";
         await Call(Api + "SaveCustomerDetails", new { Firstname = "Bea", Lastname = "Day", Email = email, Phone = "555" + Random.Shared.Next(1000000, 9999999), Password = "pw1", DOB = DateTime.Today.AddYears(-30).ToString("yyyy-MM-dd"), StoreID = shop.Id.ToString() });
         var id = Db("select CustomerID from tbl_customer_master where Email=@e", ("@e", email));
-        async Task<List<JsonElement>> Birthday() => Rows(await Call(Api + "GetStoreCouponOfferList", new { StoreID = shop.Id.ToString(), CustomerID = id }), "_objBirthdayOfferList");
+        Task<JsonElement> Offers() => Call(Api + "GetStoreCouponOfferList", new { StoreID = shop.Id.ToString(), CustomerID = id });
 
-        var offer = (await Birthday()).Single();
+        var offer = Rows(await Offers(), "_objBirthdayOfferList").Single();
         var order = await Call(Api + "SaveOrderDetails", new
         {
             StoreID = shop.Id.ToString(), CustomerID = id, Order_Source_Type = "APP", total_Unit_Price = "9", total_Payment_Amount = "6", offerTotalAmount = "3",
@@ -465,7 +467,8 @@ public class CustomerAppApiTests
             _objOrderOfferDetails = new[] { new { OfferID = Str(offer, "OfferID"), TempleteID = Str(offer, "TempleteID"), Offer_No = "BDAY", Offer_Title = "Happy birthday", Discount_Flat = "3", Total_Offer_Amount = "3" } }
         });
         await Call(Api + "PaymentCard", new { OrderNo = Str(order, "OrderNumber"), storeID = shop.Id.ToString(), Amount = "6", tipAmount = "0", pamentType = "CASH ON DELIVERY" });
-        Assert.Empty(await Birthday());
+        var after = await Offers(); // the store's other offers are still offered
+        Assert.Equal("Success|FLAT|0", Str(after, "status") + "|" + Str(Rows(after, "_objOfferList").Single(), "Offer_No") + "|" + Rows(after, "_objBirthdayOfferList").Count);
     }
 
     [Fact] // S8 -> A2, S2, M2, C9: the gateway the store chose on its settings page refunds rejected and cancelled card orders

@@ -16,7 +16,7 @@ namespace Allarel.BL.AppWebApi
         DataSet _ds = new DataSet();
         public ReturnStoreOffersList GetStoreCouponOfferList(OffersListModel _objInput)
         {
-            ReturnStoreOffersList _objReturn = new ReturnStoreOffersList();
+            ReturnStoreOffersList _objReturn = new ReturnStoreOffersList { _objBirthdayOfferList = new List<OffersListModel>() };
             List<OffersListModel> _ListModel = new List<OffersListModel>();
             OffersListModel _objModel = new OffersListModel();
             _objListParam = new List<MySqlParameter>();
