@@ -40,7 +40,7 @@ public class WebsiteApiTests
     {
         var tag = Site.Unique("w");
         var email = tag + "@shop.test.local";
-        var store = Site.Exec("insert into tbl_storemaster (StoreName,EmailId,City,Status) values (@n,@e,'Springfield',1)", ("@n", tag + " Liquors"), ("@e", email));
+        var store = Site.Exec("insert into tbl_storemaster (StoreName,EmailId,City,Status,Latitude,Longititude) values (@n,@e,'Springfield',1,39.8,-89.64)", ("@n", tag + " Liquors"), ("@e", email));
         var cat = Site.Exec("insert into tbl_category_master (Category_Name,ImagePath,Status) values (@n,'cat.png',1)", ("@n", tag + " Wine"));
         var b1 = Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID,ImagePath,Status) values (@n,@c,'b1.png',1)", ("@n", tag + " Barefoot"), ("@c", cat));
         var b2 = Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID,Status) values (@n,@c,1)", ("@n", tag + " Yellowtail"), ("@c", cat));
@@ -154,7 +154,7 @@ public class WebsiteApiTests
         Assert.Equal(new[] { "750ML" }, Rows(brandSizes, "_objReturn").Select(s => Str(s, "Size")));
 
         // the product page: sale price and its tax, and the same product in another store
-        var outlet = Site.Exec("insert into tbl_storemaster (StoreName,Status) values (@n,1)", ("@n", shop.Tag + " Outlet"));
+        var outlet = Site.Exec("insert into tbl_storemaster (StoreName,Status,Latitude,Longititude) values (@n,1,39.8,-89.64)", ("@n", shop.Tag + " Outlet"));
         Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,CategoryID,BrandID,Upc_Code,SalePrice,RegularPrice,Item_Qty,Status) values (@s,@p,@c,@b,@u,11,11,2,1)",
             ("@s", outlet), ("@p", shop.Items["Merlot"].product), ("@c", shop.Cat), ("@b", shop.Brand1), ("@u", shop.Items["Merlot"].upc));
         var page = await Call(Api + "GetProductDetailsWebSite", new { StoreID = store, ShowOtherStores = true, _objProdList = new[] { new { ProductId = shop.Items["Merlot"].product.ToString() } } });
@@ -380,7 +380,7 @@ public class WebsiteApiTests
     public async Task EpxCancelTestReachesTheGatewayWhichDeclinesUntilApproved()
     {
         // the tester's call is checked against store 1's EPX settings and an approved sale kept for order "0"
-        Site.Exec("insert ignore into tbl_storemaster (StoreID,StoreName,Status) select 1,'EPX test store',1 where not exists (select 1 from tbl_storemaster where StoreID=1)");
+        Site.Exec("insert ignore into tbl_storemaster (StoreID,StoreName,Status,Latitude,Longititude) select 1,'EPX test store',1,39.8,-89.64 where not exists (select 1 from tbl_storemaster where StoreID=1)");
         Site.Exec("insert into tbl_store_setting_details (StoreID,CUST_NBR,MERCH_NBR,DBA_NBR,TERMINAL_NBR) select 1,'9001','900300','2','21' where not exists (select 1 from tbl_store_setting_details where StoreID=1)");
         var guid = Site.Unique("GORIG");
         await Site.Client().PostJson(Api + "TestEPXCancelSave", new
@@ -431,18 +431,15 @@ public class WebsiteApiTests
         try
         {
             await Approve(Nmi, false);
-            var declined = await (await Site.Client().PostAsync(Cygnus + "runSaleTransaction", null)).Content.ReadAsStringAsync();
-            Assert.Contains("response=2&responsetext=DECLINE", declined);
-
+            // the wrapper hands the login, billing and card on to the gateway, which declines until approved
+            object Sale() => new { Username = user, Password = "pw1", BillingInfo = new { first_name = "Ann", last_name = "Lee", address1 = "1 Main St", zip = "10001" }, CardInfo = new { type = "sale", amount = "12.34", encrypted_payment = "tok1" } };
+            var sale = await Call(Cygnus + "CreateTransaction", Sale());
+            Assert.Equal("Success|2", Str(sale, "status") + "|" + Str(Result(sale), "response"));
+            Assert.Contains(await Sent(Nmi), b => b.StartsWith($"username={user}&password=pw1&") && new[] { "address1=1+Main+St", "first_name=Ann", "last_name=Lee", "zip=10001", "type=sale", "amount=12.34", "encrypted_payment=tok1" }.All(b.Split('&').Contains));
             await Approve(Nmi, true);
-            // CreateTransaction passes the login only: the gateway refuses a sale without amount and card, approved or not
-            var sale = await Call(Cygnus + "CreateTransaction", new { Username = user, Password = "pw1", BillingInfo = new { }, CardInfo = new { } });
-            Assert.Equal("Success", Str(sale, "status"));
-            Assert.Equal("3|Invalid amount|300|sale", string.Join("|", new[] { "response", "responsetext", "response_code", "type" }.Select(k => Str(Result(sale), k))));
-            Assert.Contains($"username={user}&password=pw1", await Sent(Nmi));
-            var approved = System.Web.HttpUtility.ParseQueryString((await (await Site.Client().PostAsync(Cygnus + "runSaleTransaction", null)).Content.ReadAsStringAsync()).Trim('"'));
-            Assert.Equal("1", approved["response"]);
-            var id = approved["transactionid"];
+            sale = await Call(Cygnus + "CreateTransaction", Sale());
+            Assert.Equal("1|100|sale", string.Join("|", new[] { "response", "response_code", "type" }.Select(k => Str(Result(sale), k))));
+            var id = Str(Result(sale), "transactionid");
 
             var refund = await Call(Cygnus + "RefundTransaction", new { TransactionId = id, Amount = "7.50" });
             Assert.Equal("Success", Str(refund, "status"));

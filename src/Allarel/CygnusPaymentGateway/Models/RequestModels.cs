@@ -4,8 +4,8 @@ namespace Allarel.CygnusPaymentGateway.Models
     {
         public string Username { get; set; }
         public string Password { get; set; }
-        public BillingInfo BillingInfo { get; set; }
-        public CardInfo CardInfo { get; set; }
+        public Allarel.Models.BillingInfo BillingInfo { get; set; }
+        public Allarel.Models.CardInfo CardInfo { get; set; }
     }
 
     public class RefundRequest

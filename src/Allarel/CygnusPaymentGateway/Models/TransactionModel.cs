@@ -10,8 +10,8 @@ namespace Allarel.CygnusPaymentGateway.Models
     {
         public string Username { get; }
         public string Password { get; }
-        public BillingInfo BillingInfo { get; private set; }
-        public CardInfo CardInfo { get; private set; }
+        public Allarel.Models.BillingInfo BillingInfo { get; private set; }
+        public Allarel.Models.CardInfo CardInfo { get; private set; }
 
         public TransactionModel(string username, string password)
         {
@@ -19,13 +19,13 @@ namespace Allarel.CygnusPaymentGateway.Models
             Password = password;
         }
 
-        public TransactionModel SetBilling(BillingInfo billingInfo)
+        public TransactionModel SetBilling(Allarel.Models.BillingInfo billingInfo)
         {
             BillingInfo = billingInfo;
             return this;
         }
 
-        public TransactionModel SetCardInfo(CardInfo cardInfo)
+        public TransactionModel SetCardInfo(Allarel.Models.CardInfo cardInfo)
         {
             CardInfo = cardInfo;
             return this;
@@ -44,6 +44,9 @@ namespace Allarel.CygnusPaymentGateway.Models
                 { "username", Username },
                 { "password", Password }
             };
+            foreach (var info in new object[] { BillingInfo, CardInfo })
+                foreach (var field in info.GetType().GetProperties())
+                    if (field.GetValue(info) != null) formData[field.Name] = (string)field.GetValue(info);
             var encodedFormData = string.Join("&", formData.Select(kvp =>
             kvp.Key + "=" + WebUtility.UrlEncode(kvp.Value)));
 
