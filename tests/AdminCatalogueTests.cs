@@ -44,14 +44,21 @@ public class AdminCatalogueTests
     {
         var c = await Admin();
         var tag = Site.Unique("dash");
-        var store = Site.Exec("insert into tbl_storemaster (StoreName,Status,CreateDate) values (@n,1,now())", ("@n", tag));
+        var store = Site.Exec("insert into tbl_storemaster (StoreName,Status,CreateDate,Latitude,Longititude) values (@n,1,now(),39.8,-89.64)", ("@n", tag));
         var cat = Category(tag + "Cat");
-        var orderNo = Random.Shared.NextInt64(100000000000, 999999999999);
-        Site.Exec("insert into tbl_order_master (OrderNo,Order_Date,StoreID) values (@o,date_sub(curdate(), interval 1 day),@s)", ("@o", orderNo), ("@s", store));
-        Site.Exec("insert into tbl_order_detail (OrderNo,CategoryID,Qty) values (@o,@c,3),(@o,@c,2)", ("@o", orderNo), ("@c", cat));
-        var today = Category(tag + "Beer"); // today's order is of another category
-        Site.Exec("insert into tbl_order_master (OrderNo,Order_Date,StoreID) values (@o,curdate(),@s)", ("@o", orderNo + 1), ("@s", store));
-        Site.Exec("insert into tbl_order_detail (OrderNo,CategoryID,Qty) values (@o,@c,1)", ("@o", orderNo + 1), ("@c", today));
+        var beer = Category(tag + "Beer");
+        // customers order through the app now; the chart's days run from four days ago through today
+        async Task<string> AppOrder(params (long cat, string qty)[] cart) => (await Site.Client().PostJson("/api/AllarelApi/SaveOrderDetails", new
+        {
+            AppKey = "ALLAREL-CUSTOMER-APP", AuthKey = "ALLAREL-CUSTOMER-AUTH", StoreID = store.ToString(), CustomerID = "0", Order_Source_Type = "APP", DeliveryMethodID = "HOME DELIVERY",
+            Delivery_Through_Type = "STORE DELIVERY", total_Unit_Price = "30", total_Payment_Amount = "30", _objCustDetail = new { Email = "a1@test.local", Firstname = "Ann", Lastname = "Lee", Phone = "5550111" },
+            _objShipAdress = new { Address1 = "2 Oak St", City = "Springfield", State = "IL", ZipCode = "62702" },
+            _ShoppingCart = cart.Select(i => new { UpcNumber = "111", ProductName = "Item", Qty = i.qty, SalesPrice = "10", CategoryID = i.cat.ToString() })
+        }).Json()).GetProperty("OrderNumber").GetString();
+        await AppOrder((cat, "3"), (beer, "1"));
+        await AppOrder((cat, "2"));
+        foreach (var (order, ago) in new[] { (await AppOrder((beer, "4")), 1), (await AppOrder((cat, "7")), 5) }) // placed earlier
+            Site.Exec("update tbl_order_master set Order_Date=now() - interval @d day where OrderNo=@o", ("@o", order), ("@d", ago));
 
         var page = await (await c.GetAsync("/AdminArea/Index")).Content.ReadAsStringAsync();
         Assert.Matches(@"Stores: <b>[1-9]\d*</b> \| Categories: <b>[1-9]\d*</b>", page);
@@ -64,8 +71,8 @@ public class AdminCatalogueTests
 
         // each day pairs its own categories (CategoryName, which the page reads) with its quantities
         var days = (await c.Post("/AdminArea/GetStoreSellingChart", ("ID", store.ToString())).Json()).EnumerateArray()
-            .Select(d => string.Join(",", d.GetProperty("CategoryName").EnumerateArray().Zip(d.GetProperty("Qty").EnumerateArray(), (n, q) => n + ":" + q)));
-        Assert.Equal(new[] { tag + "Cat:5", tag + "Beer:1" }, days);
+            .Select(d => Str(d, "OrderDate") + " " + string.Join(",", d.GetProperty("CategoryName").EnumerateArray().Zip(d.GetProperty("Qty").EnumerateArray(), (n, q) => n + ":" + q)));
+        Assert.Equal(new[] { DateTime.Now.AddDays(-1).ToString("dd/MM/yyyy") + " " + tag + "Beer:4", DateTime.Now.ToString("dd/MM/yyyy") + " " + tag + "Beer:1," + tag + "Cat:5" }, days);
         Assert.Contains("d.CategoryName", page);
     }
 
@@ -288,7 +295,7 @@ public class AdminCatalogueTests
         var upc = tag + "1";
         Product(upc, cat, 0);
         Product(tag + "2", cat, 0, image: "has.png");
-        var store = Site.Exec("insert into tbl_storemaster (StoreName,Status) values (@n,1)", ("@n", tag + "Shop"));
+        var store = Site.Exec("insert into tbl_storemaster (StoreName,Status,Latitude,Longititude) values (@n,1,39.8,-89.64)", ("@n", tag + "Shop"));
         Site.Exec("insert into tbl_product_store_master (StoreID,Upc_Code,Status) values (@s,@u,1)", ("@s", store), ("@u", upc));
 
         var missing = (await c.Post("/AdminArea/GetProductImage", ("CategoryID", cat.ToString())).Json()).EnumerateArray().Select(x => Str(x, "Upc_Code")).ToList();

@@ -42,7 +42,7 @@ namespace Allarel.Models
             List<string> _lstcat = new List<string>();
             _responseChart _objresponsechart = new _responseChart();
             List<_responseChart> _objStoreChartDetail = new List<_responseChart>();
-            _query = "select mast.Order_Date, deta.CategoryID,Category_Name ,mast.StoreID,Qty  from  tbl_order_detail as deta inner join tbl_order_master as mast on deta.OrderNo=mast.OrderNo inner join tbl_category_master as cat on cat.CategoryID=deta.CategoryID where mast.Order_Date  between '" + string.Format("{0:yyyy/MM/dd}", DateTime.Now.Date.AddDays(-4)) + "' and '" + string.Format("{0:yyyy/MM/dd}", DateTime.Now.Date) + "' and mast.StoreID=" + StoreID + " order by mast.Order_Date";
+            _query = "select mast.Order_Date, deta.CategoryID,Category_Name ,mast.StoreID,Qty  from  tbl_order_detail as deta inner join tbl_order_master as mast on deta.OrderNo=mast.OrderNo inner join tbl_category_master as cat on cat.CategoryID=deta.CategoryID where date(mast.Order_Date)  between '" + string.Format("{0:yyyy/MM/dd}", DateTime.Now.Date.AddDays(-4)) + "' and '" + string.Format("{0:yyyy/MM/dd}", DateTime.Now.Date) + "' and mast.StoreID=" + StoreID + " order by mast.Order_Date";
             _ds = new DataSet();
             _ds = objDAL.DataSet_return(_query);
             if (_ds.Tables[0].Rows.Count > 0)
