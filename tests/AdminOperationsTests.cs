@@ -20,7 +20,7 @@ public class AdminOperationsTests
     static long Num() => Random.Shared.NextInt64(100000000000, 999999999999);
 
     static long Store(string email = "") =>
-        Site.Exec("insert into tbl_storemaster (StoreName,POSID,EmailId,Status) values (@n,@p,@e,1)", ("@n", Site.Unique("Store ")), ("@p", Site.Unique("POS")), ("@e", email));
+        Site.Exec("insert into tbl_storemaster (StoreName,POSID,EmailId,Status,Latitude,Longititude) values (@n,@p,@e,1,39.8,-89.64)", ("@n", Site.Unique("Store ")), ("@p", Site.Unique("POS")), ("@e", email));
     static long Category() => Site.Exec("insert into tbl_category_master (Category_Name,NoDisplayInApp,Status) values (@n,1,1)", ("@n", Site.Unique("Cat ")));
     static long Brand(long cat) => Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID,Status) values (@n,@c,1)", ("@n", Site.Unique("Brand ")), ("@c", cat));
     static long Product(string upc, long cat, long brand, string size = "750ML") =>
@@ -359,7 +359,7 @@ public class AdminOperationsTests
     public async Task DoorDashChargeSummaryDetailsAndImportedSummaryByStore()
     {
         var c = await Admin();
-        var store = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,ZipCode,MobileNumber,Status) values (@n,@p,'1 Main St','Springfield','62701','5550100',1)",
+        var store = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,ZipCode,MobileNumber,Status,Latitude,Longititude) values (@n,@p,'1 Main St','Springfield','62701','5550100',1,39.8,-89.64)",
             ("@n", Site.Unique("Store ")), ("@p", Random.Shared.Next(100000, 999999).ToString()));
         // A20: the store delivers through DoorDash, whose charges (type 1) the admin has saved once
         var type = (await c.Post("/AdminArea/GetDeliveryThroughList").Json()).GetProperty("_objReturn")[0];

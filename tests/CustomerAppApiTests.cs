@@ -547,7 +547,7 @@ public class CustomerAppApiTests
         Assert.Equal(receiver.id, Str(await Call(Api + "CheckReceiverExists", new { CustomerMobile = receiver.phone }), "CustomerRecvID"));
 
         // a store with the same POS id already has today's first order number: the gift-card order is saved under the next one
-        var twin = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Status) values ('Twin',@p,1)", ("@p", shop.Pos));
+        var twin = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Status,Latitude,Longititude) values ('Twin',@p,1,39.8,-89.64)", ("@p", shop.Pos));
         await PlaceOrder(shop with { Id = twin }, sender);
         var placed = await Call(Api + "SaveGiftCardOrderDetails", new
         {

@@ -31,7 +31,7 @@ public class DeliveryAndMerchantApiTests
 
     // An active store with a POS id (the app's order numbers start with it).
     static long NewStore() =>
-        Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,stateid,ZipCode,EmailId,MobileNumber,Status) values (@n,@p,'1 Main St','Springfield',14,'62701',@e,'5550100',1)",
+        Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,stateid,ZipCode,EmailId,MobileNumber,Status,Latitude,Longititude) values (@n,@p,'1 Main St','Springfield',14,'62701',@e,'5550100',1,39.8,-89.64)",
             ("@n", Site.Unique("Store ")), ("@p", Random.Shared.Next(100000, 999999).ToString()), ("@e", Site.Unique("shop") + "@test.local"));
 
     // The store's settings and its merchant-app login (the push token the store's notifications go to).
@@ -252,7 +252,7 @@ public class DeliveryAndMerchantApiTests
 
         var prof = await Api("MrchSaveUserProfileDetail", new() { ["StoreID"] = store.ToString(), ["UserID"] = uid.ToString(), ["FirstName"] = "Mia", ["LastName"] = "Owner", ["Address"] = "a", ["City"] = "c", ["State"] = "1", ["EmailID"] = email, ["PhoneNo"] = "1" });
         Assert.Equal("Mia", S(prof.GetProperty("StoreUserDetail"), "FirstName"));
-        var sp = await Api("MrchSaveStoreProfileDetail", new() { ["StoreID"] = store.ToString(), ["StoreName"] = "Renamed", ["Address1"] = "9 Main", ["City"] = "c", ["StateID"] = "1", ["ZipCode"] = "1", ["PhoneNo"] = "5", ["EmailID"] = "s@test.local" });
+        var sp = await Api("MrchSaveStoreProfileDetail", new() { ["StoreID"] = store.ToString(), ["StoreName"] = "Renamed", ["Address1"] = "9 Main", ["City"] = "c", ["StateID"] = "1", ["ZipCode"] = "1", ["PhoneNo"] = "5", ["EmailID"] = "s@test.local", ["Latitude"] = "39.8", ["Longititude"] = "-89.64" });
         Assert.Equal("Renamed", Col("select StoreName from tbl_storemaster where StoreID=@s", ("@s", store)));
         Assert.Equal("Renamed", S((await Api("MrchGetStoreDetail", new() { ["StoreID"] = store.ToString() })), "StoreName"));
 

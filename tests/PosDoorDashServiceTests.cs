@@ -22,7 +22,7 @@ public class PosDoorDashServiceTests
     {
         var posId = Site.Unique("POS");
         var email = Site.Unique("shop") + "@test.local";
-        var id = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,ZipCode,EmailId,MobileNumber) values (@n,@p,'1 Main St','Springfield','62701',@e,'5550100')",
+        var id = Site.Exec("insert into tbl_storemaster (StoreName,POSID,Address1,City,ZipCode,EmailId,MobileNumber,Latitude,Longititude) values (@n,@p,'1 Main St','Springfield','62701',@e,'5550100',39.8,-89.64)",
             ("@n", Site.Unique("Store ")), ("@p", posId), ("@e", email));
         return (id, posId, email);
     }

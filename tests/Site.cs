@@ -15,7 +15,7 @@ public static class Site
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void ReserveStoreOne()
     {
-        try { Exec("insert into tbl_storemaster (StoreID,StoreName,Status) select 1,'EPX test store',1 where not exists (select 1 from tbl_storemaster where StoreID=1)"); }
+        try { Exec("insert into tbl_storemaster (StoreID,StoreName,Status,Latitude,Longititude) select 1,'EPX test store',1,39.8,-89.64 where not exists (select 1 from tbl_storemaster where StoreID=1)"); }
         catch (MySqlException) { } // no database yet: the tests themselves will say so
     }
 

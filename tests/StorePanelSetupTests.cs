@@ -14,7 +14,7 @@ public class StorePanelSetupTests
     // A store of its own and one of its users, logged in.
     static async Task<(HttpClient c, long store, long user)> Store()
     {
-        var store = Site.Exec("insert into tbl_storemaster (StoreName,Status,CreateDate) values (@n,1,now())", ("@n", Site.Unique("Store ")));
+        var store = Site.Exec("insert into tbl_storemaster (StoreName,Status,CreateDate,Latitude,Longititude) values (@n,1,now(),39.8,-89.64)", ("@n", Site.Unique("Store ")));
         var (email, pw, uid) = Site.StoreUser("STOREUSER", (int)store);
         return (await Site.LogIn(email, pw), store, uid);
     }
