@@ -433,10 +433,11 @@ public class AdminOperationsTests
         await c.Post("/GiftCard/ActiveGiftCard", ("GiftCardID", id.ToString()), ("IsActive", "active"));
         Assert.Equal(1, Convert.ToInt32(Site.Scalar("select IsActive from gift_card_master where GiftCardID=@i", ("@i", id))));
 
-        // Only jpg/png images are kept; another file clears the image.
+        // Only jpg/png images are taken; another file is refused and the image stays.
         var img = await (await c.PostAsync("/GiftCard/UpdateImage", WithFile(Form(("GiftCardId", id.ToString()), ("OldImage", "")), "file", "card.gif", png))).Content.ReadAsStringAsync();
-        Assert.Contains("Image Updated Successfully", img);
-        Assert.Equal("", Str(Site.Scalar("select Image from gift_card_master where GiftCardID=@i", ("@i", id))));
+        Assert.Contains("Please upload a jpg, jpeg or png image.", img);
+        Assert.EndsWith(".png", Str(Site.Scalar("select Image from gift_card_master where GiftCardID=@i", ("@i", id))));
+
     }
 
     [Fact]

@@ -152,7 +152,9 @@ namespace Allarel.Controllers.Stores
                         }
                         else
                         {
-                            _Model.Image = string.Empty;
+                            _Res.Status = "Error";
+                            _Res.ErrorMessage = "Please upload a jpg, jpeg or png image.";
+                            return Json(_Res);
                         }
                     }
                     _Model.GiftCardID = Convert.ToString(Request.Form["GiftCardId"]);
