@@ -239,6 +239,7 @@ namespace Allarel.Controllers
                 {
                     objRes.status = "Failed";
                     objRes.errorMessage = "Please Pass The Required Parametrs.";
+                    return objRes;
                 }
 
                 if (_objInput.storeID == string.Empty || _objInput.customerID == string.Empty || _objInput.productstoreid == string.Empty )
@@ -272,6 +273,7 @@ namespace Allarel.Controllers
                 {
                     objRes.status = "Failed";
                     objRes.errorMessage = "Please Pass The Required Parametrs.";
+                    return objRes;
                 }
 
                 if (_objInput.storeID == string.Empty || _objInput.customerID == string.Empty || _objInput.productstoreid  == string.Empty)
@@ -305,6 +307,7 @@ namespace Allarel.Controllers
                 {
                     objRes.status = "Failed";
                     objRes.errorMessage = "Please Pass The Required Parametrs.";
+                    return objRes;
                 }
 
                 if (_objInput.storeID == string.Empty || _objInput.customerID == string.Empty )
@@ -343,6 +346,7 @@ namespace Allarel.Controllers
                 {
                     objRes.status = "Failed";
                     objRes.errorMessage = "Please Pass The Required Parametrs.";
+                    return objRes;
                 }
 
                 if (_objInput.storeID == string.Empty || _objInput.customerID == string.Empty)
@@ -644,7 +648,7 @@ namespace Allarel.Controllers
                 {
                     _objRes.Status = "Failed";
                     _objRes.ErrorMessage = "Please Pass The Required Parametrs.";
-
+                    return _objRes;
                 }
                  _objRes=_objstore.AppSaveOrderDetailsThird(_objInput);
                  return _objRes;
