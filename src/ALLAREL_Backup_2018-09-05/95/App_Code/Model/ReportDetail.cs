@@ -537,6 +537,9 @@ namespace Allarel.Models
             else
             {
                 _listobjs = new List<ReportPaymentDetails>();
+                _return.status = "Failed";
+                _return.errorMessage = "Record Not Get Successfully !!";
+                _return._objReturn = _listobjs;
             }
             return _return;
         }
