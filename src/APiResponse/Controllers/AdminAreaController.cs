@@ -67,8 +67,9 @@ namespace Allarel.Controllers
                         }
                     }
 
-                    if (string.IsNullOrEmpty(model.PdfFilename))
+                    if (updateType == 0)
                     {
+                        model.PdfFilename = null;
                         string[] filesName = Directory.GetFiles(saveFilePath, "*.pdf");
                         foreach (var filePath in filesName)
                         {
@@ -313,6 +314,12 @@ namespace Allarel.Controllers
             }
         }
 
+        private static bool IsAllowedSliderImage(string fileName)
+        {
+            var ext = (Path.GetExtension(fileName) ?? string.Empty).ToLowerInvariant();
+            return ext == ".jpg" || ext == ".jpeg" || ext == ".png" || ext == ".gif" || ext == ".bmp" || ext == ".webp";
+        }
+
         public JsonResult checkSession()
         {
             sessionClass _session = new sessionClass();
@@ -387,6 +394,12 @@ namespace Allarel.Controllers
                         HttpPostedFileBase file = Request.Files[i];
 
                         fileName = Path.GetFileName(file.FileName);
+                        if (!IsAllowedSliderImage(fileName))
+                        {
+                            res.status = "Failed";
+                            res.errorMessage = "Only image files are accepted!";
+                            return Json(res);
+                        }
                         var path = Path.Combine(Server.MapPath("~/Images/Slider/"), fileName);
                         file.SaveAs(path);
                     }
@@ -448,6 +461,12 @@ namespace Allarel.Controllers
                     HttpPostedFileBase file = Request.Files[i];
 
                     file1 = Path.GetFileName(file.FileName);
+                    if (!IsAllowedSliderImage(file1))
+                    {
+                        res.status = "Failed";
+                        res.errorMessage = "Only image files are accepted!";
+                        return Json(res);
+                    }
                     var path = Path.Combine(Server.MapPath("~/Images/Slider/"), file1);
                     file.SaveAs(path);
                 }
