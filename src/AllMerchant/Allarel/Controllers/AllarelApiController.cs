@@ -102,7 +102,10 @@ namespace Allarel.Controllers
                     return _objReturn;
                 }
                 //Session Valid Or Not
-                var sessionvalid = _objMerchantList.Where(X => X.AuthToken == _objInput.AuthToken).FirstOrDefault();
+                LoginMerchantDetails sessionvalid;
+                lock (_objMerchantLock)
+                    sessionvalid = _objMerchantList.Where(X => X.AuthToken == _objInput.AuthToken).FirstOrDefault();
+
                 if (sessionvalid == null)
                 {
                     _objReturn.status = "Failed";
@@ -301,8 +304,14 @@ namespace Allarel.Controllers
                 {
                     var postedFile = httpRequest.Files[file];
                     var ext = Path.GetExtension(postedFile.FileName);
-                    var now = DateTime.Now.ToString("yyyyMMddmmss", System.Globalization.CultureInfo.InvariantCulture);
-                    NewName = now + ext;
+                    if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(ext.ToLowerInvariant()))
+                    {
+                        _objReturn.status = "Failed";
+                        _objReturn.errorMessage = "Sorry, Only Image Files Are Allowed For Upload!";
+                        return _objReturn;
+                    }
+                    var now = DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+                    NewName = now + "_" + Guid.NewGuid().ToString("N") + ext;
                     filePath = HttpContext.Current.Server.MapPath("~/Images/DeliveryBoyKYC/" + NewName);
                     if (!File.Exists(filePath))
                     {
