@@ -22,7 +22,10 @@ namespace Allarel.Controllers
 
             DBUploadDataConfig objdef = new DBUploadDataConfig();
 
-            objret = objdef.DeleteConfig(Id, isdelete);
+            if (CheckSessionValue())
+            {
+                objret = objdef.DeleteConfig(Id, isdelete);
+            }
 
             return Json(objret);
 
@@ -356,7 +359,7 @@ namespace Allarel.Controllers
 
                             if (ext == ".xls")
                             {
-                                conString = "Provider=Microsoft.Jet.OLEDB.12.0;Data Source=" + filePath + ";Extended Properties=\"Excel 12.0;HDR=Yes;IMEX=2\"";
+                                conString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + filePath + ";Extended Properties=\"Excel 8.0;HDR=Yes;IMEX=2\"";
                             }
                             else if (ext == ".xlsx")
                             {
@@ -368,7 +371,8 @@ namespace Allarel.Controllers
 
                             }
 
-                            OleDbConnection excel_con = new OleDbConnection(conString);
+                            using (OleDbConnection excel_con = new OleDbConnection(conString))
+                            {
                             excel_con.Open();
                             DataTable dt = new DataTable();
                             dt = excel_con.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
@@ -395,6 +399,7 @@ namespace Allarel.Controllers
                             using (OleDbDataAdapter oda = new OleDbDataAdapter(sheet1, excel_con))
                             {
                                 oda.Fill(_excelData);
+                            }
                             }
 
                         }
@@ -444,12 +449,15 @@ namespace Allarel.Controllers
                                 _dtStore = new DataTable();
                                 _dtStore = objBL.GetOrderInfo(_objsummary.Doordash_Id);
 
+                                if (_dtStore != null && _dtStore.Rows.Count > 0)
+                                {
                                 _objsummary.StoreId = Convert.ToString(_dtStore.Rows[0]["StoreID"]);
                                 _objsummary.OrderNo = Convert.ToString(_dtStore.Rows[0]["OrderNo"]);
 
                                 int _excelid = objBL.AddSummary(_objsummary);
                                 if (_excelid == 1)
                                     _totalsuccessrows++;
+                                }
 
                             }
                         }
