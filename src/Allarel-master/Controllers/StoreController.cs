@@ -58,11 +58,24 @@ namespace Allarel.Controllers
                                 if (model.ProductList.Any(x => x.IsSelected == true))
                                 {
                                     StringBuilder builder = new StringBuilder();
+                                    string loggedStoreId = "0";
+                                    if (System.Web.HttpContext.Current.Session["StoreID"] != null)
+                                        loggedStoreId = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                                    var ownedList = _objStoreProductService.FetchBulkStockUpdate(new BulkStockUpdateModel { CategoryId = 0, BrandId = 0, Size = "0" }, loggedStoreId);
+                                    HashSet<long> ownedIds = new HashSet<long>();
+                                    foreach (var owned in (ownedList ?? Enumerable.Empty<BulkStockUpdateProductModel>()))
+                                    {
+                                        long ownedId;
+                                        if (long.TryParse(Convert.ToString(owned.ProductStoreId), out ownedId))
+                                            ownedIds.Add(ownedId);
+                                    }
                                     //loop only using selected checkbox
                                     foreach (var item in model.ProductList.Where(x => x.IsSelected == true))
                                     {
                                         long productStoreId;
                                         if (!long.TryParse(Convert.ToString(item.ProductStoreId), out productStoreId))
+                                            continue;
+                                        if (!ownedIds.Contains(productStoreId))
                                             continue;
 
                                         int updateValue = model.UpdateQty;
@@ -211,7 +224,18 @@ namespace Allarel.Controllers
                             {
                                 //select all items checkbox selected.
                                 long parsedId;
-                                string strProductStoreId = string.Join(",", model.ProductList.Where(x => x.IsSelected == true && long.TryParse(x.ProductStoreId, out parsedId)).Select(x => x.ProductStoreId).ToList());
+                                string loggedStoreId = "0";
+                                if (Session["StoreID"] != null)
+                                    loggedStoreId = Convert.ToString(Session["StoreID"]);
+                                var ownedList = objService.FetchBulkOnSaleApply(new BulkOnSaleApplyModel { CategoryId = 0, BrandId = 0, Size = "0" }, loggedStoreId);
+                                HashSet<long> ownedIds = new HashSet<long>();
+                                foreach (var owned in (ownedList ?? Enumerable.Empty<BulkOnSaleApplyProductModel>()))
+                                {
+                                    long ownedId;
+                                    if (long.TryParse(Convert.ToString(owned.ProductStoreId), out ownedId))
+                                        ownedIds.Add(ownedId);
+                                }
+                                string strProductStoreId = string.Join(",", model.ProductList.Where(x => x.IsSelected == true && long.TryParse(x.ProductStoreId, out parsedId) && ownedIds.Contains(parsedId)).Select(x => x.ProductStoreId).ToList());
                                 if (!string.IsNullOrEmpty(strProductStoreId))
                                 {
                                     int isInSale = btnMode == "add" ? 1 : 0;
