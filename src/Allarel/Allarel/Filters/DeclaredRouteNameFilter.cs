@@ -10,7 +10,13 @@ namespace Allarel.Filters
         {
             ReflectedActionDescriptor _action = filterContext.ActionDescriptor as ReflectedActionDescriptor;
             filterContext.RouteData.Values["controller"] = filterContext.ActionDescriptor.ControllerDescriptor.ControllerName;
-            filterContext.RouteData.Values["action"] = _action != null ? _action.MethodInfo.Name : filterContext.ActionDescriptor.ActionName;
+            filterContext.RouteData.Values["action"] = _action != null ? DeclaredActionName(_action) : filterContext.ActionDescriptor.ActionName;
+        }
+
+        private static string DeclaredActionName(ReflectedActionDescriptor action)
+        {
+            object[] names = action.MethodInfo.GetCustomAttributes(typeof(ActionNameAttribute), true);
+            return names.Length > 0 ? ((ActionNameAttribute)names[0]).Name : action.MethodInfo.Name;
         }
     }
 }
