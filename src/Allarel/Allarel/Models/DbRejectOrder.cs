@@ -116,6 +116,8 @@ namespace Allarel.Models
                                 myCommand.Parameters.AddWithValue("Transaction_type", "REFUND");
 
                                 myCommand.ExecuteNonQuery();
+                                transaction.Commit();
+                                transaction = conn.BeginTransaction();
 
                             }
 
