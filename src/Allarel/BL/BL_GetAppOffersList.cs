@@ -141,10 +141,12 @@ namespace Allarel.BL.AppWebApi
                         _objModel.Discount_Flat = Convert.ToString(dr["Discount_Flat"]);
                         _objModel.Discount_Percentage = Convert.ToString(dr["Discount_Percentage"]);
                         _objModel.Use_Multiple = Convert.ToString(dr["Use_Multiple"]);
-                        _objModel.Exp_Date_From = String.Format("{0:dd/MM/yyyy}", dr["Exp_Date_From"]);
-                        _objModel.Exp_Date_To = String.Format("{0:dd/MM/yyyy}", dr["Exp_Date_To"]);
+                        _objModel.Exp_Date_From = String.Format("{0:MM/dd/yyyy}", dr["Exp_Date_From"]);
+                        _objModel.Exp_Date_To = String.Format("{0:MM/dd/yyyy}", dr["Exp_Date_To"]);
                         _objModel.Min_Order_Amount = Convert.ToString(dr["Min_Order_Amount"]);
                         _objModel.Template_Name = Convert.ToString(dr["Template_Name"]);
+                        _objModel.Max_Discount = Convert.ToString(dr["Max_Discount"]);
+                        _objModel.Max_Order = Convert.ToString(dr["Max_Order"]);
                         if (_objModel.Max_Discount == string.Empty || _objModel.Max_Discount == null)
                         {
                             _objModel.Max_Discount = "0.0";
@@ -196,11 +198,14 @@ namespace Allarel.BL.AppWebApi
                         _objModel.Discount_Flat = Convert.ToString(dr["Discount_Flat"]);
                         _objModel.Discount_Percentage = Convert.ToString(dr["Discount_Percentage"]);
                         _objModel.Use_Multiple = Convert.ToString(dr["Use_Multiple"]);
-                        _objModel.Exp_Date_From = String.Format("{0:dd/MM/yyyy}", dr["Exp_Date_From"]);
-                        _objModel.Exp_Date_To = String.Format("{0:dd/MM/yyyy}", dr["Exp_Date_To"]);
+                        _objModel.Exp_Date_From = String.Format("{0:MM/dd/yyyy}", dr["Exp_Date_From"]);
+                        _objModel.Exp_Date_To = String.Format("{0:MM/dd/yyyy}", dr["Exp_Date_To"]);
                         _objModel.Min_Order_Amount = Convert.ToString(dr["Min_Order_Amount"]);
                         _objModel.Template_Name = Convert.ToString(dr["Template_Name"]);
+                        _objModel.Max_Discount = Convert.ToString(dr["Max_Discount"]);
+                        _objModel.Max_Order = Convert.ToString(dr["Max_Order"]);
                         _ListModel.Add(_objModel);
+
                     }
                 }
                 _objReturn.status = "Success";
@@ -262,7 +267,9 @@ namespace Allarel.BL.AppWebApi
             string sql = string.Empty;
             string _devicetype = string.Empty;
             string _deviceTokenID = string.Empty;
-            sql = "select * from tbl_order_master  where (TIMESTAMPDIFF(MINUTE,Order_Date,now()) >= 15 and  ProcessStatus ='Pending') group by storeid";
+            long _store;
+            long.TryParse(Convert.ToString(_objInput.StoreID), out _store);
+            sql = "select * from tbl_order_master  where (TIMESTAMPDIFF(MINUTE,Order_Date,now()) >= 15 and  ProcessStatus ='Pending' and StoreID = " + _store + ") group by storeid";
             _ds = new DataSet();
             _ds = _objMysql.DataSet_return(sql);
             if (_ds.Tables[0].Rows.Count > 0)
