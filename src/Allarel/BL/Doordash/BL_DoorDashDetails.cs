@@ -156,6 +156,7 @@ namespace Allarel.BL.Doordash
                 int _statusCode;
                 JObject _joReq = JObject.FromObject(_objReq, JsonSerializer.Create(_writeSettings));
                 _joReq["order_value"] = (long)_objReq.order_value;
+                _joReq["pickup_address"]["zip_code"] = Convert.ToString(_dr["ZipCode"]).Trim();
                 string _body = CallDoorDash("POST", "/drive/v1/deliveries", _joReq.ToString(Formatting.None), out _statusCode);
                 JObject _jo = ParseObject(_body);
                 if (_statusCode >= 200 && _statusCode < 300 && _jo != null && Convert.ToString(_jo["id"]) != string.Empty)
