@@ -480,8 +480,8 @@ namespace Allarel.BL.PosServiceDetails
             catch (Exception ex)
             {
                 CommonMethods.ErrorLogEntryPanel("GetCustomerOrderHistory ", "GetCustomerOrderHistory()", ex.Message,_objInput.CustomerID,_objInput.AppKey, "Mobile Side");
-                _objReturn1.status = "Error";
-                _objReturn1.errorMessage = "Something went wrong, our best int on it, sorry for intrupation !!";
+                _objStore.status = "Error";
+                _objStore.errorMessage = "Something went wrong, our best int on it, sorry for intrupation !!";
                 return _objStore;
             }
         }
@@ -552,6 +552,8 @@ namespace Allarel.BL.PosServiceDetails
                         _objStore.OrderID = Convert.ToString(_dr["OrderID"]);
                         _objStore.OrderNumber = Convert.ToString(_dr["OrderNo"]);
                         _objInput.OrderNumber = Convert.ToString(_dr["OrderNo"]);
+                        _objDoordashCreateDelDetails = new OrderHistDoordashCreateDeliveryDetaisl();
+                        _objDasherDetails = new DasherPersonalDetails();
                         _objStore.OrderDate = string.Format("{0:MM/dd/yyyy HH:mm:ss tt}", Convert.ToDateTime(_dr["Order_Date"]));
                         _objStore.CustomerID = Convert.ToString(_dr["CustomerID"]);
                         _objStore.StoreID = Convert.ToString(_dr["StoreID"]);
