@@ -168,9 +168,11 @@ public class WebsiteApiTests
         var elsewhere = Assert.Single(Rows(page, "_objOtherStoreProductList"));
         Assert.Equal(shop.Tag + " Outlet|11.00", Str(elsewhere, "StoreName") + "|" + Str(elsewhere, "SalesPrice"));
         Assert.Empty(Rows(page, "_objRelevantProductList"));
-        // an item out of stock shows what is in stock in its category instead
+        // an item out of stock shows what is in stock in its category, brand and size instead
+        Site.Exec("update tbl_product_master set Size='750ML' where ProductID=@p", ("@p", shop.Items["Port"].product));
         var port = await Call(Api + "GetProductDetailsWebSite", new { StoreID = store, _objProdList = new[] { new { ProductId = shop.Items["Port"].product.ToString() } } });
-        Assert.Equal(new[] { "Merlot", "Merlot", "Rose", "Shiraz" }, Names(Rows(port, "_objRelevantProductList"), "ProductName", shop).OrderBy(n => n));
+        Assert.Equal(new[] { "Shiraz" }, Names(Rows(port, "_objRelevantProductList"), "ProductName", shop));
+
     }
 
     [Fact]

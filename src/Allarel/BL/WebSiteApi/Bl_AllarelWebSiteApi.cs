@@ -91,11 +91,11 @@ namespace Allarel.BL.WebSiteApi
                     {
                         string forcatWisebrandwise_getitems = "" + selectQuery + " AND ProductStoreId != " + _webitem.ProductStoreID + " AND STP.Item_Qty>0 AND STP.CategoryID=" + _webitem.CategoryID;
                         //brandwise items
-                        if (string.IsNullOrEmpty(_webitem.BrandID))
-                            forcatWisebrandwise_getitems = forcatWisebrandwise_getitems + " STP.BrandID = " + _webitem.BrandID;
+                        if (!string.IsNullOrEmpty(_webitem.BrandID))
+                            forcatWisebrandwise_getitems = forcatWisebrandwise_getitems + " AND STP.BrandID = " + SqlNumber(_webitem.BrandID);
                         //sizewise items
-                        if (string.IsNullOrEmpty(_webitem.Size))
-                            forcatWisebrandwise_getitems = forcatWisebrandwise_getitems + " STP.Size = " + _webitem.Size;
+                        if (!string.IsNullOrEmpty(_webitem.Size))
+                            forcatWisebrandwise_getitems = forcatWisebrandwise_getitems + " AND PDM.size = '" + SqlText(_webitem.Size) + "'";
 
                         forcatWisebrandwise_getitems = forcatWisebrandwise_getitems + " ORDER BY RAND() LIMIT 4;";
 
@@ -133,7 +133,7 @@ namespace Allarel.BL.WebSiteApi
                     if (_objInput.ShowOtherStores)
                     {
                         /////others store/////
-                        string forotherstores = "" + selectQuery + " AND STP.ProductID IN (" + _itenlist + ") AND STP.ProductStoreID != " + _webitem.ProductStoreID + " ORDER BY RAND();";
+                        string forotherstores = "" + selectQuery + " AND STP.ProductID = " + SqlNumber(_webitem.ProductID) + " AND STP.ProductStoreID != " + _webitem.ProductStoreID + " ORDER BY RAND();";
 
 
                         DataSet dsCompany2 = new DataSet();
@@ -608,7 +608,7 @@ namespace Allarel.BL.WebSiteApi
             {
                 _addtionalfltr = _addtionalfltr + " and SM.BrandID=" + SqlNumber(_objinPut.BrandID);
             }
-            if (_objinPut.Maxprice != "0")
+            if (_objinPut.Maxprice != "0" && _objinPut.Maxprice != string.Empty && _objinPut.Maxprice != null)
             {
                 _addtionalfltr = _addtionalfltr + " and SM.SalePrice <= " + SqlNumber(_objinPut.Maxprice);
             }
