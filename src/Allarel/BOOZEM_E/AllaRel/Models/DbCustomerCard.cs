@@ -260,12 +260,12 @@ namespace Allarel.Models
             toemail = "spiritlanenoreply@mail.example";
             strBodyMsg = " <!DOCTYPE html><body><div id='page-wrap' style='width: 800px;padding: 5px 20px;border: 1px solid #F9A61A;margin: 0 auto;'><div id='header' style='height: 15px;width: 100%;margin: 20px 0;background: #F9A61A;text-align: center;color: white;font: bold 15px Helvetica, Sans-Serif;text-decoration: uppercase;letter-spacing: 20px;padding: 8px 0px;border: 0;font: 14px Georgia, Serif;overflow: hidden;resize: none;'>";
             strBodyMsg += "Support</div>";
-            strBodyMsg += "Hello,<br/> " + name + " has contacted you for support.<br/>";
-            strBodyMsg += "Name : " + name + " <br/>";
-            strBodyMsg += "Email : " + email + " <br/>";
-            strBodyMsg += "Address : " + address + " <br/>";
-            strBodyMsg += "Phone Number : " + phoneno + " <br/>";
-            strBodyMsg += "Problem : " + problem + " <br/>";
+            strBodyMsg += "Hello,<br/> " + HttpUtility.HtmlEncode(name) + " has contacted you for support.<br/>";
+            strBodyMsg += "Name : " + HttpUtility.HtmlEncode(name) + " <br/>";
+            strBodyMsg += "Email : " + HttpUtility.HtmlEncode(email) + " <br/>";
+            strBodyMsg += "Address : " + HttpUtility.HtmlEncode(address) + " <br/>";
+            strBodyMsg += "Phone Number : " + HttpUtility.HtmlEncode(phoneno) + " <br/>";
+            strBodyMsg += "Problem : " + HttpUtility.HtmlEncode(problem) + " <br/>";
             strBodyMsg += "</body></html>";
             string strsubject = "Support";
             int Result = CommonMethods.SendMailTo(strBodyMsg, strsubject, toemail, "Support", "");
