@@ -8,7 +8,8 @@ namespace Allarel.Common
         {
             get
             {
-                return System.Web.HttpContext.Current.Response.Cookies["AllaRelUser"].Value;
+                HttpCookie cookie = System.Web.HttpContext.Current.Request.Cookies["AllaRelUser"];
+                return cookie != null ? cookie.Value : null;
             }
             set
             {
