@@ -156,7 +156,13 @@ namespace Allarel.Controllers
             try
             {
 
-                if (Request.Form["ID"] != "0" && Request.Form["ID"] != null)
+                bool _check = CheckSessionValue();
+                if (!_check)
+                {
+                    objResponce.status = "TimeOut";
+                    objResponce.errorMessage = Constant._sessionExpiredMessage;
+                }
+                else if (Request.Form["ID"] != "0" && Request.Form["ID"] != null)
                 {
                     objAdminSize.ID = Request.Form["ID"];
                     objAdminSize.SizeName = Request.Form["sizename"];
@@ -188,7 +194,16 @@ namespace Allarel.Controllers
             mStoreMaster objmStoreMaster = new mStoreMaster();
             try
             {
-                objResponce = _AdminProductDetails.DeleteSize(id);
+                bool _check = CheckSessionValue();
+                if (!_check)
+                {
+                    objResponce.status = "TimeOut";
+                    objResponce.errorMessage = Constant._sessionExpiredMessage;
+                }
+                else
+                {
+                    objResponce = _AdminProductDetails.DeleteSize(id);
+                }
             }
             catch (Exception ex)
             {
