@@ -115,8 +115,10 @@ namespace Allarel.Controllers
         [HttpPost]
         public JsonResult DeleteProductGalleryImage()
         {
-            string folder = Request.Form["galleryfolder"];
-            string imagename = Request.Form["imagename"];
+            if (!CheckSessionValue())
+                return Json("");
+            string folder = System.IO.Path.GetFileName(Request.Form["galleryfolder"]);
+            string imagename = System.IO.Path.GetFileName(Request.Form["imagename"]);
             string folderpath = Server.MapPath(@"~/Images/Product/Gallery/" + folder);
             string filepath = folderpath + "/" + imagename;
             if (System.IO.File.Exists(filepath))
@@ -304,7 +306,7 @@ namespace Allarel.Controllers
             _AdminProduct objproduct = new _AdminProduct();
             objproduct.Upc_Code = Request.Form["upcCode"];
             objproduct.ProductID = Request.Form["productid"];
-            var oldpath = Request.Form["oldimage"];
+            var oldpath = System.IO.Path.GetFileName(Request.Form["oldimage"]);
 
             if (String.IsNullOrEmpty(objproduct.ProductID))
             {
