@@ -162,7 +162,7 @@ namespace Allarel.Controllers
 
                             if (extension == ".xls")
                             {
-                                connectionString = "Provider=Microsoft.Jet.OLEDB.12.0;Data Source=" + path + ";Extended Properties=\"Excel 12.0;HDR=Yes;IMEX=2\"";
+                                connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path + ";Extended Properties=\"Excel 8.0;HDR=Yes;IMEX=2\"";
                             }
                             else if (extension == ".xlsx")
                             {
@@ -199,8 +199,11 @@ namespace Allarel.Controllers
                             conn.Close();
                         }
                         
+                        if (ds.Tables.Count == 0)
+                            return Json(new { status = false, message = "Please upload an xls or xlsx file." }, JsonRequestBehavior.AllowGet);
                          total = ds.Tables[0].Rows.Count;
                         for (int row = 0; row < ds.Tables[0].Rows.Count; row++)
+
                         {
                              Caregory = ds.Tables[0].Rows[row][0].ToString();
                              ProductName = ds.Tables[0].Rows[row][1].ToString();
@@ -244,7 +247,16 @@ namespace Allarel.Controllers
             DbActionProduct _actionproduct = new DbActionProduct();
             try
             {
-                _objresult = _actionproduct.MoveProductNew(_objinput);
+                bool resultSetSesVal = CheckSessionValue();
+                if (!resultSetSesVal)
+                {
+                    _objresult.status = "TimeOut";
+                    _objresult.errorMessage = Constant._sessionExpiredMessage;
+                }
+                else
+                {
+                    _objresult = _actionproduct.MoveProductNew(_objinput);
+                }
             }
 
             catch (Exception)
