@@ -110,8 +110,14 @@ namespace Allarel.Controllers
                 {
                     var postedFile = httpRequest.Files[file];                   
                     string fileExtension = Path.GetExtension(postedFile.FileName);
+                    if (!IsAllowedProfileImageExtension(fileExtension))
+                    {
+                        _ret.status = "Failed";
+                        _ret.errorMessage = "Sorry, Only Image Files Are Allowed !!";
+                        continue;
+                    }
                     string sFileName = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);                    
-                    tempFileName = sFileName + fileExtension;
+                    tempFileName = sFileName + Guid.NewGuid().ToString("N") + fileExtension;
                     tempPath = HttpContext.Current.Server.MapPath("~/Images/DeliveryBoyProfile/" + tempFileName);
                     if (!File.Exists(tempPath))
                     {
@@ -336,10 +342,14 @@ namespace Allarel.Controllers
                     if (httpPostedFile != null)
                     {
                         var fileSavePath = string.Empty;
-                        var savefileName = DateTime.Now.ToString("yyyyMMddmmssff", CultureInfo.InvariantCulture);
+                        var savefileName = DateTime.Now.ToString("yyyyMMddHHmmssff", CultureInfo.InvariantCulture);
 
                         
                         var ext = Path.GetExtension(httpPostedFile.FileName);
+                        if (!IsAllowedProfileImageExtension(ext))
+                        {
+                            return string.Empty;
+                        }
 
                         savefileName = savefileName + ext;
 
@@ -350,6 +360,12 @@ namespace Allarel.Controllers
                 }
             }
             return path;
+        }
+
+        private static bool IsAllowedProfileImageExtension(string extension)
+        {
+            var allowed = new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" };
+            return !string.IsNullOrEmpty(extension) && allowed.Contains(extension.ToLowerInvariant());
         }
 
        [HttpPost]
@@ -713,12 +729,15 @@ namespace Allarel.Controllers
                 row.DeviceToken = _objReturn.DeviceToken;
                 row.StoreID = _objReturn.StoreID;
 
-                var objremove = (from X in _objMerchantList where X.StoreID == _objReturn.StoreID select X).FirstOrDefault();
-                if (objremove != null)
+                lock (_objMerchantLock)
                 {
-                    _objMerchantList.Remove(objremove);
+                    var objremove = (from X in _objMerchantList where X.StoreID == _objReturn.StoreID select X).FirstOrDefault();
+                    if (objremove != null)
+                    {
+                        _objMerchantList.Remove(objremove);
+                    }
+                    _objMerchantList.Add(row);
                 }
-                _objMerchantList.Add(row);
 
                 if (_objReturn.status == "Error")
                 {
@@ -745,10 +764,14 @@ namespace Allarel.Controllers
             var _objStore = new MrchStoreDetail();
             try
             {
-                var objremove = (from X in _objMerchantList where X.StoreID == _objInput.StoreID && X.AuthToken == _objInput.AuthToken select X).FirstOrDefault();
+                LoginMerchantDetails objremove;
+                lock (_objMerchantLock)
+                    objremove = (from X in _objMerchantList where X.StoreID == _objInput.StoreID && X.AuthToken == _objInput.AuthToken select X).FirstOrDefault();
 
                 _objReturn = _objStore.MrchLogout(_objInput);
-                _objMerchantList.Remove(objremove);
+                lock (_objMerchantLock)
+                    _objMerchantList.Remove(objremove);
+
 
                 if (_objReturn.status == "Error")
                 {
