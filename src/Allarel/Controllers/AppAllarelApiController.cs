@@ -1196,8 +1196,10 @@ namespace Allarel.Controllers
                 var httpPostedFile = HttpContext.Current.Request.Files[0];
                 if (httpPostedFile != null)
                 {
-                    var fname = DateTime.Now.ToString("yyyyMMddmmssff", CultureInfo.InvariantCulture);
+                    var fname = DateTime.Now.ToString("yyyyMMddHHmmssff", CultureInfo.InvariantCulture);
                     var extension = Path.GetExtension(httpPostedFile.FileName);
+                    if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains((extension ?? string.Empty).ToLowerInvariant()))
+                        return string.Empty;
                     _flebyte = fname + extension;
                     // Get the complete file path
                     var fileSavePath = Path.Combine(HttpContext.Current.Server.MapPath("~/Images/DeliveryBoyProfile/"), _flebyte);
@@ -1541,6 +1543,7 @@ namespace Allarel.Controllers
 
         }
         public static List<LoginMerchantDetails> _objMerchantList = new List<LoginMerchantDetails>();
+        private static readonly object _objMerchantLock = new object();
         [HttpPost]
         public MrchProfileDetail MrchLogin(MrchStoreDetails _objInput)
         {
@@ -1570,9 +1573,12 @@ namespace Allarel.Controllers
                 _objLogin.DeviceToken = _objReturn.DeviceToken;
                 _objLogin.StoreID = _objReturn.StoreID;
 
-                LoginMerchantDetails _objChk = _objMerchantList.Where(X => X.StoreID == _objReturn.StoreID).FirstOrDefault();
-                _objMerchantList.Remove(_objChk);
-                _objMerchantList.Add(_objLogin);
+                lock (_objMerchantLock)
+                {
+                    LoginMerchantDetails _objChk = _objMerchantList.Where(X => X.StoreID == _objReturn.StoreID).FirstOrDefault();
+                    _objMerchantList.Remove(_objChk);
+                    _objMerchantList.Add(_objLogin);
+                }
 
                 if (_objReturn.status == "Error")
                 {
@@ -1608,7 +1614,10 @@ namespace Allarel.Controllers
 
                 LoginMerchantDetails _objLogin;
 
-                _objLogin = _objMerchantList.Where(X => X.StoreID == _objInput.StoreID && X.AuthToken == _objInput.AuthToken).FirstOrDefault();
+                lock (_objMerchantLock)
+                {
+                    _objLogin = _objMerchantList.Where(X => X.StoreID == _objInput.StoreID && X.AuthToken == _objInput.AuthToken).FirstOrDefault();
+                }
 
                 if (_objLogin ==null)
                 {
@@ -1620,7 +1629,10 @@ namespace Allarel.Controllers
                 _objReturn = _objStore.MrchLogout(_objInput);
 
 
-                _objMerchantList.Remove(_objLogin);
+                lock (_objMerchantLock)
+                {
+                    _objMerchantList.Remove(_objLogin);
+                }
 
                 if (_objReturn.status == "Error")
                 {
