@@ -231,6 +231,13 @@ namespace Allarel.Controllers
                 {
                     HttpPostedFileBase file = Request.Files[i];
                     string fileExtension = Path.GetExtension(file.FileName);
+                    string[] allowedExtensions = { ".jpg", ".jpeg", ".png" };
+                    if (!allowedExtensions.Contains(fileExtension, StringComparer.OrdinalIgnoreCase))
+                    {
+                        resp.status = "Error";
+                        resp.errorMessage = "Only image files (jpg, jpeg, png) are allowed.";
+                        return Json(resp);
+                    }
                     string date = DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
                     teStr = date + fileExtension;
                     // Save the file to a directory
@@ -318,6 +325,7 @@ namespace Allarel.Controllers
         #endregion
 
 
+        [NonAction]
         public DataSet getDataset(string _query)
         {
             try
