@@ -28,7 +28,7 @@ namespace Allarel.Controllers
                 {
                     if (strFID == 1)
                     {
-                        string query = "Update tbl_deliveryboy_detail set IsActive=" + strstsID + " where DeliveryBoyID=" + strID + "";
+                        string query = "Update tbl_deliveryboy_detail set IsActive=" + strstsID + " where DeliveryBoyID=" + strID + " and StoreID=" + Convert.ToInt64(Session["StoreID"]);
                         _sqlConn = new MySqlConnection(_ConStr);
                         _sqlConn.Open();
                         _sqlCmd = new MySqlCommand(query, _sqlConn);
@@ -39,7 +39,7 @@ namespace Allarel.Controllers
                     }
                     else if (strFID == 2)
                     {
-                        string query = "Update tbl_deliveryboy_detail set IsAproved=" + strstsID + " where DeliveryBoyID=" + strID + "";
+                        string query = "Update tbl_deliveryboy_detail set IsAproved=" + strstsID + " where DeliveryBoyID=" + strID + " and StoreID=" + Convert.ToInt64(Session["StoreID"]);
                         _sqlConn = new MySqlConnection(_ConStr);
                         _sqlConn.Open();
                         _sqlCmd = new MySqlCommand(query, _sqlConn);
@@ -98,7 +98,7 @@ namespace Allarel.Controllers
 
                         if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                         {
-                            var now = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                            var now = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                             avatarName = now + fileExtension;
                             savedFileName = Server.MapPath("~/Images/DeliveryBoyProfile/") + avatarName;
                             if (!System.IO.File.Exists(savedFileName))
@@ -120,7 +120,7 @@ namespace Allarel.Controllers
 
                         if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                         {
-                            var now = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                            var now = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                             avatarName = now + fileExtension;
                             savedFileName = Server.MapPath("~/Images/DeliveryBoyKYC/") + avatarName;
                             if (!System.IO.File.Exists(savedFileName))
@@ -218,7 +218,7 @@ namespace Allarel.Controllers
 
                         if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                         {
-                            var now = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                            var now = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                             avatarName = now + fileExtension;
                             savedFileName = Server.MapPath("~/Images/DeliveryBoyProfile/") + avatarName;
                             if (!System.IO.File.Exists(savedFileName))
@@ -240,7 +240,7 @@ namespace Allarel.Controllers
 
                         if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                         {
-                            var now = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                            var now = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                             avatarName = now + fileExtension;
                             savedFileName = Server.MapPath("~/Images/DeliveryBoyKYC/") + avatarName;
                             if (!System.IO.File.Exists(savedFileName))
