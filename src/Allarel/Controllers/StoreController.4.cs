@@ -61,12 +61,12 @@ namespace Allarel.Controllers
 				objReturnMessage.Status = Constant._sessionExpiredMessage;
 				return RedirectToAction("Login", "Home");
 			}
-			Int32 iii = pagenumber.Value - 1;
-			Int32 pageSize1 = pageSize.Value;
+			Int32 iii = (pagenumber ?? 1) - 1;
+			Int32 pageSize1 = pageSize ?? 10;
 			int index = 0;
 			int limit = 0;
-			index = pageSize.Value;
-			limit = ((pageSize.Value * pagenumber.Value) - 1);
+			index = pageSize ?? 10;
+			limit = (((pageSize ?? 10) * (pagenumber ?? 1)) - 1);
 			#region
 			ViewBag.ItemSize = new SelectList(GetSizeList(), "Value", "Text");
 
@@ -87,7 +87,7 @@ namespace Allarel.Controllers
 				new SelectListItem(){ Value = "50", Text= "50"},
 			};
 
-            if (UpcCode != String.Empty)
+            if (!String.IsNullOrEmpty(UpcCode))
             {
                 stores = _objStoreProduct.GetAddeddStoreItemDetail("3", Convert.ToString(Category), Convert.ToString(Band),
                  Convert.ToString(UpcCode),
@@ -129,7 +129,7 @@ namespace Allarel.Controllers
                 Convert.ToString(index), Convert.ToString(limit)).ToPagedList(pageIndex, pageSize2);
             }
 			ViewBag.Category = new SelectList(GetCatList(0), "Value", "Text");
-			ViewBag.Brand = new SelectList(GetStoreBrandList((long)Category), "Value", "Text");
+			ViewBag.Brand = new SelectList(GetStoreBrandList(Category ?? 0), "Value", "Text");
 			if (stores == null)
 			{
 				List<StoreProductDetails> lst = new List<StoreProductDetails>();
