@@ -207,7 +207,7 @@ namespace Allarel.Controllers
                             connectionString = @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + path + ";Extended Properties=\"Excel 12.0;HDR=Yes;IMEX=2\"";
                             if (extension == ".xls")
                             {
-                                connectionString = @"Provider=Microsoft.Jet.OLEDB.12.0;Data Source=" + path + ";Extended Properties=\"Excel 12.0;HDR=Yes;IMEX=2\"";
+                                connectionString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path + ";Extended Properties=\"Excel 8.0;HDR=Yes;IMEX=2\"";
                             }
                             else if (extension == ".xlsx")
                             {
@@ -238,7 +238,10 @@ namespace Allarel.Controllers
                             conn.Close();
 
                         }
+                        if (importData.Tables.Count == 0)
+                            return Json(new { success = false, responseText = "Something went wrong , please try again !!" }, JsonRequestBehavior.AllowGet);
                         Id = importData.Tables[0].Rows.Count;
+
                         for (int i = 0; i < importData.Tables[0].Rows.Count; i++)
                         {
                             barcodename = importData.Tables[0].Rows[i][0].ToString();
@@ -256,7 +259,7 @@ namespace Allarel.Controllers
                             {
                                 price = "0";
                             }
-                            if (Convert.ToInt32(price) < 0)
+                            if (Convert.ToDecimal(price) < 0)
                             {
                                 price = "0";
                             }
