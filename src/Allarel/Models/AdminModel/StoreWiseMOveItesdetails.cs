@@ -163,8 +163,8 @@ namespace Allarel.Models.AdminModel
                     _objrootsize.brandname = Convert.ToString(dt["BrandName"]);
                     _objreturnsize.Add(_objrootsize);
                 }
-                objret.status = "Failed";
-                objret.errorMessage = "Records Not Found.";
+                objret.status = "Success";
+                objret.errorMessage = "ok";
                 objret._objDrpDownItems = _objreturnsize;
             }
             else
@@ -186,7 +186,7 @@ namespace Allarel.Models.AdminModel
 
             if (_objin.categoryID != string.Empty && _objin.categoryID != null)
             {
-                sqlquery1 = sqlquery1 + "  pm.CategoryID = @categoryID ";
+                sqlquery1 = sqlquery1 + " and pm.CategoryID = @categoryID ";
                 parameters.Add("@categoryID", _objin.categoryID);
             }
             if (_objin.brandid != string.Empty && _objin.brandid != null && _objin.brandid != "0")
@@ -225,7 +225,7 @@ namespace Allarel.Models.AdminModel
                 sqlquery2 = sqlquery2 + " and (pm.Product_Name like @productName or pm.upc_code like @productName)";
                 parameters.Add("@productName", "%" + _objin.ProductName + "%");
             }
-            sqlquery = "select cm.category_name,bm.brandname, pm.* from tbl_product_master as pm left join tbl_category_master as cm on pm.CategoryID=cm.CategoryID left join tbl_brand_masterr as bm on pm.BrandID=bm.BrandID where " + sqlquery1 +" "+ sqlquery2;
+            sqlquery = "select cm.category_name,bm.brandname, pm.* from tbl_product_master as pm left join tbl_category_master as cm on pm.CategoryID=cm.CategoryID left join tbl_brand_masterr as bm on pm.BrandID=bm.BrandID where 1=1 " + sqlquery1 +" "+ sqlquery2;
             _ds = new DataSet();
             _ds = DataSetParameterized(sqlquery, parameters);
             if (_ds.Tables[0].Rows.Count > 0)
@@ -382,8 +382,11 @@ namespace Allarel.Models.AdminModel
 
                 ExecuteParameterized(fquery, parameters);
 
-                fquery = "Update tbl_product_store_master " + sqlquery1 + " where  Upc_Code in (" + strUpcCode + ")";
-                ExecuteParameterized(fquery, parameters);
+                if (sqlquery1.Trim() != "set")
+                {
+                    fquery = "Update tbl_product_store_master " + sqlquery1 + " where  Upc_Code in (" + strUpcCode + ")";
+                    ExecuteParameterized(fquery, parameters);
+                }
 
                 _objretlist = GetProductDetailsNameWise(_objin);
                 _objroot.status = "Success";
@@ -494,14 +497,17 @@ namespace Allarel.Models.AdminModel
                 }
                 cmd.ExecuteNonQuery();
 
-                query = "Update tbl_product_store_master " + sqlqueryprd1 + " where  Upc_Code in (" + strUpcCode + ")";
-
-                cmd = new MySql.Data.MySqlClient.MySqlCommand(query, con);
-                foreach (KeyValuePair<string, object> parameter in parameters)
+                if (sqlqueryprd1.Trim() != "set")
                 {
-                    cmd.Parameters.AddWithValue(parameter.Key, parameter.Value);
+                    query = "Update tbl_product_store_master " + sqlqueryprd1 + " where  Upc_Code in (" + strUpcCode + ")";
+
+                    cmd = new MySql.Data.MySqlClient.MySqlCommand(query, con);
+                    foreach (KeyValuePair<string, object> parameter in parameters)
+                    {
+                        cmd.Parameters.AddWithValue(parameter.Key, parameter.Value);
+                    }
+                    cmd.ExecuteNonQuery();
                 }
-                cmd.ExecuteNonQuery();
 
                 tr.Commit();
 
