@@ -255,7 +255,7 @@ namespace Allarel.Models
                     objDAL.ExecuteNonQuery_IUD(Query1);
                     #endregion
                     #region
-                    string Query11 = " SELECT ProductID FROM tbl_product_master ORDER BY ProductID DESC LIMIT 1;";
+                    string Query11 = " SELECT ProductID FROM tbl_product_master WHERE Upc_Code='" + SqlValue(dr["Upc_Code"].ToString()) + "' AND StoreID=" + dr["StoreID"].ToString() + " ORDER BY ProductID DESC LIMIT 1;";
 
                     DataSet _dsLast = new DataSet();
                     _dsLast = objDAL.DataSet_return(Query11);
