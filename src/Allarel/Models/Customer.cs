@@ -87,8 +87,8 @@ namespace Allarel.Models
                     BrandId = Convert.ToString(dr["BrandId"]);
                     Upc = Convert.ToString(dr["UPC"]);
 
-                    string product_master = "update tbl_product_master set CategoryID =" + CategoryId + ", BrandID = " + BrandId + " where Upc_Code = '" + Upc + "';";
-                    string product_store_master = "update tbl_product_store_master set CategoryID =" + CategoryId + ", BrandID = " + BrandId + " where Upc_Code = '" + Upc + "';";
+                    string product_master = "update tbl_product_master set CategoryID = COALESCE(NULLIF('" + Escape(CategoryId) + "',''), CategoryID), BrandID = COALESCE(NULLIF('" + Escape(BrandId) + "',''), BrandID) where Upc_Code = '" + Escape(Upc) + "';";
+                    string product_store_master = "update tbl_product_store_master set CategoryID = COALESCE(NULLIF('" + Escape(CategoryId) + "',''), CategoryID), BrandID = COALESCE(NULLIF('" + Escape(BrandId) + "',''), BrandID) where Upc_Code = '" + Escape(Upc) + "';";
                     string query = product_master + product_store_master;
                     int result = obj.ExecuteNonQuery_IUD(query);
                     totalUpdate++;
@@ -294,7 +294,7 @@ namespace Allarel.Models
                         _objJsonReq.Phone = Convert.ToString(dr["Phone"]);
                         _objJsonReq.Email = Convert.ToString(dr["Email"]);
                         _objJsonReq.StoreID = Convert.ToString(dr["StoreID"]);
-                        _objJsonReq.Password = Convert.ToString(dr["Password"]);
+                        _objJsonReq.Password = string.Empty;
                         _objJsonReq.DOB = Convert.ToString(dr["DOB"]);
 
                         _objJsonReq.NotificationFlag = Convert.ToString(dr["Notification_status"]);
@@ -397,6 +397,7 @@ namespace Allarel.Models
             ShhippingAddress _ShippingAdd = new ShhippingAddress();
             List<ShhippingAddress> _list = new List<ShhippingAddress>();
             MySqlHelper obj = new MySqlHelper();
+            _objListParam = new List<MySqlParameter>();
 
             
             _objListParam.Add(new MySqlParameter("_Action", _Action));
@@ -508,8 +509,8 @@ namespace Allarel.Models
                         fname = Convert.ToString(dr["First_Name"]);
                         lname = Convert.ToString(dr["Last_Name"]);
                         name = fname + " " + lname;
-                        fname = fname.Substring(0, 1);
-                        lname = lname.Substring(0, 1);
+                        fname = fname.Length > 0 ? fname.Substring(0, 1) : string.Empty;
+                        lname = lname.Length > 0 ? lname.Substring(0, 1) : string.Empty;
                         _phone = Convert.ToString(dr["Phone"]);
                         g_pwd = "BZ" + fname + lname + Convert.ToString(dr["CustomerID"]) + randomSuffix;
 
