@@ -346,9 +346,10 @@ namespace Allarel.Models
                 resultset = _sql.DataTable_return(strcommand);
                 if (resultset.Rows.Count > 0)
                 {
-                    strcommand = "select * from tbl_store_delivery_through_charge_details";
+                    strcommand = "select * from tbl_store_delivery_through_charge_details where storeid=" + id.ToString() + "";
+                    resultset = _sql.DataTable_return(strcommand);
                     obj.DeliveryThroughType = "DOOR DASH DELIVERY";
-                    obj.DeliveryThroughChrge = "YES";
+                    obj.DeliveryThroughChrge = resultset.Rows.Count > 0 ? "YES" : "NO";
                 }
                 else
                 {
