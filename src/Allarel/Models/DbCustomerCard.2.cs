@@ -116,7 +116,7 @@ namespace Allarel.Models
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/json";
 
-                httpWebRequest.ContentLength = requestJson.Length;
+                httpWebRequest.ContentLength = System.Text.Encoding.UTF8.GetByteCount(requestJson);
 
                 var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream());
                 streamWriter.Write(requestJson);
@@ -246,7 +246,7 @@ namespace Allarel.Models
                         {
                             deviceToken = Convert.ToString(ds.Tables[0].Rows[0]["DeivceTokenID"]);
                             deviceType = Convert.ToString(ds.Tables[0].Rows[0]["DeviceType"]);
-                            isNotificationAllowed = Convert.ToString(ds.Tables[1].Rows[0]["IsNotificationAllowed"]);
+                            isNotificationAllowed = ds.Tables.Count > 1 && ds.Tables[1].Rows.Count > 0 ? Convert.ToString(ds.Tables[1].Rows[0]["IsNotificationAllowed"]) : string.Empty;
                         }
 
                         if (isNotificationAllowed == "1")
@@ -259,8 +259,6 @@ namespace Allarel.Models
                                 objSend.OrderNo = _objin.OrderNo;
                                 objSend.Message = "You Have Received New Order.";
                                 objSend.AcceptOrderMessage = "You Have Received New Order.";
-                                objSend.Type = "GIFTCARDADMIN";
-                                string msg1 = CommonMethods.SendNotification(objSend);
                                 if (_objin.Order_Detail_Type == "GIFTCARD")
                                 {
                                     objSend.Type = "GIFTCARDADMIN";
@@ -269,6 +267,7 @@ namespace Allarel.Models
                                 {
                                     objSend.IsNewOrder = "1";
                                 }
+                                string msg1 = CommonMethods.SendNotification(objSend);
                             }
                             else
                             {
@@ -466,6 +465,7 @@ namespace Allarel.Models
             }
 
             if (paymentRes._paymentResponse.response_code == "100")
+
             {
                 SendmailtoStoreOrderDetail(_objin.OrderNo, _objin.storeID);
                 if (_objin.Order_Detail_Type == "GIFTCARD")
@@ -492,11 +492,11 @@ namespace Allarel.Models
             string postData = string.Empty;
             if (_objin.envoirmentType == "TEST")
             {
-                postData = "username=" + _objin.paymentgetwayusername + "&password=" + _objin.paymentgetwaypassword + "&type=sale&amount=" + _objin.Amount + "&encrypted_payment=" + _objin.PaymentToken + "&address1=" + _objin.adress1 + "&city=" + _objin.city + "&state=" + _objin.state + "&zip=" + _objin.zip + "&email=" + _objin.email + "&first_name=" + _objin.firstname + "&last_name=" + _objin.firstname + "&company=" + _objin.firstname + "&phone=" + _objin.phone;
+                postData = "username=" + _objin.paymentgetwayusername + "&password=" + _objin.paymentgetwaypassword + "&type=sale&amount=" + _objin.Amount + "&encrypted_payment=" + _objin.PaymentToken + "&address1=" + HttpUtility.UrlEncode(_objin.adress1) + "&city=" + HttpUtility.UrlEncode(_objin.city) + "&state=" + HttpUtility.UrlEncode(_objin.state) + "&zip=" + HttpUtility.UrlEncode(_objin.zip) + "&email=" + HttpUtility.UrlEncode(_objin.email) + "&first_name=" + HttpUtility.UrlEncode(_objin.firstname) + "&last_name=" + HttpUtility.UrlEncode(_objin.lastname) + "&company=" + HttpUtility.UrlEncode(_objin.companyname) + "&phone=" + HttpUtility.UrlEncode(_objin.phone);
             }
             else
             {
-                postData = "username=" + _objin.paymentgetwayusername + "&password=" + _objin.paymentgetwaypassword + "&encrypted_payment=" + _objin.PaymentToken + "&address1=" + _objin.adress1 + "&city=" + _objin.city + "&state=" + _objin.state + "&zip=" + _objin.zip + "&email=" + _objin.email + "&first_name=" + _objin.firstname + "&last_name=" + _objin.lastname + "&company=" + _objin.companyname;
+                postData = "username=" + _objin.paymentgetwayusername + "&password=" + _objin.paymentgetwaypassword + "&type=sale&amount=" + _objin.Amount + "&encrypted_payment=" + _objin.PaymentToken + "&address1=" + HttpUtility.UrlEncode(_objin.adress1) + "&city=" + HttpUtility.UrlEncode(_objin.city) + "&state=" + HttpUtility.UrlEncode(_objin.state) + "&zip=" + HttpUtility.UrlEncode(_objin.zip) + "&email=" + HttpUtility.UrlEncode(_objin.email) + "&first_name=" + HttpUtility.UrlEncode(_objin.firstname) + "&last_name=" + HttpUtility.UrlEncode(_objin.lastname) + "&company=" + HttpUtility.UrlEncode(_objin.companyname);
 
             }
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(_objin.url);
@@ -588,6 +588,13 @@ namespace Allarel.Models
                 }
                 #endregion
 
+            }
+            else
+            {
+                objResult.Status = "Failed";
+                objResult.errorMessage = "Paymnet Did't Not Completed Sucessfully !!";
+                objResult.OrderNo = _objin.OrderNo;
+                return objResult;
             }
             objResult.Status = "Success";
             objResult.errorMessage = "You Have Received New Order !!";
