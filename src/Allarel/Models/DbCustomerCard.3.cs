@@ -14,6 +14,9 @@ namespace Allarel.Models
 {
     public partial class DbCustomerCard
     {
+        [ThreadStatic]
+        private static int _epxCancelRetryDepth;
+
         public EPX_Cancel_Transaction_Response EPX_Cancel_Transaction(string orderno, string amount, string storeid, EPX_Cancel_Transaction_Request objTestInput = null)
         {
             EPX_Cancel_Transaction_Response objResponse = new EPX_Cancel_Transaction_Response();
@@ -53,6 +56,8 @@ namespace Allarel.Models
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(_url);
                     request.Method = "POST";
                     request.ContentType = "application/x-www-form-urlencoded";
+                    ServicePointManager.Expect100Continue = true;
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                     using (requestStream = request.GetRequestStream())
                     {
                         requestStream.Write(requestContent, 0, requestContent.Length);
@@ -60,9 +65,6 @@ namespace Allarel.Models
                     HttpWebResponse response = null;
                     try
                     {
-                        ServicePointManager.Expect100Continue = true;
-                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-
                         response = (HttpWebResponse)request.GetResponse();
                         using (requestStream = response.GetResponseStream())
                         {
@@ -223,9 +225,17 @@ namespace Allarel.Models
                     }
                     catch (WebException ex)
                     {
-                        if (ex.Status == WebExceptionStatus.SendFailure)
+                        if (ex.Status == WebExceptionStatus.SendFailure && _epxCancelRetryDepth < 1)
                         {
-                            return EPX_Cancel_Transaction(orderno, amount, storeid, objTestInput);
+                            _epxCancelRetryDepth++;
+                            try
+                            {
+                                return EPX_Cancel_Transaction(orderno, amount, storeid, objTestInput);
+                            }
+                            finally
+                            {
+                                _epxCancelRetryDepth--;
+                            }
                         }
                         objResponse.status = "Error";
                         objResponse.errorMessage = "Something Went Wrong !!";
