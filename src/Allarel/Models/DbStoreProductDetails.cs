@@ -46,8 +46,8 @@ namespace Allarel.Models
                 _objListParam.Add(new MySqlParameter("_catID", _CatID));
                 _objListParam.Add(new MySqlParameter("_brandID", _brandID));
                 _objListParam.Add(new MySqlParameter("_UPC_Code", _upccode));
-                _objListParam.Add(new MySqlParameter("_offset", _limit));
-                _objListParam.Add(new MySqlParameter("_limit", _offset));
+                _objListParam.Add(new MySqlParameter("_offset", _offset));
+                _objListParam.Add(new MySqlParameter("_limit", _limit));
 
                 _ds = new DataSet();
 
@@ -255,7 +255,7 @@ namespace Allarel.Models
                 +
                 "on prod.CategoryID=cat.CategoryID left join  tbl_brand_masterr as brand on prod.BrandID=brand.BrandID left join tbl_product_store_master as prod_store on prod.Upc_Code=prod_store.Upc_Code "
                 +
-                "where prod.Status=1 and prod_store.Upc_Code='" + SqlEscape(ID) + "'";
+                "where prod.Status=1 and prod_store.Upc_Code='" + SqlEscape(ID) + "' and prod_store.StoreID=" + _storeid.ToString();
             
             _ds = new DataSet();
             _ds = _objMySqlHelper.DataSet_return(strQuery);
@@ -349,7 +349,7 @@ namespace Allarel.Models
                 +
                 "brand.BrandName,prod.Product_Name,prod.Upc_Code,prod.Description_Small,prod.Description_Detail,prod.ImagePath from tbl_product_master as prod inner join tbl_category_master as cat "
                 +
-                "on prod.CategoryID=cat.CategoryID inner join  tbl_brand_masterr as brand on prod.BrandID=brand.BrandID left join tbl_product_store_master as prod_store on prod.Upc_Code=prod_store.Upc_Code "
+                "on prod.CategoryID=cat.CategoryID inner join  tbl_brand_masterr as brand on prod.BrandID=brand.BrandID left join tbl_product_store_master as prod_store on prod.Upc_Code=prod_store.Upc_Code and prod_store.StoreID=" + _storeid.ToString() + " "
                 + "where prod.Status=1 and cat.CategoryID=" + _catid.ToString() + "";
 
             _ds = new DataSet();
@@ -983,7 +983,7 @@ namespace Allarel.Models
                     string strQuery =
                         "Update tbl_product_store_master set RegularPrice=" + (0).ToString() + ",SalePrice='" + SqlEscape(_objInput.SalesPrice) + "',Discount='"
                         + SqlEscape(_objInput.Discount) + "',Deposit_Amount='" + SqlEscape(_objInput.Deposit) + "',Tax_Amount=" + (0).ToString() + ",Item_Qty='"
-                        + SqlEscape(_objInput.StockQty) + "' where ProductStoreID=" + _id.ToString();
+                        + SqlEscape(_objInput.StockQty) + "' where ProductStoreID=" + _id.ToString() + " and StoreID=" + _storeid.ToString();
 
                     int res = _objMySqlHelper.ExecuteNonQuery_IUD(strQuery);
 
