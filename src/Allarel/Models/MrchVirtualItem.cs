@@ -370,7 +370,7 @@ namespace Allarel.Models
                         _objInput2.Qty = dr["Item_Qty"].ToString();
                         _objInput2.CategoryID = dr["CategoryID"].ToString();
                         _objInput2.Active_Status = dr["Status"].ToString();
-                        _objInput2.ProductValue = Convert.ToString(dr["SalePrice"]);
+                        _objInput2.ProductValue = !string.IsNullOrEmpty(Convert.ToString(dr["SalePrice"])) ? Convert.ToString(dr["SalePrice"]) : "0.00";
                         _objListParam = new List<MySqlParameter>();
                         _objListParam.Add(new MySqlParameter("@_action", 11));
                         _objListParam.Add(new MySqlParameter("@_StoreID", _objInput2.StoreID));
@@ -381,13 +381,25 @@ namespace Allarel.Models
                         _objListParam.Add(new MySqlParameter("@_ProductValue", Convert.ToDecimal(_objInput2.ProductValue)));
                         _objListParam.Add(new MySqlParameter("@_ProductName", _objInput2.ProductName));
 
-                        objDAL.SP_Responce_return("SP_Store_VirtualItem", _objListParam.ToArray());
+                        int resultStatus = objDAL.SP_Responce_return("SP_Store_VirtualItem", _objListParam.ToArray());
+                        if (resultStatus != 1)
+
+                        {
+                            _objOutput.status = "Failed";
+                            _objOutput.errorMessage = "Something went wrong, our best int on it, sorry for intrupation !!";
+                            return _objOutput;
+                        }
 
 
                         _objOutput = GetAssignVirtualItemsList(_objInput, Convert.ToString(4));
                         _objOutput.status = "Success";
                         _objOutput.errorMessage = "Record Saved Successfully !!";
                     }
+                }
+                else
+                {
+                    _objOutput.status = "Failed";
+                    _objOutput.errorMessage = "Record Not Found !!";
                 }
 
             }
