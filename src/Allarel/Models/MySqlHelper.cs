@@ -35,8 +35,9 @@ namespace Allarel.Models
                 _sqlConn.Open();
                 return true;
             }
-            catch (MySqlException)
+            catch (MySqlException ex)
             {
+                System.Diagnostics.Trace.TraceError("MySQLHelper OpenConnection: " + ex.Message);
                 return false;
             }
         }
@@ -99,9 +100,9 @@ namespace Allarel.Models
                     CloseConnection();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                CommonMethods.ErrorLogEntryPanel("DataSet_return ", "DataSet_return", substring, "0", "", "MySQLHelper");
+                CommonMethods.ErrorLogEntryPanel("DataSet_return ", "DataSet_return", substring + " " + ex.Message, "0", "", "MySQLHelper");
             }
             finally
             {
@@ -197,6 +198,7 @@ namespace Allarel.Models
             {
                 CommonMethods.ErrorLogEntryPanel("SP_Responce_return ", ProcName, ex.Message, "0", "", "MySQLHelper");
                 r = 2;
+
             }
              finally
             {
@@ -214,6 +216,7 @@ namespace Allarel.Models
                 if (OpenConnection() == true)
                 {
                     _sqlCmd = new MySqlCommand(ProcName, _sqlConn);
+                    _sqlCmd.CommandType = CommandType.StoredProcedure;
                     _sqlAdp = new MySqlDataAdapter(_sqlCmd);
                         _sqlAdp.Fill(_ds);
                         CloseConnection();
@@ -292,6 +295,7 @@ namespace Allarel.Models
             catch (Exception)
             {
                 CommonMethods.ErrorLogEntryPanel("DataTable_return ", "DataTable_return", substring, "0", "", "MySQLHelper");
+                r = 2;
             }
             finally
             {
