@@ -435,6 +435,16 @@ namespace Allarel.Models
             List<StoreSettingDetails> _objList = new List<StoreSettingDetails>();
             DeiveryTimeDetail _objDeiveryTimeDetail = new DeiveryTimeDetail();
             List<DeiveryTimeDetail> _objDeliveryTimeList = new List<DeiveryTimeDetail>();
+            Customer _objrsult = new Customer();
+
+            int result = _objrsult.CheckAuthontication(_objInput.AppKey, _objInput.AuthKey);
+            if (result == 0)
+            {
+                _objReturnDetails.status = "Failed";
+                _objReturnDetails.errorMessage = "Invalid Request";
+                _objReturnDetails._objReturn = new List<StoreSettingDetails>();
+                return _objReturnDetails;
+            }
             
             _objListParam = new List<MySqlParameter>();
             _objListParam.Add(new MySqlParameter("_storeID", _objInput.StoreID));
