@@ -565,6 +565,13 @@ namespace Allarel.Models
 
         }
 
+        private string ApplyEndWith(double price, string endWith)
+        {
+            string _price = String.Format("{0:0.00}", Math.Round(price, 2));
+            int _len = endWith.Length == 2 ? 2 : 1;
+            return _price.Substring(0, _price.Length - _len) + endWith;
+        }
+
         public ReturnUploaInvDataIputist UploaData_ForExcel(UploaInvDataInput _objInput)
         {
 
@@ -671,12 +678,11 @@ namespace Allarel.Models
                                   
                                     if (_bulkUpdatemodel.EndWith != string.Empty && _bulkUpdatemodel.EndWith != null && _bulkUpdatemodel.EndWith != "0")
                                     {
-                                        n.salePrice = (Convert.ToDouble(Convert.ToDouble(n.salePrice) + Convert.ToDouble(TempPrice)) + Convert.ToDouble(_bulkUpdatemodel.EndWith))
-                                                                                .ToString();
+                                        n.salePrice = ApplyEndWith(Convert.ToDouble(TempPrice), _bulkUpdatemodel.EndWith);
                                     }
                                     else
                                     {
-                                        n.salePrice = Convert.ToString(Convert.ToDouble(Convert.ToDouble(n.salePrice) + Convert.ToDouble(TempPrice)));
+                                        n.salePrice = Convert.ToString(Convert.ToDouble(TempPrice));
                                     }
 
                                 }
@@ -684,12 +690,11 @@ namespace Allarel.Models
                                 {
                                     if (_bulkUpdatemodel.EndWith != string.Empty && _bulkUpdatemodel.EndWith != null && _bulkUpdatemodel.EndWith != "0")
                                     {
-                                        n.salePrice = (Convert.ToDouble(Convert.ToDouble(n.salePrice) - Convert.ToDouble(TempPrice)) + Convert.ToDouble(_bulkUpdatemodel.EndWith))
-                                                                                    .ToString();
+                                        n.salePrice = ApplyEndWith(Convert.ToDouble(n.salePrice) * (1 - Convert.ToDouble(_bulkUpdatemodel.Pricevalue) / 100), _bulkUpdatemodel.EndWith);
                                     }
                                     else
                                     {
-                                        n.salePrice = Convert.ToString(Convert.ToDouble(Convert.ToDouble(n.salePrice) - Convert.ToDouble(TempPrice)));
+                                        n.salePrice = Convert.ToString(Convert.ToDouble(n.salePrice) * (1 - Convert.ToDouble(_bulkUpdatemodel.Pricevalue) / 100));
                                     }
 
 
@@ -706,8 +711,7 @@ namespace Allarel.Models
                                 {
                                     if (_bulkUpdatemodel.EndWith != string.Empty && _bulkUpdatemodel.EndWith != null && _bulkUpdatemodel.EndWith != "0")
                                     {
-                                        n.salePrice = (Convert.ToDouble(Convert.ToDouble(n.salePrice) + Convert.ToDouble(_bulkUpdatemodel.Pricevalue)) + Convert.ToDouble(_bulkUpdatemodel.EndWith))
-                                                                                .ToString();
+                                        n.salePrice = ApplyEndWith(Convert.ToDouble(n.salePrice) + Convert.ToDouble(_bulkUpdatemodel.Pricevalue), _bulkUpdatemodel.EndWith);
                                     }
                                     else
                                     {
@@ -719,8 +723,7 @@ namespace Allarel.Models
                                 {
                                     if (_bulkUpdatemodel.EndWith != string.Empty && _bulkUpdatemodel.EndWith != null && _bulkUpdatemodel.EndWith != "0")
                                     {
-                                        n.salePrice = (Convert.ToDouble(Convert.ToDouble(n.salePrice) - Convert.ToDouble(_bulkUpdatemodel.Pricevalue)) + Convert.ToDouble(_bulkUpdatemodel.EndWith))
-                                                                                    .ToString();
+                                        n.salePrice = ApplyEndWith(Convert.ToDouble(n.salePrice) - Convert.ToDouble(_bulkUpdatemodel.Pricevalue), _bulkUpdatemodel.EndWith);
                                     }
                                     else
                                     {
