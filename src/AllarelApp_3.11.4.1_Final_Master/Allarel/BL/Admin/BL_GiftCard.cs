@@ -555,7 +555,7 @@ namespace Allarel.BL.AppWebApi
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("_action", 2);
                 cmd.Parameters.AddWithValue("_storeid", _objInput.StoreID);
-                cmd.Parameters.AddWithValue("_orderdate", string.Format("{0:yyyy-MM-dd hh:mm:ss}", DateTime.Now.Date));
+                cmd.Parameters.AddWithValue("_orderdate", string.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now));
                 cmd.Parameters.AddWithValue("_custID", _objInput.CustomerID);
                 cmd.Parameters.AddWithValue("_totalUnitPRice", _objInput.total_Unit_Price);
                 cmd.Parameters.AddWithValue("_total_Deposit_Amount", "0.0");
@@ -883,7 +883,7 @@ namespace Allarel.BL.AppWebApi
                         _objReceiver.Description = Convert.ToString(dr["Descriptaion"]);
                         _objReceiver.Image = _serverurl + ImgPath + Convert.ToString(dr["Image"]);
 
-                        if (dr["OrderAmount"] != string.Empty && dr["OrderAmount"] != null)
+                        if (!string.IsNullOrEmpty(Convert.ToString(dr["OrderAmount"])))
                         {
                             GiftCardwalletAmount = GiftCardwalletAmount + Convert.ToDouble(dr["OrderAmount"]);
                         }
