@@ -310,6 +310,9 @@ namespace Allarel.Models.StoreDetals
                 _objInput.selfpicup_service_charge = _objInput.selfpicup_service_charge.Replace("$", "").Replace("%", "").Replace(",", "");
                 _objInput.purchase_limit = _objInput.purchase_limit.Replace("$", "").Replace("%", "").Replace(",", "");
                 _objInput.ncust_min_order_amount = _objInput.ncust_min_order_amount.Replace("$", "").Replace("%", "").Replace(",", "");
+                _objInput.delivery_charge_percent = _objInput.delivery_charge_percent == null ? null : _objInput.delivery_charge_percent.Replace("$", "").Replace("%", "").Replace(",", "");
+                _objInput.ncust_discount_percent = _objInput.ncust_discount_percent == null ? null : _objInput.ncust_discount_percent.Replace("$", "").Replace("%", "").Replace(",", "");
+                _objInput.ncust_discount_constant = _objInput.ncust_discount_constant == null ? null : _objInput.ncust_discount_constant.Replace("$", "").Replace("%", "").Replace(",", "");
 
                 if (!string.IsNullOrEmpty(_objInput.PaymentGatewayType) && _objInput.PaymentGatewayType != "0")
                     _objInput.PaymentGatewayType = (_objInput.PaymentGatewayType == "1") ? "CYGNUS" : "EPX";
@@ -374,7 +377,7 @@ namespace Allarel.Models.StoreDetals
                                         Convert.ToInt32(_objInput.total_item_quantity_limit).ToString() + "," +
                                         Convert.ToInt32(_objInput.single_item_quantity_limit).ToString() + "," +
                                         "0," +
-                                        Convert.ToInt32(_objInput.delivery_charge_percent).ToString() + "," +
+                                        Convert.ToDecimal(_objInput.delivery_charge_percent).ToString() + "," +
                                         Convert.ToInt32(_objInput.delivery_miles_allowed).ToString() + "," +
                                         Convert.ToDecimal(_objInput.ncust_discount_percent).ToString() + "," +
                                         Convert.ToDecimal(_objInput.ncust_discount_constant).ToString() + "," +
