@@ -277,6 +277,7 @@ namespace Allarel.Models.StoreDetals
                         _objout.SelfPickupTime = _date + " " + time;
                         _objout.SelfPickupTime = string.Format("{0:MM/dd/yyyy hh:mm:ss tt}", Convert.ToDateTime(_objout.SelfPickupTime));
 
+
                         _objout.SelfPickUpCharge = string.Format("{0:C}", _dr["Self_Pickup_Charge"]);
                         if (_objout.OrderDeliveredDateTime != null && _objout.OrderDeliveredDateTime != string.Empty)
                         {
@@ -825,7 +826,6 @@ namespace Allarel.Models.StoreDetals
                 Cmd.Parameters.AddWithValue("@_OrderNo", id);
                 Cmd.Parameters.AddWithValue("@_currentdate", string.Empty);
 
-                Cmd.ExecuteNonQuery();
                 da = new MySqlDataAdapter(Cmd);
                 _odsemail = new DataSet();
                 da.Fill(_odsemail);
@@ -959,7 +959,7 @@ namespace Allarel.Models.StoreDetals
                 _objListParam.Add(new MySqlParameter("@_storeID", StoreID));
                 _objListParam.Add(new MySqlParameter("@_proccessstatus", "Delivered"));
                 _objListParam.Add(new MySqlParameter("@_OrderNo", id));
-                _objListParam.Add(new MySqlParameter("@_currentdate", string.Format("{0:yyyy-MM-dd hh:mm:ss}", DateTime.Now)));
+                _objListParam.Add(new MySqlParameter("@_currentdate", string.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now)));
                 _odsemail = new DataSet();
                 _odsemail = objDAL.SP_DataSet_return("SP_Store_Change_OrderStatus", _objListParam.ToArray());
                 string cardtype = string.Empty;
@@ -1033,6 +1033,10 @@ namespace Allarel.Models.StoreDetals
                 _objout.ErrorMsg = "Something went wrong, Please try again !!";
                 return _objout;
             }
+            finally
+            {
+                _objPara.Close();
+            }
         }
 
         public ReturnConformation RejectOrder(MsgDetail _objIn)
@@ -1087,10 +1091,6 @@ namespace Allarel.Models.StoreDetals
                         string DoordashOrderNo = Convert.ToString(_objds.Tables[0].Rows[0]["DoorDash_Orderid"]);
                         _objreq.orderno = DoordashOrderNo;
                         _objreq.reason_code = "cold_chain";
-                        if (DoordashOrderNo != string.Empty && DoordashOrderNo != null)
-                        {
-                            _objres = bL_DoorDash.CancelDelivery(_objreq);
-                        }
                     }
                     if (StoreIDs == 0) StoreIDs = Convert.ToInt64(_objds.Tables[0].Rows[0]["StoreID"]);
                 }
@@ -1158,10 +1158,13 @@ namespace Allarel.Models.StoreDetals
                                     Cmd.Parameters.AddWithValue("_AvsResponse", _objpay.avsresponse);
                                     Cmd.Parameters.AddWithValue("Transaction_type", "REFUND");
                                     Cmd.ExecuteNonQuery();
+                                    myTrans.Commit();
+                                    myTrans = _objPara.BeginTransaction();
                                 }
                                 else
                                 {
                                     if (_objIn.envoirmentType != Enums.EnumEnviromentType.TEST.ToString())
+
                                     {
                                         EPX_Cancel_Transaction_Response _CancelTransaction = new EPX_Cancel_Transaction_Response();
                                         _CancelTransaction = _objCust.EPX_Cancel_Transaction(_objIn.OrderNo,(Convert.ToString(_objds.Tables[0].Rows[0]["Total_Payment_Amount"])), Convert.ToString(StoreIDs), null);
@@ -1295,6 +1298,10 @@ namespace Allarel.Models.StoreDetals
                 if (!rolledBack)
                     myTrans.Commit();
                 _objPara.Close();
+            }
+            if (_objout.Status == "Success" && orderdeleverytype == "DOOR DASH DELIVERY" && !string.IsNullOrEmpty(_objreq.orderno))
+            {
+                _objres = bL_DoorDash.CancelDelivery(_objreq);
             }
             return _objout;
         }
