@@ -4,6 +4,7 @@ using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 
@@ -117,28 +118,28 @@ namespace Allarel.BL.AdminPanel
                             "" : string.Format("{0:MM/dd/yyyy}", Convert.ToDateTime(dr["Delivery_Date"]));
                         objDDS.Doordash_Id = Convert.ToString(dr["Doordash_Id"]);
                         objDDS.Delivery_Id = Convert.ToString(dr["Delivery_Id"]);
-                        objDDS.Order_Total = Convert.ToString(dr["Order_Total"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["Order_Total"]));
-                        objDDS.Commision_Total = Convert.ToString(dr["Commision_Total"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["Commision_Total"]));
-                        objDDS.Dasher_Tip = Convert.ToString(dr["Dasher_Tip"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["Dasher_Tip"]));
-                        objDDS.Total_Charge = Convert.ToString(dr["Total_Charge"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["Total_Charge"]));
+                        objDDS.Order_Total = Convert.ToString(dr["Order_Total"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["Order_Total"]));
+                        objDDS.Commision_Total = Convert.ToString(dr["Commision_Total"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["Commision_Total"]));
+                        objDDS.Dasher_Tip = Convert.ToString(dr["Dasher_Tip"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["Dasher_Tip"]));
+                        objDDS.Total_Charge = Convert.ToString(dr["Total_Charge"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["Total_Charge"]));
                         objDDS.StoreId = Convert.ToString(dr["StoreName"]);
                         objDDS.OrderNo = Convert.ToString(dr["OrderNo"]);
-                        objDDS.AdminCharge = Convert.ToString(dr["Admin_Total_Charge"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["Admin_Total_Charge"]));
-                        objDDS.AdminTotalCharge = Convert.ToString(dr["AdminTotal_With_Tip"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["AdminTotal_With_Tip"]));
-                        objDDS.StoreCharge = Convert.ToString(dr["Store_total_charge"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["Store_total_charge"]));
-                        objDDS.StoreTotalCharge = Convert.ToString(dr["StoreTotalWithTip"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["StoreTotalWithTip"]));
+                        objDDS.AdminCharge = Convert.ToString(dr["Admin_Total_Charge"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["Admin_Total_Charge"]));
+                        objDDS.AdminTotalCharge = Convert.ToString(dr["AdminTotal_With_Tip"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["AdminTotal_With_Tip"]));
+                        objDDS.StoreCharge = Convert.ToString(dr["Store_total_charge"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["Store_total_charge"]));
+                        objDDS.StoreTotalCharge = Convert.ToString(dr["StoreTotalWithTip"]) == "" ? "$0.00" : string.Format(CultureInfo.GetCultureInfo("en-US"), "{0:C}", Convert.ToDecimal(dr["StoreTotalWithTip"]));
                         lstDDS.Add(objDDS);
                     }
                     resp._objReturn = lstDDS;
                     string str = "";
-                    str = str + "<tr><td style='font-weight:bold;' colspan='6'>"+ "" + "</td><td style='font-weight:bold;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.Order_Total.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td class='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.Commision_Total.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td class='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.Dasher_Tip.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td class='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.Total_Charge.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td id='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.AdminCharge.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td id='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.AdminTotalCharge.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td id='' class='cmp' style='font-weight:bold;display:none;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.StoreCharge.Replace("$", ""))).ToString() + "</td>";
-                    str = str + "<td id='' class='cmp' style='font-weight:bold;display:none;'>$" + resp._objReturn.Sum(x => Convert.ToDecimal(x.StoreTotalCharge.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<tr><td style='font-weight:bold;' colspan='6'>"+ "" + "</td><td style='font-weight:bold;'>$" + resp._objReturn.Sum(x => ParseAmount(x.Order_Total.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td class='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => ParseAmount(x.Commision_Total.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td class='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => ParseAmount(x.Dasher_Tip.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td class='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => ParseAmount(x.Total_Charge.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td id='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => ParseAmount(x.AdminCharge.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td id='' style='font-weight:bold;'>$" + resp._objReturn.Sum(x => ParseAmount(x.AdminTotalCharge.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td id='' class='cmp' style='font-weight:bold;display:none;'>$" + resp._objReturn.Sum(x => ParseAmount(x.StoreCharge.Replace("$", ""))).ToString() + "</td>";
+                    str = str + "<td id='' class='cmp' style='font-weight:bold;display:none;'>$" + resp._objReturn.Sum(x => ParseAmount(x.StoreTotalCharge.Replace("$", ""))).ToString() + "</td>";
                     str += "</tr>";
                     resp.totalRow = str;
                     resp.status = "Success";
@@ -153,6 +154,11 @@ namespace Allarel.BL.AdminPanel
             }
             return resp;
 
+        }
+
+        private static decimal ParseAmount(string value)
+        {
+            return decimal.Parse(value, NumberStyles.Currency, CultureInfo.GetCultureInfo("en-US"));
         }
 
         private static string EscapeSql(string value)
