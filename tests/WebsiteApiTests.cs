@@ -332,7 +332,8 @@ public class WebsiteApiTests
         object Stock() => Site.Scalar("select Item_Qty from tbl_product_store_master where ProductStoreID=@i", ("@i", shop.Items["Rose"].storeItem));
 
         var declined = await Call(Api + "EPXSaveSaleTransaction", EpxResult(order.ToString(), tran, "05", "40.00"));
-        Assert.Equal("Success", Str(declined, "status"));
+        Assert.Equal("Failed", Str(declined, "status"));
+
         Assert.Equal("05|40.00|9001", Site.Scalar("select concat(AUTH_RESP,'|',AUTH_AMOUNT,'|',CUST_NBR) from tbl_epx_transaction_detail where Order_No=@o", ("@o", order.ToString())));
         Assert.Equal("0||Pending|0.00", Paid());
         Assert.Equal(3, Stock());

@@ -185,7 +185,8 @@ namespace Allarel.Models
                             {
                                 Details.IsNewOrder = "1";
                             }
-                            Details.Type = "GIFTCARDADMIN";
+                            if (_objin.Order_Detail_Type == "GIFTCARD")
+                                Details.Type = "GIFTCARDADMIN";
                             string response = CommonMethods.SendNotification(Details);
                         }
                         else
@@ -334,8 +335,16 @@ namespace Allarel.Models
 
                 }
                 myTrans.Commit();
-                _rtnEPX.status = "Success";
-                _rtnEPX.errorMessage = "ok";
+                if (_objin.AUTH_RESP == "00")
+                {
+                    _rtnEPX.status = "Success";
+                    _rtnEPX.errorMessage = "ok";
+                }
+                else
+                {
+                    _rtnEPX.status = "Failed";
+                    _rtnEPX.errorMessage = "Something went wrong !!";
+                }
             }
             catch (Exception ex)
             {
