@@ -142,9 +142,13 @@ namespace Allarel.Controllers
             DbVirtualItem objDbItems = new DbVirtualItem();
             try
             {
-                ViewBag.Size = new SelectList(GetSizeList(), "Value", "Text");
-                ViewBag.VirtualItems = new SelectList(_Objcommonmethod.VirtualItemList(), "Value", "Text");
-                Items = objDbItems.getAsignVirtualItemDetails();
+                int CheckSession = CheckSessionValue();
+                if (CheckSession != 0)
+                {
+                    ViewBag.Size = new SelectList(GetSizeList(), "Value", "Text");
+                    ViewBag.VirtualItems = new SelectList(_Objcommonmethod.VirtualItemList(), "Value", "Text");
+                    Items = objDbItems.getAsignVirtualItemDetails();
+                }
             }
             catch (Exception ex)
             {
@@ -245,7 +249,16 @@ namespace Allarel.Controllers
             DbDeliveryboyVolet objDbLogin = new DbDeliveryboyVolet();
             try
             {
-                _objresponce = objDbLogin.GetDeliveryBoyVoletList();
+                int CheckSession = CheckSessionValue();
+                if (CheckSession == 0)
+                {
+                    _objresponce.status = "TimeOut";
+                    _objresponce.errorMessage = Constant._sessionExpiredMessage;
+                }
+                else
+                {
+                    _objresponce = objDbLogin.GetDeliveryBoyVoletList();
+                }
             }
             catch (Exception ex)
             {
@@ -265,7 +278,16 @@ namespace Allarel.Controllers
             DbDeliveryboyVolet objDbLogin = new DbDeliveryboyVolet();
             try
             {
-                _objresponce = objDbLogin.GetDeliveryBoyVoletTransectionList(id);
+                int CheckSession = CheckSessionValue();
+                if (CheckSession == 0)
+                {
+                    _objresponce.status = "TimeOut";
+                    _objresponce.errorMessage = Constant._sessionExpiredMessage;
+                }
+                else
+                {
+                    _objresponce = objDbLogin.GetDeliveryBoyVoletTransectionList(id);
+                }
             }
             catch (Exception ex)
             {
