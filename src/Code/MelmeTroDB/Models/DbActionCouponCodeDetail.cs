@@ -118,7 +118,7 @@ namespace Allarel.Models
             string _updateQuery = "";
             ResponseConform _objResponse = new ResponseConform();
             long _CouponID = Convert.ToInt64(_objInput.CouponCodeID);
-            if (_objInput.DiscountFlat != null)
+            if (_objInput.DiscountFlat != string.Empty && _objInput.DiscountFlat != null)
                 _updateQuery = "update tbl_coupon_master set Coupon_No='" + EscapeSql(_objInput.CouponCode) + "',Coupon_Title='" + EscapeSql(_objInput.CouponTitle) + "',Discount_Flat='" + EscapeSql(_objInput.DiscountFlat) + "',Discount_Percent=0,Use_Multiple='" + EscapeSql(_objInput.UseMultiple) + "',Exp_Date_From='" + _objInput.ExpDateFrom + "',Exp_Date_To='" + _objInput.ExpDateTo + "',Min_Order_Amount='" + EscapeSql(_objInput.MinOrderAmount) + "' where CouponID=" + _CouponID.ToString();
             else
                 _updateQuery = "update tbl_coupon_master set Coupon_No='" + EscapeSql(_objInput.CouponCode) + "',Coupon_Title='" + EscapeSql(_objInput.CouponTitle) + "',Discount_Percent='" + EscapeSql(_objInput.DiscountPercent) + "',Discount_Flat=0,Use_Multiple='" + EscapeSql(_objInput.UseMultiple) + "',Exp_Date_From='" + _objInput.ExpDateFrom + "',Exp_Date_To='" + _objInput.ExpDateTo + "',Min_Order_Amount='" + EscapeSql(_objInput.MinOrderAmount) + "' where CouponID=" + _CouponID.ToString();
