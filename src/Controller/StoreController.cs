@@ -153,7 +153,7 @@ namespace Allarel.Controllers
                     DbStoreReportsDetails StoreUpdate = new DbStoreReportsDetails();
                     if (((FromDateId == "0") && (ToDateId == "0")) || FromDateId == null && ToDateId == null)
                     {
-                        myReport = StoreUpdate.getProductSelesDetails(Convert.ToDateTime(FromDateId).ToString(), Convert.ToDateTime(ToDateId).ToString());
+                        myReport = StoreUpdate.getProductSelesDetails(DateTime.Now.Date.ToString(), DateTime.Now.Date.ToString());
 
                     }
                     else
@@ -199,7 +199,7 @@ namespace Allarel.Controllers
                     DbStoreReportsDetails StoreUpdate = new DbStoreReportsDetails();
                     if (((FromDateId == "0") && (ToDateId == "0")) || FromDateId == null && ToDateId == null)
                     {
-                        myReport = StoreUpdate.getProductSelesDetailsDateWise(Convert.ToDateTime(FromDateId).ToString(), Convert.ToDateTime(ToDateId).ToString());
+                        myReport = StoreUpdate.getProductSelesDetailsDateWise(DateTime.Now.Date.ToString(), DateTime.Now.Date.ToString());
 
                     }
                     else
@@ -246,7 +246,7 @@ namespace Allarel.Controllers
                     DbStoreReportsDetails StoreUpdate = new DbStoreReportsDetails();
                     if (((FromDateId == "0") && (ToDateId == "0")) || FromDateId == null && ToDateId == null)
                     {
-                        myReport = StoreUpdate.getcencelrejectDetails(Convert.ToDateTime(FromDateId).ToString(), Convert.ToDateTime(ToDateId).ToString(), Convert.ToInt32(flagid));
+                        myReport = StoreUpdate.getcencelrejectDetails(DateTime.Now.Date.ToString(), DateTime.Now.Date.ToString(), Convert.ToInt32(flagid));
 
                     }
                     else
