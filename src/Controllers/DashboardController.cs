@@ -239,7 +239,7 @@ namespace Allarel.Controllers
                     "SUM(Total_Tax_Amount) AS TotalTaxAmount,SUM(Total_Delivery_Charge) AS TotalDeliveryCharge,SUM(Total_Discount_Amount) AS TotalDiscountAmount,"+
                     "SUM(Total_Coupon_Discount) AS TotalCouponDiscount,SUM(Total_Discount) AS TotalDiscount,SUM(Self_Pickup_Charge) AS TotalSelfPickupCharge,"+
                     "SUM(Order_Tip_Amount) AS TotalOrderTipAmount,SUM(OfferAmountTotal) AS TotalOfferAmount "+
-                    "FROM tbl_order_master WHERE StoreID = " + storeId + " GROUP BY year_of_date, week_of_year ORDER BY year_of_date, week_of_year Limit 10;";
+                    "FROM tbl_order_master WHERE StoreID = " + storeId + " GROUP BY year_of_date, week_of_year ORDER BY year_of_date DESC, week_of_year DESC Limit 10;";
                 ds1 = dbOpr.DataSet_return(query);
                 if (ds1.Tables[0].Rows.Count > 0)
                 {
@@ -261,6 +261,7 @@ namespace Allarel.Controllers
                         resItem.TotalOfferAmount = Convert.ToString(row["TotalOfferAmount"]);
                         resList.Add(resItem);
                     }
+                    resList.Reverse();
                     res.WeeklyReport = resList;
                 }
 
