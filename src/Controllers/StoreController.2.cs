@@ -39,7 +39,7 @@ namespace Allarel.Controllers
                     var DataExt = System.IO.Path.GetExtension(file.FileName);
                     if (DataExt == ".jpg" || DataExt == ".JPG" || DataExt == ".jpeg" || DataExt == ".JPEG" || DataExt == ".png" || DataExt == ".PNG")
                     {
-                        string datefilename = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                        string datefilename = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         filename = datefilename + DataExt;
                         path = Server.MapPath("~/Images/StoreUserProfile/") + filename; ;
                         if (!System.IO.File.Exists(path))
