@@ -101,7 +101,7 @@ namespace Allarel.Controllers
                 CommonMethods.ErrorLogEntryPanel("StoreController ", "ReadOrder", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
             }
-            return opString.ToString();
+            return opString;
         }
 
         public string RejectOrder(MsgDetail _objin)
@@ -123,6 +123,7 @@ namespace Allarel.Controllers
                 var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
                 CommonMethods.ErrorLogEntryPanel("StoreController ", "RejectOrder", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                opString = new JavaScriptSerializer().Serialize(objRC);
             }
             return opString.ToString();
         }
@@ -143,8 +144,10 @@ namespace Allarel.Controllers
                 var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
                 CommonMethods.ErrorLogEntryPanel("StoreController ", "GetDelivaryBoyList", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                opString = "[]";
             }
-            return opString.ToString();
+
+            return opString;
         }
 
         public string savedata(_AssignOrder _objin)
@@ -166,6 +169,7 @@ namespace Allarel.Controllers
                 var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
                 CommonMethods.ErrorLogEntryPanel("StoreController ", "savedata", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                opString = new JavaScriptSerializer().Serialize(objRC);
             }
             return opString.ToString();
         }
