@@ -82,7 +82,7 @@ namespace Allarel.Models
                         System.Net.WebRequest request = System.Net.WebRequest.Create("http://payment-tunnel.example/api/transaction/create-transaction");
                         request.Method = "POST";
                         request.ContentType = "application/json";
-                        request.ContentLength = requestJson.Length;
+                        request.ContentLength = System.Text.Encoding.UTF8.GetByteCount(requestJson);
                         using (var writers = new System.IO.StreamWriter(request.GetRequestStream()))
                         {
                             writers.Write(requestJson);
@@ -102,7 +102,7 @@ namespace Allarel.Models
                     }
                     else
                     {
-                        Str = "username=" + _objin.paymentgetwayusername + "&password=" + _objin.paymentgetwaypassword + "&encrypted_payment=" +
+                        Str = "username=" + _objin.paymentgetwayusername + "&password=" + _objin.paymentgetwaypassword + "&type=sale&amount=" + _objin.Amount + "&encrypted_payment=" +
                     _objin.PaymentToken + "&address1=" + _objin.adress1 + "&city=" + _objin.city + "&state="
                     + _objin.state + "&zip=" + _objin.zip + "&email=" + _objin.email + "&first_name=" + _objin.firstname + "&last_name=" + _objin.lastname + "&company=" + _objin.companyname + "";
                     }
@@ -110,7 +110,7 @@ namespace Allarel.Models
 
                 System.Net.HttpWebRequest objrequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(_objin.url);   //Create web request object
                 objrequest.Method = "POST";
-                objrequest.ContentLength = Str.Length;
+                objrequest.ContentLength = System.Text.Encoding.UTF8.GetByteCount(Str);
                 objrequest.ContentType = "application/x-www-form-urlencoded";
                 objrequest.KeepAlive = false;
                 System.Net.ServicePointManager.Expect100Continue = true;
@@ -183,13 +183,13 @@ namespace Allarel.Models
                             COmmObj.Parameters.AddWithValue("_OrderNo", _objin.OrderNo);
                             COmmObj.Parameters.AddWithValue("_ResponseID", 0);
 
-                            COmmObj.Parameters.AddWithValue("_ResponseText", _objin.responsetext);
-                            COmmObj.Parameters.AddWithValue("_AuthCode", _objin.authcode);
-                            COmmObj.Parameters.AddWithValue("_TransactonID", _objin.transactionid);
+                            COmmObj.Parameters.AddWithValue("_ResponseText", card.responsetext);
+                            COmmObj.Parameters.AddWithValue("_AuthCode", card.authcode);
+                            COmmObj.Parameters.AddWithValue("_TransactonID", card.transactionid);
                             COmmObj.Parameters.AddWithValue("_Type", "CARD");
-                            COmmObj.Parameters.AddWithValue("_ResponseCode", _objin.response_code);
-                            COmmObj.Parameters.AddWithValue("_CvvResponse", _objin.cvvresponse);
-                            COmmObj.Parameters.AddWithValue("_AvsResponse", _objin.avsresponse);
+                            COmmObj.Parameters.AddWithValue("_ResponseCode", card.response_code);
+                            COmmObj.Parameters.AddWithValue("_CvvResponse", card.cvvresponse);
+                            COmmObj.Parameters.AddWithValue("_AvsResponse", card.avsresponse);
                             COmmObj.Parameters.AddWithValue("Transaction_type", "SALES");
                             COmmObj.ExecuteNonQuery();
                             COmmObj.Dispose();
@@ -660,8 +660,16 @@ namespace Allarel.Models
                     Readcard.orderNumber = _objin.orderNumber;
                 }
                 mytransaction.Commit();
-                Readcard.status = "Success";
-                Readcard.errorMessage = "ok";
+                if (_objin.response_code == "100")
+                {
+                    Readcard.status = "Success";
+                    Readcard.errorMessage = "ok";
+                }
+                else
+                {
+                    Readcard.status = "Failed";
+                    Readcard.errorMessage = "Paymnet Did't Not Completed Sucessfully !!";
+                }
 
             }
             catch (Exception ex)
