@@ -118,10 +118,6 @@ namespace Allarel.Models
                         _objCustDetails.DoorDash_Orderid = Convert.ToString(item["DoorDash_Orderid"]);
                         _objCustDetails.Dasher_Driver_Url = Convert.ToString(item["DoorDash_Order_URL"]);
 
-
-                        _objCustDetails.DoorDash_Orderid = Convert.ToString(item["Dropoff_Instructions"]);
-                        _objCustDetails.Dasher_Driver_Url = Convert.ToString(item["Pickup_Instructions"]);
-
                         _objCustDetails.offerTotalAmount = Convert.ToString(item["OfferAmountTotal"]);
                         _objCustDetails.Dropoff_Instructions = Convert.ToString(item["Dropoff_Instructions"]);
                         _objCustDetails.Pickup_Instructions = Convert.ToString(item["Pickup_Instructions"]);
@@ -1517,8 +1513,9 @@ namespace Allarel.Models
                         _objCustDetails.Delivery_Through_Type = Convert.ToString(item["Delivery_Through_Type"]);
                         _objCustDetails.Delivery_Through_Type_ID = Convert.ToString(item["Delivery_Through_Type_ID"]);
 
-                        _objCustDetails.DoorDash_Orderid = Convert.ToString(item["Dropoff_Instructions"]);
-                        _objCustDetails.Dasher_Driver_Url = Convert.ToString(item["Pickup_Instructions"]);
+                        _objCustDetails.DoorDash_Orderid = Convert.ToString(item["DoorDash_Orderid"]);
+                        _objCustDetails.Dasher_Driver_Url = Convert.ToString(item["DoorDash_Order_URL"]);
+
 
                         _objListParam = new List<MySqlParameter>();
                         _objListParam.Add(new MySqlParameter("@_action", 7));
