@@ -72,7 +72,7 @@ namespace Allarel.Models
                 string StoreID = Convert.ToString(HttpContext.Current.Session["StoreID"]);
                 CommonMethods.ErrorLogEntryPanel("CountAdminDashboarData ", "CountAdminDashboarData", ex.Message.ToString(), UserType, "0", "Admin Panel Side");
                 _ds = new DataSet();
-                return _ds;
+                throw;
             }
         }
         public ResponseConform CreateBrandDetails(_AdminBrand _objInput)
