@@ -63,6 +63,7 @@ namespace Allarel.Models
                 string StoreID = Convert.ToString(HttpContext.Current.Session["StoreID"]);
                 CommonMethods.ErrorLogEntryPanel("Admin Slider ", "Amin Slider", ex.Message.ToString(), UserType, "0", "Admin Panel Side");
                 _ds = new DataSet();
+                _ds.Tables.Add(new DataTable());
                 return _ds;
             }
         }
