@@ -265,7 +265,6 @@ namespace Allarel.Models
                 con2.Parameters.AddWithValue("@_proccessstatus", "In Process");
                 con2.Parameters.AddWithValue("@_OrderNo", id);
                 con2.Parameters.AddWithValue("@_currentdate", string.Empty);
-                con2.ExecuteNonQuery();
                 MySqlDataAdapter da1 = new MySqlDataAdapter(con2);
                 _ds = new DataSet();
                 da1.Fill(_ds);
@@ -451,6 +450,10 @@ namespace Allarel.Models
                 result.Status = "Failed";
                 result.ErrorMsg = "Something went wrong, Please try again !!";
                 return result;
+            }
+            finally
+            {
+                con.Close();
             }
         }
         
