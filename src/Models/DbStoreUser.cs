@@ -164,7 +164,7 @@ namespace Allarel.Models
         public ResponseConform SaveUserDetails(StoreUserDetails _objin)
         {
             ResponseConform _oResponseConform = new ResponseConform();
-            long UserID = Convert.ToInt32(_objin.UserID);
+            long UserID = string.IsNullOrEmpty(_objin.UserID) ? 0 : Convert.ToInt32(_objin.UserID);
             try
             {
                 long sid = 0;          
@@ -292,7 +292,7 @@ namespace Allarel.Models
         public ResponseConform SaveAdminUserDetails(StoreUserDetails _objin)
         {
             ResponseConform _oResponseConform = new ResponseConform();
-            long UserID = Convert.ToInt32(_objin.UserID);
+            long UserID = string.IsNullOrEmpty(_objin.UserID) ? 0 : Convert.ToInt32(_objin.UserID);
             string _sQuery = "Select * from tbl_user_master where UserID=" + UserID.ToString() +" and Status=1 and UserType='ADMINUSER'";
             int RowAffacted = objDAL.ExcuteReaderwithQuery(_sQuery);
             if (RowAffacted == 1)
