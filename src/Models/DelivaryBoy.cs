@@ -23,7 +23,7 @@ namespace Allarel.Models
         {
             int Record = 0;
             string Querystr = "Select * from tbl_appmaster where App_Key = @appKey and Auth_Key = @authKey";
-            int cnt = ExecuteQuery(Querystr, new MySqlParameter("@appKey", AppKey), new MySqlParameter("@authKey", AuthKey));
+            int cnt = QueryDataSet(Querystr, new MySqlParameter("@appKey", AppKey), new MySqlParameter("@authKey", AuthKey)).Tables[0].Rows.Count;
 
             if (cnt == 1)
             {
@@ -156,7 +156,7 @@ namespace Allarel.Models
                     _objDelivery.City = Convert.ToString(_objRow["City"]);
                     _objDelivery.PhoneNo = Convert.ToString(_objRow["PhoneNo"]);
                     _objDelivery.Email = Convert.ToString(_objRow["Email_address"]);
-                    _objDelivery.password = Convert.ToString(_objRow["password"]);
+                    _objDelivery.password = string.Empty;
                     _objDelivery.IsActive = Convert.ToString(_objRow["IsActive"]);
                     _objDelivery.IsApproved = Convert.ToString(_objRow["IsAproved"]);
 
@@ -471,9 +471,9 @@ namespace Allarel.Models
                         _tempDsCoupanList = _objMysqlhelper.SP_DataSet_return("SP_App_GetDelivaryBoyDashBoard", _objListParam.ToArray());
                         if (_tempDsCoupanList.Tables[0].Rows.Count > 0)
                         {
+                            _objCoupanRedeemList = new List<CouponRedeemValue>();
                             foreach (DataRow _objRowCoupan in _tempDsCoupanList.Tables[0].Rows)
                             {
-                                _objCoupanRedeemList = new List<CouponRedeemValue>();
                                 _objCoupanRedeem = new CouponRedeemValue();
 
                                 _objCoupanRedeem.StoreID = Convert.ToString(_objRowCoupan["StoreID"]);
@@ -510,10 +510,10 @@ namespace Allarel.Models
                         _tempDsPayment = _objMysqlhelper.SP_DataSet_return("SP_App_GetDelivaryBoyDashBoard", _objListParam.ToArray());
                         if (_tempDsPayment.Tables[0].Rows.Count > 0)
                         {
+                            _objPaymentList = new List<ReturnPaymentDetails>();
                             foreach (DataRow _objRowPayment in _tempDsPayment.Tables[0].Rows)
                             {
                                 _objPayment = new ReturnPaymentDetails();
-                                _objPaymentList = new List<ReturnPaymentDetails>();
                                 _objPayment.PaymentDetailID = Convert.ToString(_objRowPayment["PaymentDetailID"]);
                                 _objPayment.OrderNumber = Convert.ToString(_objRowPayment["OrderNumber"]);
                                 _objPayment.Payment_Type = Convert.ToString(_objRowPayment["Payment_Type"]);
@@ -786,9 +786,9 @@ namespace Allarel.Models
                         _tempDsCoupanList = _objMysqlhelper.SP_DataSet_return("SP_App_GetDelivaryBoyDashBoard", _objListParam.ToArray());
                         if (_tempDsCoupanList.Tables[0].Rows.Count > 0)
                         {
+                            _objCoupanRedeemList = new List<CouponRedeemValue>();
                             foreach (DataRow _objRowCoupan in _tempDsCoupanList.Tables[0].Rows)
                             {
-                                _objCoupanRedeemList = new List<CouponRedeemValue>();
                                 _objCoupanRedeem = new CouponRedeemValue();
 
                                 _objCoupanRedeem.StoreID = Convert.ToString(_objRowCoupan["StoreID"]);
@@ -823,10 +823,10 @@ namespace Allarel.Models
                         _tempDsPayment = _objMysqlhelper.SP_DataSet_return("SP_App_GetDelivaryBoyDashBoard", _objListParam.ToArray());
                         if (_tempDsPayment.Tables[0].Rows.Count > 0)
                         {
+                            _objPaymentList = new List<ReturnPaymentDetails>();
                             foreach (DataRow _objRowPayment in _tempDsPayment.Tables[0].Rows)
                             {
                                 _objPayment = new ReturnPaymentDetails();
-                                _objPaymentList = new List<ReturnPaymentDetails>();
                                 _objPayment.PaymentDetailID = Convert.ToString(_objRowPayment["PaymentDetailID"]);
                                 _objPayment.OrderNumber = Convert.ToString(_objRowPayment["OrderNumber"]);
                                 _objPayment.Payment_Type = Convert.ToString(_objRowPayment["Payment_Type"]);
@@ -995,7 +995,7 @@ namespace Allarel.Models
                     _objDelivery.City = Convert.ToString(_objRow["City"]);
                     _objDelivery.PhoneNo = Convert.ToString(_objRow["PhoneNo"]);
                     _objDelivery.Email = Convert.ToString(_objRow["Email_address"]);
-                    _objDelivery.password = Convert.ToString(_objRow["password"]);
+                    _objDelivery.password = string.Empty;
                     _objDelivery.IsActive = Convert.ToString(_objRow["IsActive"]);
                     _objDelivery.IsApproved = Convert.ToString(_objRow["IsAproved"]);
 
@@ -1127,7 +1127,7 @@ namespace Allarel.Models
             }
 
 
-            string _query = @"update tbl_order_master set  IsPayment_Completed  = 1,  OrderStatus=3, ProcessStatus = 'Delivered', OrderDeliveredDateTime = '" + string.Format("{0:yyyy-MM-dd hh:mm:ss}", System.DateTime.Now) + "' where OrderNo=" + Convert.ToInt64(_objInput.OrderNo).ToString();
+            string _query = @"update tbl_order_master set  IsPayment_Completed  = 1,  OrderStatus=3, ProcessStatus = 'Delivered', OrderDeliveredDateTime = '" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", System.DateTime.Now) + "' where OrderNo=" + Convert.ToInt64(_objInput.OrderNo).ToString();
             cmd = new MySqlCommand(_query, con);
             _record = cmd.ExecuteNonQuery();
 
@@ -1250,6 +1250,7 @@ namespace Allarel.Models
 
             tran.Commit();
             con.Close();
+
 
 
             return _objResponce;
@@ -2094,9 +2095,9 @@ namespace Allarel.Models
                         _tempDsOrderItems = _objMysqlhelper.SP_DataSet_return("SP_App_GetCustomerOrderDetail", _objListParam.ToArray());
                         if (_tempDsOrderItems.Tables[0].Rows.Count > 0)
                         {
+                            _objItemDetailList = new List<OrderHistoryItemDetails>();
                             foreach (DataRow _objItemDetailsRow in _tempDsOrderItems.Tables[0].Rows)
                             {
-                                _objItemDetailList = new List<OrderHistoryItemDetails>();
                                 _objItemDetails = new OrderHistoryItemDetails();
                                 _objItemDetails.CategoryID = Convert.ToString(_objItemDetailsRow["CategoryID"]);
                                 _objItemDetails.BrandID = Convert.ToString(_objItemDetailsRow["BrandID"]);
@@ -2125,9 +2126,9 @@ namespace Allarel.Models
                         _tempDsCoupanList = _objMysqlhelper.SP_DataSet_return("SP_App_GetCustomerOrderDetail", _objListParam.ToArray());
                         if (_tempDsCoupanList.Tables[0].Rows.Count > 0)
                         {
+                            _objCoupanRedeemList = new List<CouponRedeemValue>();
                             foreach (DataRow _objRowCoupan in _tempDsCoupanList.Tables[0].Rows)
                             {
-                                _objCoupanRedeemList = new List<CouponRedeemValue>();
                                 _objCoupanRedeem = new CouponRedeemValue();
 
                                 _objCoupanRedeem.StoreID = Convert.ToString(_objRowCoupan["StoreID"]);
@@ -2156,10 +2157,10 @@ namespace Allarel.Models
                         _tempDsPayment = _objMysqlhelper.SP_DataSet_return("SP_App_GetCustomerOrderDetail", _objListParam.ToArray());
                         if (_tempDsPayment.Tables[0].Rows.Count > 0)
                         {
+                            _objPaymentList = new List<ReturnPaymentDetails>();
                             foreach (DataRow _objRowPayment in _tempDsPayment.Tables[0].Rows)
                             {
                                 _objPayment = new ReturnPaymentDetails();
-                                _objPaymentList = new List<ReturnPaymentDetails>();
                                 _objPayment.PaymentDetailID = Convert.ToString(_objRowPayment["PaymentDetailID"]);
                                 _objPayment.OrderNumber = Convert.ToString(_objRowPayment["OrderNumber"]);
                                 _objPayment.Payment_Type = Convert.ToString(_objRowPayment["Payment_Type"]);
@@ -2171,9 +2172,10 @@ namespace Allarel.Models
                             _objPaymentList = null;
                         }
 
+                        _objListParam = new List<MySqlParameter>();
                         _objListParam.Add(new MySqlParameter("_deliveryBoyID", _objOrderHost.DelivaryboyID));
                         _ds = new DataSet();
-                        _ds = _objMysqlhelper.SP_DataSet_return("SP_App_GetCustomerOrderDetail", _objListParam.ToArray());
+                        _ds = _objMysqlhelper.SP_DataSet_return("SP_Dboy_GetDelivarBoyDetails_inOrderHostory", _objListParam.ToArray());
                         if (_ds.Tables[0].Rows.Count > 0)
                         {
                             foreach (DataRow _objDelivery in _ds.Tables[0].Rows)
@@ -2186,8 +2188,8 @@ namespace Allarel.Models
                                 _objDelBoyDetails.City = Convert.ToString(_objDelivery["City"]);
                                 _objDelBoyDetails.Email = Convert.ToString(_objDelivery["Email_address"]);
                                 _objDelBoyDetails.PhoneNo = Convert.ToString(_objDelivery["PhoneNo"]);
-                                _objDelBoyDetails.Longititude = Convert.ToString(_objDelivery["Latitude"]);
-                                _objDelBoyDetails.Latitude = Convert.ToString(_objDelivery["Longititude"]);
+                                _objDelBoyDetails.Longititude = Convert.ToString(_objDelivery["Longititude"]);
+                                _objDelBoyDetails.Latitude = Convert.ToString(_objDelivery["Latitude"]);
                                 _objDelBoyDetails.DeliveryBoyID = _objOrderHost.DelivaryboyID;
 
                             }
