@@ -248,7 +248,7 @@ namespace Allarel.Models
                 tempquery = "select cm.Category_Name,bm.BrandName,pm.* from tbl_product_master pm inner join "+
 				           "tbl_category_master cm on pm.CategoryID=cm.CategoryID "+
 				           "left join tbl_brand_masterr bm on pm.BrandID=bm.BrandID " +
-                            "where (pm.size ='' or pm.size=null) "+
+                            "where (pm.size ='' or pm.size is null) "+
 				           tempquery;
 
                 _ds = _objMysqlhelper.DataSet_return(tempquery);
@@ -327,7 +327,7 @@ namespace Allarel.Models
                             "tbl_category_master cm on pm.CategoryID=cm.CategoryID "+
                             "inner join tbl_brand_masterr bm on pm.BrandID=bm.BrandID "+
                             "where " + tempquery1 +
-                            " (pm.size ='' or pm.size=null);" ;
+                            " (pm.size ='' or pm.size is null);" ;
 
                 _ds = _objMysqlhelper.DataSet_return(tempquery);
                 if (_ds.Tables[0].Rows.Count > 0)
