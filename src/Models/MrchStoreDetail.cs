@@ -633,6 +633,7 @@ namespace Allarel.Models
                         new MySqlParameter("@email", DbValue(_objInput.Email)),
                         new MySqlParameter("@phoneNo", DbValue(_objInput.PhoneNo)),
                         new MySqlParameter("@password", string.IsNullOrEmpty(_objInput.Password) ? "123456" : _objInput.Password),
+
                         new MySqlParameter("@profileImage", _objInput.ProfileImagePath ?? string.Empty),
                         new MySqlParameter("@kycImage", _objInput.KYCImagePath ?? string.Empty),
                         new MySqlParameter("@paymentTermID", _paymentTerm));
@@ -642,6 +643,7 @@ namespace Allarel.Models
                 {
                     ExecuteQuery("UPDATE tbl_deliveryboy_detail SET FirstName = COALESCE(@firstName, FirstName), LastName = COALESCE(@lastName, LastName), " +
                         "PhoneNo = COALESCE(@phoneNo, PhoneNo), Address = COALESCE(@address, Address), City = COALESCE(@city, City), State = COALESCE(@state, State), " +
+                        "Email_address = COALESCE(@email, Email_address), " +
                         "PaymentTermID = COALESCE(@paymentTermID, PaymentTermID), ProfileImagePath = COALESCE(NULLIF(@profileImage, ''), ProfileImagePath), " +
                         "KYCImagePath = COALESCE(NULLIF(@kycImage, ''), KYCImagePath) WHERE DeliveryBoyID = @deliveryBoyID;",
                         new MySqlParameter("@firstName", DbValue(_objInput.FirstName)),
@@ -651,6 +653,7 @@ namespace Allarel.Models
                         new MySqlParameter("@city", DbValue(_objInput.City)),
                         new MySqlParameter("@state", DbValue(_objInput.State)),
                         new MySqlParameter("@paymentTermID", _paymentTerm),
+                        new MySqlParameter("@email", DbValue(_objInput.Email)),
                         new MySqlParameter("@profileImage", DbValue(_objInput.ProfileImagePath)),
                         new MySqlParameter("@kycImage", DbValue(_objInput.KYCImagePath)),
                         new MySqlParameter("@deliveryBoyID", _deliveryBoyID));
@@ -688,7 +691,8 @@ namespace Allarel.Models
                     _objReturn.errorMessage = "Please Pass The Required Parametrs.";
                     return _objReturn;
                 }
-                ExecuteQuery("UPDATE tbl_deliveryboy_detail SET " + _column + " = @value WHERE DeliveryBoyID = @deliveryBoyID;",
+                ExecuteQuery("UPDATE tbl_deliveryboy_detail SET " + _column + " = @value WHERE DeliveryBoyID = @deliveryBoyID AND StoreID = @storeID;",
+                    new MySqlParameter("@storeID", DbValue(_objInput.StoreID)),
                     new MySqlParameter("@value", Convert.ToInt32(_value)),
                     new MySqlParameter("@deliveryBoyID", Convert.ToInt64(_objInput.DeliveryBoyID)));
                 _objReturn.deliveryboylist = GetDeliveryBoyList(_objInput.StoreID);
