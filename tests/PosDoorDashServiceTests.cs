@@ -380,16 +380,21 @@ public class PosDoorDashServiceTests
         Assert.Equal(category, Site.Scalar("select CategoryID from tbl_product_store_master where Upc_Code=@u", ("@u", a)));
         Assert.Equal(2, Site.Scalar("select TotalUpdate from temp_update_log where CatID=@c", ("@c", category.ToString())));
 
-        // Store.UpdateCatwegoryid: a product without category takes its brand's category; with no session the filter then sends to login
+        // Store.UpdateCatwegoryid: a product without category takes its brand's category; with no session it changes nothing and sends to login
         var brandId = Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID) values (@n,@c)", ("@n", Site.Unique("Brand")), ("@c", category));
         var c = Upc();
         Site.Exec("insert into tbl_product_master (Upc_Code,Product_Name,CategoryID,BrandID) values (@u,'C',NULL,@b)", ("@u", c), ("@b", brandId));
         var fix = await Site.Client().GetAsync("/Store/UpdateCatwegoryid");
         Assert.Equal(HttpStatusCode.Redirect, fix.StatusCode);
+        Assert.IsType<DBNull>(Site.Scalar("select CategoryID from tbl_product_master where Upc_Code=@u", ("@u", c)));
+        var owner = Site.StoreUser("STOREADMIN", (int)storeId);
+        var store = await Site.LogIn(owner.email, owner.password);
+        Assert.Equal(HttpStatusCode.OK, (await store.GetAsync("/Store/UpdateCatwegoryid")).StatusCode);
         Assert.Equal(category, Site.Scalar("select CategoryID from tbl_product_master where Upc_Code=@u", ("@u", c)));
 
         // The image scripts read fixed Windows folders, which do not exist here
         foreach (var script in new[] { "/Store/GetImage", "/Store/UploadImageWithFieRename" })
-            Assert.Equal(HttpStatusCode.InternalServerError, (await Site.Client().GetAsync(script)).StatusCode);
+            Assert.Equal(HttpStatusCode.InternalServerError, (await store.GetAsync(script)).StatusCode);
+
     }
 }

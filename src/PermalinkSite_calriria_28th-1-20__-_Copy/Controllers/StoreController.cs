@@ -111,6 +111,7 @@ namespace Allarel.Controllers
         }
         public void TransferData()
         {
+            if (CheckSessionValue() == 0) return;
             int CategoryID, BrandID, StoreID, Product_No;
             string UPCCode, ProductName;
             string stMaster = string.Empty;
@@ -177,6 +178,7 @@ namespace Allarel.Controllers
         }
         public void GetImage()
         {
+            if (CheckSessionValue() == 0) return;
             string[] arrayOfLocations = Directory.GetFiles(@"C:/testing").ToArray();
             string Id = string.Empty;
             string Qur = "";
@@ -197,7 +199,8 @@ namespace Allarel.Controllers
                         rename = rename.Replace(" ", "");
 
                         extension = Path.GetExtension(rename);
-                        string imagename = rename.Replace(@"C:/testing\", "");
+                        string imagename = Path.GetFileName(item);
+
                         if (extension == ".jpg" || extension == ".JPG")
                         {
                             Id = rename.Replace(".jpg", "").Replace(".JPG", "").Replace(@"C:/testing\", "");
@@ -243,6 +246,7 @@ namespace Allarel.Controllers
         }
         public void UploadImageWithFieRename()
         {
+            if (CheckSessionValue() == 0) return;
             string pa = "C:/Users/Admin/Downloads/New Images-2";
             string[] arrayOfLocations = Directory.GetFiles(pa).ToArray();
             string Id = string.Empty;
@@ -285,6 +289,7 @@ namespace Allarel.Controllers
                         else
                         {
                             extension = string.Empty;
+                            continue;
                         }
                         Id = Id.Trim();
                         Qur = "Select * from tbl_product_master where  Upc_Code='" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(Id) + "';";
@@ -309,9 +314,9 @@ namespace Allarel.Controllers
                                 Qur = "update tbl_product_master set ImagePath='" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(updateImage) + "' where ProductId=" + ProdId.ToString() + ";";
                                 objDAL.ExecuteNonQuery_IUD(Qur);
 
-                                string OldImage = pa + "/" + Id + extension; ;
+                                string OldImage = item;
                                 string NewImage = pa + "/" + updateImage;
-                                string currentimg = Id + extension;
+                                string currentimg = Path.GetFileName(item);
                                 if (System.IO.File.Exists(OldImage))
                                 {
                                     if (!currentimg.Equals(updateImage))
@@ -328,6 +333,7 @@ namespace Allarel.Controllers
         }
         public void UpdateCatwegoryid()
         {
+            if (CheckSessionValue() == 0) return;
             DataSet dscat = new DataSet();
             DataSet ds = new DataSet();
             int result = 0;
