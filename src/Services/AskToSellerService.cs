@@ -94,13 +94,14 @@ namespace Allarel.Services
                 StoreId = Convert.ToInt64(HttpContext.Current.Session["StoreID"]);
             }
             MySqlHelper objhelper = new MySqlHelper();
-            string Query = "UPDATE ask_to_seller SET Status = 1, Replydate = CurDate(), StoreReply='" + SqlValue(_objInput.StoreReply) + "' WHERE ID='" + SqlValue(_objInput.Id) + "'";
+            string Query = "UPDATE ask_to_seller SET Status = 1, Replydate = CurDate(), StoreReply='" + SqlValue(_objInput.StoreReply) + "' WHERE ID='" + SqlValue(_objInput.Id) + "'"
+                + " AND ProductStoreID IN (SELECT ProductStoreID FROM tbl_product_store_master WHERE StoreId='" + SqlValue(StoreId) + "')";
 
             int iResult = objhelper.ExecuteNonQuery_IUD(Query);
 
             Query = "SELECT ID, Email, EntryDate, Message, AskQty, StoreReply, Replydate, ATS.Status " +
                 "FROM ask_to_seller ATS " +
-                "INNER JOIN tbl_product_store_master PSM ON PSM.ProductStoreID = ATS.ProductStoreID WHERE ID = '" + SqlValue(_objInput.Id) + "'";
+                "INNER JOIN tbl_product_store_master PSM ON PSM.ProductStoreID = ATS.ProductStoreID WHERE ID = '" + SqlValue(_objInput.Id) + "' AND PSM.StoreId = '" + SqlValue(StoreId) + "'";
 
             DataSet ds = objhelper.DataSet_return(Query);
             if (ds.Tables[0].Rows.Count > 0)
