@@ -95,7 +95,12 @@ namespace Allarel.Services
 
                 decimal newBalanceAmount = 0;
 
-                decimal.TryParse(_objInput.RedeemAmount, out currentRedeem);
+                if (!decimal.TryParse(_objInput.RedeemAmount, out currentRedeem) || currentRedeem <= 0)
+                {
+                    objRes.status = "Failed";
+                    objRes.errorMessage = "Invalid redeem amount!";
+                    return objRes;
+                }
                 decimal.TryParse(objGiftCardStatus.BalanceAmount, out balanceInCard);
 
                 newBalanceAmount = balanceInCard - currentRedeem;
