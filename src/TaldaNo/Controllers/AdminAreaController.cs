@@ -65,7 +65,10 @@ namespace Allarel.Controllers
         {
             MergeBrandSizeAdmin objMergeBrandSizeAdmin = new MergeBrandSizeAdmin();
             ReturnCatMergeBrand objOutput = new ReturnCatMergeBrand();
-            objOutput = objMergeBrandSizeAdmin.MergeAdminBrandDetails(_objinput);
+            if (HttpContext.Session["AdminUserId"] != null)
+            {
+                objOutput = objMergeBrandSizeAdmin.MergeAdminBrandDetails(_objinput);
+            }
             return Json(objOutput);
         }
 
@@ -104,7 +107,15 @@ namespace Allarel.Controllers
         {
             MergeBrandSizeAdmin objMergeBrandSizeAdmin = new MergeBrandSizeAdmin();
             ReturnAdminMergeSize objOutput = new ReturnAdminMergeSize();
-            objOutput = objMergeBrandSizeAdmin.MergeAdminSizeDetails(_objinput);
+            if (HttpContext.Session["AdminUserId"] != null)
+            {
+                objOutput = objMergeBrandSizeAdmin.MergeAdminSizeDetails(_objinput);
+            }
+            else
+            {
+                objOutput.status = Constant.sessionExpired;
+                objOutput.errorMessage = "Session Expired";
+            }
             return Json(objOutput);
         }
 
@@ -180,6 +191,7 @@ namespace Allarel.Controllers
                 {
                     objAssignProductSize.status = "TimeOut";
                     objAssignProductSize.errorMessage = Constant._sessionExpiredMessage;
+                    objListAssignProductSize.Add(objAssignProductSize);
                 }
                 else
                 {
@@ -201,6 +213,7 @@ namespace Allarel.Controllers
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
                 objAssignProductSize.status = "Failed";
                 objAssignProductSize.errorMessage = "Something went wrong, Please try again !!";
+                objListAssignProductSize.Add(objAssignProductSize);
             }
 
             return Json(objListAssignProductSize, JsonRequestBehavior.AllowGet);
@@ -211,6 +224,10 @@ namespace Allarel.Controllers
             try
             {
                 bool IsVAlidSession = CheckSessionValue();
+                if (!IsVAlidSession)
+                {
+                    return RedirectToAction("Login", "home");
+                }
 
                 return View();
             }
@@ -234,8 +251,8 @@ namespace Allarel.Controllers
                 bool IsVAlidSession = CheckSessionValue();
                 if (!IsVAlidSession)
                 {
-                    objAssignProductSize.status = "TimeOut";
-                    objAssignProductSize.errorMessage = Constant._sessionExpiredMessage;
+                    objOutput.status = "TimeOut";
+                    objOutput.errorMessage = Constant._sessionExpiredMessage;
                 }
                 else
                 {
@@ -267,8 +284,8 @@ namespace Allarel.Controllers
                 bool IsVAlidSession = CheckSessionValue();
                 if (!IsVAlidSession)
                 {
-                    objAssignProductSize.status = "TimeOut";
-                    objAssignProductSize.errorMessage = Constant._sessionExpiredMessage;
+                    objOutput.status = "TimeOut";
+                    objOutput.errorMessage = Constant._sessionExpiredMessage;
                 }
                 else
                 {
@@ -300,8 +317,8 @@ namespace Allarel.Controllers
                 bool IsVAlidSession = CheckSessionValue();
                 if (!IsVAlidSession)
                 {
-                    objAssignProductSize.status = "TimeOut";
-                    objAssignProductSize.errorMessage = Constant._sessionExpiredMessage;
+                    objOutput.status = "TimeOut";
+                    objOutput.errorMessage = Constant._sessionExpiredMessage;
                 }
                 else
                 {
@@ -327,8 +344,8 @@ namespace Allarel.Controllers
                 string StoreId = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
                 CommonMethods.ErrorLogEntryPanel("StoreController ", "GetAssignSizeRecords", ex.Message, UserId, StoreId, "Panel Side");
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
-                objAssignProductSize.status = "Failed";
-                objAssignProductSize.errorMessage = "Something went wrong, Please try again !!";
+                objOutput.status = "Failed";
+                objOutput.errorMessage = "Something went wrong, Please try again !!";
             }
 
             return Json(objOutput, JsonRequestBehavior.AllowGet);
@@ -432,7 +449,10 @@ namespace Allarel.Controllers
         {
             MergeBrandSizeAdmin objMergeBrandSizeAdmin = new MergeBrandSizeAdmin();
             RequestUpdateBrand objRequestUpdateBrand = new RequestUpdateBrand();
-            objRequestUpdateBrand = objMergeBrandSizeAdmin.UpdateBrandNme(_objinput);
+            if (CheckSessionValue())
+            {
+                objRequestUpdateBrand = objMergeBrandSizeAdmin.UpdateBrandNme(_objinput);
+            }
             return Json(objRequestUpdateBrand);
         }
 
@@ -441,7 +461,15 @@ namespace Allarel.Controllers
         {
             MergeBrandSizeAdmin objMergeBrandSizeAdmin = new MergeBrandSizeAdmin();
             RequestUpdateSize objRequestUpdateSize = new RequestUpdateSize();
-            objRequestUpdateSize = objMergeBrandSizeAdmin.UpdateSizeName(_objinput);
+            if (CheckSessionValue())
+            {
+                objRequestUpdateSize = objMergeBrandSizeAdmin.UpdateSizeName(_objinput);
+            }
+            else
+            {
+                objRequestUpdateSize.status = Constant.sessionExpired;
+                objRequestUpdateSize.errorMessage = Constant._sessionExpiredMessage;
+            }
             return Json(objRequestUpdateSize);
         }
 
@@ -509,6 +537,13 @@ namespace Allarel.Controllers
 			UploadDataConfig result = new UploadDataConfig();
 			DBUploadDataConfig dbobj = new DBUploadDataConfig();
 
+			if (!CheckSessionValue())
+			{
+				result.responseStatus = "Failed";
+				result.responseMessage = Constant._sessionExpiredMessage;
+				return Json(result);
+			}
+
 			if (update)
 			{
 				result = dbobj.SaveCofig(obj,update);
@@ -535,7 +570,10 @@ namespace Allarel.Controllers
 		{
 			ListUploadDataConfig result = new ListUploadDataConfig();
 			DBUploadDataConfig dbobj = new DBUploadDataConfig();
-			result = dbobj.GetConfigs_Admin();
+			if (CheckSessionValue())
+			{
+				result = dbobj.GetConfigs_Admin();
+			}
 			return Json(result);
 		}
 		#endregion 
