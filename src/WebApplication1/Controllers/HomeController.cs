@@ -179,8 +179,7 @@ namespace Allarel.Controllers
                 }
                 catch (Exception ex)
                 {
-                    ViewBag.errorMessage = ex.StackTrace;
-                    ViewBag.errorMessage = ViewBag.errorMessage + "\n" + ex.Message;
+                    ViewBag.errorMessage = "An error occurred while logging in. Please try again.";
                 }
                 return PartialView(model);
 
@@ -253,6 +252,7 @@ namespace Allarel.Controllers
         public JsonResult GetMenu(string type)
         {
             if (Session.Contents.Count == 0) RedirectToAction("logout");
+
 
             string storetypeval = string.Empty;
                 DBUserRights _objDbMenuRights = new DBUserRights();
