@@ -35,6 +35,7 @@ namespace Allarel.Models.Reports
                         charge.storesubtotal = string.Format("{0:C}", Convert.ToDecimal(dr["TotalStoreCharge"]) + Convert.ToDecimal(dr["TotalTips"]));
                         charge.adminsubtotal = string.Format("{0:C}", Convert.ToDecimal(dr["TotalAdminCharge"]) + Convert.ToDecimal(dr["TotalTips"]));
 
+
                         response._objReturn.Add(charge);
                     }
                 }
@@ -75,17 +76,17 @@ namespace Allarel.Models.Reports
                         charge.doordashafterfirstmilecharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["ThirdParty_After_First_Miles_Charge"]) == "" ? 0 : dr["ThirdParty_After_First_Miles_Charge"]));
                         charge.doordashfirstmilevalue = Convert.ToString(dr["ThirdParty_First_Miles_Value"]);
                         charge.doordashcharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Third_party_fee_doller_value"]) == "" ? 0 : dr["Third_party_fee_doller_value"]));
-                        charge.subtotaldoordash = string.Format("{0:C}", Convert.ToDecimal(dr["Third_party_fee_doller_value"]) + Convert.ToDecimal(dr["TipsAmount"]));
+                        charge.subtotaldoordash = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Third_party_fee_doller_value"]) == "" ? 0 : dr["Third_party_fee_doller_value"]) + Convert.ToDecimal(Convert.ToString(dr["TipsAmount"]) == "" ? 0 : dr["TipsAmount"]));
                         charge.adminfirstmilecharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Admin_First_Mile_charge"]) == "" ? 0 : dr["Admin_First_Mile_charge"]));
                         charge.adminafterfirstmilecharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Admin_After_First_Miles_Charge"]) == "" ? 0 : dr["Admin_After_First_Miles_Charge"]));
                         charge.adminfirstmilevalue = Convert.ToString(dr["Admin_Miles_Value"]);
                         charge.admincharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Admin_Total_Charge"]) == "" ? 0 : dr["Admin_Total_Charge"]));
-                        charge.subtotaladmin = string.Format("{0:C}", Convert.ToDecimal(dr["Admin_Total_Charge"]) + Convert.ToDecimal(dr["TipsAmount"]));
+                        charge.subtotaladmin = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Admin_Total_Charge"]) == "" ? 0 : dr["Admin_Total_Charge"]) + Convert.ToDecimal(Convert.ToString(dr["TipsAmount"]) == "" ? 0 : dr["TipsAmount"]));
                         charge.storefirstmilecharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Store_First_Mile_charge"]) == "" ? 0 : dr["Store_First_Mile_charge"]));
                         charge.storeafterfirstmilecharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Store_After_First_Miles_Charge"]) == "" ? 0 : dr["Store_After_First_Miles_Charge"]));
                         charge.storefirstmilevalue = Convert.ToString(dr["Store_First_Miles_Value"]);
                         charge.storecharge = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Store_total_charge"]) == "" ? 0 : dr["Store_total_charge"]));
-                        charge.subtotalstore = string.Format("{0:C}", Convert.ToDecimal(dr["Store_total_charge"]) + Convert.ToDecimal(dr["TipsAmount"]));
+                        charge.subtotalstore = string.Format("{0:C}", Convert.ToDecimal(Convert.ToString(dr["Store_total_charge"]) == "" ? 0 : dr["Store_total_charge"]) + Convert.ToDecimal(Convert.ToString(dr["TipsAmount"]) == "" ? 0 : dr["TipsAmount"]));
                         charge.tips = Convert.ToString(dr["TipsAmount"]) == "" ? "$0.00" : string.Format("{0:C}", Convert.ToDecimal(dr["TipsAmount"]));
 
                         charge.date = Convert.ToString(string.Format("{0:MM/dd/yyyy}", Convert.ToDateTime(dr["Entry_Date"])));
@@ -98,19 +99,19 @@ namespace Allarel.Models.Reports
 
                     totalRow += "<td class='notforstore' style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.doordashfirstmilecharge.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td class='notforstore' style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.doordashafterfirstmilecharge.Replace("$", ""))).ToString() + "</td>";
-                    totalRow += "<td class='notforstore' style='font-weight:bold;'>" + response._objReturn.Sum(x => Convert.ToDecimal(x.doordashfirstmilevalue)) + "</td>";
+                    totalRow += "<td class='notforstore' style='font-weight:bold;'>" + response._objReturn.Sum(x => x.doordashfirstmilevalue == "" ? 0 : Convert.ToDecimal(x.doordashfirstmilevalue)) + "</td>";
                     totalRow += "<td class='notforstore' style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.doordashcharge.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td class='notforstore' style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.subtotaldoordash.Replace("$", ""))).ToString() + "</td>";
 
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.adminfirstmilecharge.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.adminafterfirstmilecharge.Replace("$", ""))).ToString() + "</td>";
-                    totalRow += "<td style='font-weight:bold;'>" + response._objReturn.Sum(x => Convert.ToDecimal(x.adminfirstmilevalue)) + "</td>";
+                    totalRow += "<td style='font-weight:bold;'>" + response._objReturn.Sum(x => x.adminfirstmilevalue == "" ? 0 : Convert.ToDecimal(x.adminfirstmilevalue)) + "</td>";
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.admincharge.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.subtotaladmin.Replace("$", ""))).ToString() + "</td>";
 
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.storefirstmilecharge.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.storeafterfirstmilecharge.Replace("$", ""))).ToString() + "</td>";
-                    totalRow += "<td style='font-weight:bold;'>" + response._objReturn.Sum(x => Convert.ToDecimal(x.storefirstmilevalue)) + "</td>";
+                    totalRow += "<td style='font-weight:bold;'>" + response._objReturn.Sum(x => x.storefirstmilevalue == "" ? 0 : Convert.ToDecimal(x.storefirstmilevalue)) + "</td>";
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.storecharge.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td style='font-weight:bold;'>$" + response._objReturn.Sum(x => Convert.ToDecimal(x.subtotalstore.Replace("$", ""))).ToString() + "</td>";
                     totalRow += "<td></td>";
