@@ -65,7 +65,7 @@ namespace Allarel.Controllers
                         string fileExtension = System.IO.Path.GetExtension(file.FileName);
                         if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                         {
-                            var dd = (DateTime.Now).ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                            var dd = (DateTime.Now).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                             ifileExtension = dd + fileExtension;
 
                             pathToCheck = Server.MapPath("~/Images/Category/") + ifileExtension; //tempPath for checking duplicate file name
@@ -142,7 +142,7 @@ namespace Allarel.Controllers
                             string fileExtension = System.IO.Path.GetExtension(file.FileName);
                             if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                             {
-                                var dd = (DateTime.Now).ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                                var dd = (DateTime.Now).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                                 fileName = dd + fileExtension;
 
                                 string pathToCheck = Server.MapPath("~/Images/Category/") + fileName; //tempPath for checking duplicate file name
@@ -328,7 +328,7 @@ namespace Allarel.Controllers
                     string fileExtension = System.IO.Path.GetExtension(file.FileName);
                     if (fileExtension == ".jpg" || fileExtension == ".JPG" || fileExtension == ".jpeg" || fileExtension == ".JPEG" || fileExtension == ".png" || fileExtension == ".PNG")
                     {
-                        var dd = (DateTime.Now).ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                        var dd = (DateTime.Now).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         var _filename = dd + fileExtension;
 
                         filename = Server.MapPath("~/Images/Store/") + _filename;
