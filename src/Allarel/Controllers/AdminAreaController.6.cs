@@ -219,7 +219,7 @@ namespace Allarel.Controllers
                     string subext = System.IO.Path.GetExtension(_FileupLoad.FileName);
                     if (subext == ".jpg" || subext == ".JPG" || subext == ".jpeg" || subext == ".JPEG" || subext == ".png" || subext == ".PNG")
                     {
-                        string date = DateTime.Now.ToString("yyyyMMddmmss", CultureInfo.InvariantCulture);
+                        string date = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         newFileName = date + subext;
                         newfile = Server.MapPath("~/Images/AdminUserProfile/") + newFileName;
                         if (!System.IO.File.Exists(newfile))
