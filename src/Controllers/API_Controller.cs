@@ -20,6 +20,8 @@ namespace Allarel.Controllers
     public partial class AllarelApiController : ApiController
     {
         public static List<LoginMerchantDetails> _objMerchantList = new List<LoginMerchantDetails>();
+        private static readonly object _objMerchantLock = new object();
+
 
         #region GiftCard
 
