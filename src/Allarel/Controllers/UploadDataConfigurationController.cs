@@ -45,7 +45,9 @@ namespace Allarel.Controllers.Stores
             UploadDataConfig objreturn = new UploadDataConfig();
             DBUploadDataConfig objDBUploadDataConfig = new DBUploadDataConfig();
 
-            objreturn = objDBUploadDataConfig.DeleteConfig(Id, isdeleted);
+            if (System.Web.HttpContext.Current.Session["StoreID"] != null)
+                objreturn = objDBUploadDataConfig.DeleteConfig(Id, isdeleted);
+
 
             return Json(objreturn);
         }
