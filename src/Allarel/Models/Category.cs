@@ -1057,7 +1057,7 @@ namespace Allarel.Models
             {
                 _isSize = _isSize + " and SM.SalePrice >= " + Convert.ToDecimal(_objInput.Minprice, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
             }
-            if (_objInput.Maxprice != "0")
+            if (_objInput.Maxprice != "0" && _objInput.Maxprice != string.Empty && _objInput.Maxprice != null)
             {
                 _isSize = _isSize + " and SM.SalePrice <= " + Convert.ToDecimal(_objInput.Maxprice, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
             }
@@ -1809,7 +1809,8 @@ namespace Allarel.Models
             {
                 _isminprice = _isminprice + " and SM.CategoryID=" + Convert.ToInt64(_objinPut.CategoryID);
             }
-            if (_objinPut.Maxprice != "0")
+            if (_objinPut.Maxprice != "0" && _objinPut.Maxprice != string.Empty && _objinPut.Maxprice != null)
+
             {
                 _isminprice = _isminprice + " and SM.SalePrice <= " + Convert.ToDecimal(_objinPut.Maxprice, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
             }
