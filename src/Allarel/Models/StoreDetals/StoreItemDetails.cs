@@ -425,7 +425,8 @@ namespace Allarel.Models.StoreDetals
                     if (_comma >= 0)
                         _objInput.SalesPrice = _objInput.SalesPrice.Remove(_comma, 1);
 
-                    string sqlQuery = "Update tbl_product_store_master set RegularPrice=" + 0.ToString() + ",SalePrice=" + SqlValue(_objInput.SalesPrice) + ",Discount=0,Deposit_Amount='0',Tax_Amount=" + 0.ToString() + ",Item_Qty=" + SqlValue(_objInput.StockQty) + ",PurQtyLimit=" + SqlValue(_objInput.PurQtyLimit) + " where ProductStoreID=" + _new.ToString();
+                    string sqlQuery = "Update tbl_product_store_master set RegularPrice=" + 0.ToString() + ",SalePrice=" + SqlValue(_objInput.SalesPrice) + ",Discount=0,Deposit_Amount='0',Tax_Amount=" + 0.ToString() + ",Item_Qty=" + SqlValue(_objInput.StockQty) + ",PurQtyLimit=" + SqlValue(_objInput.PurQtyLimit) + " where ProductStoreID=" + _new.ToString() + " and StoreID=" + _storeid.ToString();
+
                     int _res = _objMysqlhelper.ExecuteNonQuery_IUD(sqlQuery);
 
                     _objres.status = "Success";
