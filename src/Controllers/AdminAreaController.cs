@@ -303,8 +303,16 @@ namespace Allarel.Controllers
                     {
                         HttpPostedFileBase file = Request.Files[i];
                         //Save file content goes here  
+                        string[] imageExtensions = { ".jpg", ".jpeg", ".png" };
                         string extension = Path.GetExtension(file.FileName);
+                        if (!imageExtensions.Contains(extension))
+                        {
+                            response.status = "Error";
+                            response.errorMessage = "Only image files (jpg, jpeg, png) are allowed.";
+                            return Json(response);
+                        }
                         var datetime = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+
                         filename = datetime + extension;
                         var fname = Path.Combine(Server.MapPath("~/Images/Banner/"), filename);
                         file.SaveAs(fname);
@@ -465,6 +473,12 @@ namespace Allarel.Controllers
                         HttpPostedFileBase file = Request.Files[i];
                         //Save file content goes here  
                         filename = Path.GetFileName(file.FileName);
+                        if (!new[] { ".jpg", ".jpeg", ".png" }.Contains(Path.GetExtension(filename)))
+                        {
+                            response.status = "Error";
+                            response.errorMessage = "Only image files (jpg, jpeg, png) are allowed.";
+                            return Json(response);
+                        }
                         var fname = Path.Combine(Server.MapPath("~/Images/Brand/"), filename);
                         file.SaveAs(fname);
 
@@ -516,6 +530,12 @@ namespace Allarel.Controllers
                         HttpPostedFileBase file = Request.Files[i];
                         //Save file content goes here  
                         filename = Path.GetFileName(file.FileName);
+                        if (!new[] { ".jpg", ".jpeg", ".png" }.Contains(Path.GetExtension(filename)))
+                        {
+                            response.status = "Error";
+                            response.errorMessage = "Only image files (jpg, jpeg, png) are allowed.";
+                            return Json(response);
+                        }
                         var fname = Path.Combine(Server.MapPath("~/Images/Brand/"), filename);
                         file.SaveAs(fname);
                     }
