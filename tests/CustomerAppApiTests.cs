@@ -130,6 +130,8 @@ public class CustomerAppApiTests
         var login = await Call(App + "CustomerLogin", new { Email = email, Password = "pw1", UpdateToken = "tok-login", DeviceType = "ANDROID" });
         Assert.Equal("Success", Str(login, "status"));
         Assert.Equal(id, Str(Rows(login, "_objReturn")[0], "CustomerID"));
+        Assert.Equal("", Str(Rows(login, "_objReturn")[0], "Password"));
+
         Assert.Equal("tok-login", Db("select Device_Token from tbl_customer_master where CustomerID=@i", ("@i", id)));
         Assert.Equal("Failed", Str(await Call(Api + "CustomerLogin", new { Email = email, Password = "nope" }), "status"));
 
@@ -430,6 +432,9 @@ public class CustomerAppApiTests
         Assert.Equal("Success", Str(web, "status"));
         Assert.Equal("Ann|Pending|1", Db("select concat(Billing_First_Name,'|',ProcessStatus,'|',IsPayment_Completed+0) from tbl_order_master where OrderNo=@o", ("@o", order)));
         Assert.Equal("W-" + order, Db("select TransactonID from tbl_payment_transaction_details where OrderNo=@o and IsSuccess=1", ("@o", order)));
+        var declined = await Site.Client().PostJson(Api + "PaymentCardWebsite", new { orderNumber = order, storeID = shop.Id.ToString(), Amount = "25.5", response_code = "300", responsetext = "DECLINE", transactionid = "D-" + order }).Json();
+        Assert.Equal("Failed", Str(declined, "status"));
+
 
         await Call(Api + "SaveCustomerCardDetail", new { CustomerID = id, CardNo = "4111", ExpiryDate = "12/29", Cardtype = "VISA" });
         await Call(App + "SaveCustomerCardDetail", new { CustomerID = id, CardNo = "5500", ExpiryDate = "01/30", Cardtype = "MC" });

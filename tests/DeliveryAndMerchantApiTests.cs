@@ -114,12 +114,16 @@ public class DeliveryAndMerchantApiTests
         var login = await Api("DelivaryBoyLogIN", new() { ["Email"] = email, ["password"] = "pw1", ["DeviceTokenID"] = "newtoken" });
         Assert.Equal("Success", S(login, "status"));
         Assert.Equal(id.ToString(), S(login.GetProperty("_objReturn")[0], "DeliveryBoyID"));
+        Assert.Equal("", S(login.GetProperty("_objReturn")[0], "password"));
         Assert.Equal("newtoken", Col("select TokenID from tbl_deliveryboy_detail where DeliveryBoyID=@i", ("@i", id)));
 
         // the app uploads the photo first, then saves the profile with the file name it got back
         var pick = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 0xFF, 0xD8 }), "photo", "pick.jpg" } };
         var photo = JsonSerializer.Deserialize<string>(await (await Site.Client().PostAsync("/api/AllarelApi/GetfilePath", pick)).Content.ReadAsStringAsync());
         Assert.EndsWith(".jpg", photo);
+        var page = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 0x3C, 0x25 }), "photo", "page.aspx" } };
+        Assert.Equal("", JsonSerializer.Deserialize<string>(await (await Site.Client().PostAsync("/api/AllarelApi/GetfilePath", page)).Content.ReadAsStringAsync()));
+
         var upd = await Api("DelivaryBoyUpdate", new() { ["DeliveryBoyID"] = id.ToString(), ["FirstName"] = "Danny", ["LastName"] = "D", ["Address"] = "3 Elm", ["State"] = "IL", ["City"] = "Peoria", ["PhoneNo"] = "5550122", ["Email"] = email, ["ProfileImage"] = photo });
         Assert.Equal("Peoria", S(upd.GetProperty("_objReturn")[0], "City"));
         Assert.Equal(photo, Col("select ProfileImagePath from tbl_deliveryboy_detail where DeliveryBoyID=@i", ("@i", id)));

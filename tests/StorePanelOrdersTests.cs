@@ -384,7 +384,10 @@ public class StorePanelOrdersTests
         var cfg = (await s.C.PostAsync("/UploadDataConfiguration/GetAllConfigs", null).Json()).GetProperty("lst").EnumerateArray().Single();
         Assert.Equal(("POS" + s.Store, "77", "Yes"), (cfg.GetProperty("PosId").GetString(), cfg.GetProperty("CategoryId").GetString(), cfg.GetProperty("IsBuyDown").GetString()));
 
+        await Site.Client().Post("/UploadDataConfiguration/DeleteConfig", ("Id", cfg.GetProperty("Id").GetString()), ("isdeleted", "1"));
+        Assert.Equal(0, Convert.ToInt32(Site.Scalar("select IsDeleted from tbl_store_category_ids_for_data_upload where id=@i", ("@i", cfg.GetProperty("Id").GetString()))));
         var del = await s.C.Post("/UploadDataConfiguration/DeleteConfig", ("Id", cfg.GetProperty("Id").GetString()), ("isdeleted", "1")).Json();
+
         Assert.Equal("Record Deleted Successfully", del.GetProperty("responseMessage").GetString());
         Assert.Equal(1, Convert.ToInt32(Site.Scalar("select IsDeleted from tbl_store_category_ids_for_data_upload where id=@i", ("@i", cfg.GetProperty("Id").GetString()))));
     }

@@ -212,6 +212,10 @@ public class StorePanelSetupTests
         await Json(c, "/Store/ActiveDeactiveProductFromStore", ("hdnProductId", ps), ("hdnstsId", "0"));
         await Json(c, "/Store/AddToTopPick", ("upc", upc), ("proid", p.ToString()), ("tpID", "1"));
         Assert.Equal("8.50|5|0|1", One("select concat(SalePrice,'|',Item_Qty,'|',Status,'|',Is_Top_Pic) from tbl_product_store_master where ProductStoreID=@p", ("@p", ps)));
+        var elsewhere = Site.Exec("insert into tbl_product_store_master (StoreID,ProductID,Upc_Code,SalePrice,Item_Qty,Status) values (@s,@p,@u,3,7,1)", ("@s", store + 1000000), ("@p", p), ("@u", upc));
+        await Json(c, "/Store/CreateItemInStore", ("ProductStoreID", elsewhere.ToString()), ("ProductID", p.ToString()), ("SalesPrice", "0.01"), ("Discount", "0"), ("Deposit", "0"), ("StockQty", "0"));
+        Assert.Equal("3.00|7", One("select concat(SalePrice,'|',Item_Qty) from tbl_product_store_master where ProductStoreID=@p", ("@p", elsewhere)));
+
         Assert.Equal(upc, S(await Json(c, "/Store/getProductyUpc", ("ID", upc)), "UpcCode"));
 
         Assert.Equal("Success", S(await Json(c, "/Store/AddReviewDetail", ("UpcCode", upc), ("ReviewByName", "Bob"), ("Rating", "5"), ("ReviewDetail", "Great")), "Status"));

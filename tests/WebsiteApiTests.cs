@@ -275,6 +275,9 @@ public class WebsiteApiTests
         var tooMuch = await Call(Ec + "RedeemGiftCard", new { AppKey, AuthKey, GiftCardNumber = card, RedeemAmount = "40", StoreOrderNumber = 4712 });
         Assert.Equal("Failed", Str(tooMuch, "status"));
         Assert.Equal("You can not redeem more than balance amount 35.00", Str(tooMuch, "errorMessage"));
+        var negative = await Call(Ec + "RedeemGiftCard", new { AppKey, AuthKey, GiftCardNumber = card, RedeemAmount = "-20", StoreOrderNumber = 4714 });
+        Assert.Equal("Invalid redeem amount!", Str(negative, "errorMessage"));
+
         var rest = await Call(Ec + "RedeemGiftCard", new { AppKey, AuthKey, GiftCardNumber = card, RedeemAmount = "35", StoreOrderNumber = 4713 });
         Assert.Equal("0.00", Str(rest, "BalanceAmount"));
         var empty = await Call(Ec + "VerifyGiftCard", new { AppKey, AuthKey, GiftCardNumber = card });
