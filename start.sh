@@ -36,13 +36,13 @@ done
 if [ ! -f "$ROOT/src/bin/Allarel.dll" ]; then
   dotnet build "$ROOT/src/Allarel.csproj" -v q -nologo
 fi
-# The web root is src/ as deployed: every entry but the source-only App_Code
-# folder (its classes are built into bin/Allarel.dll; ASP.NET would compile it again).
+# The web root is src/ as deployed: every entry but the build's obj folder.
 mkdir -p "$ROOT/src/App_Data/Mail" "$RUN/nginx"
 SITE="$RUN/site"
 rm -rf "$SITE" && mkdir -p "$SITE"
 for e in "$ROOT"/src/*; do
-  case "$(basename "$e")" in App_Code|obj) ;; *) ln -s "$e" "$SITE/" ;; esac
+  case "$(basename "$e")" in obj) ;; *) ln -s "$e" "$SITE/" ;; esac
+
 done
 # Mono's OleDb (the Excel import) throws from its finalizer; under the legacy unhandled-exception
 # policy that no longer ends the server process, as it would not on .NET.

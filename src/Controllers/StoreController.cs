@@ -1,189 +1,496 @@
-using Allarel.Filters;
-using Allarel.Models;
-using PagedList;
-using System;
-using System.Collections.Generic;
-using System.Web;
-using System.Web.Mvc;
-using System.Web.Script.Serialization;
-
 namespace Allarel.Controllers
 {
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Web;
+    using System.Web.Mvc;
+    using System.Web.Script.Serialization;
+    using System.Data;
+    using System.Web.Security.AntiXss;
+    using Allarel.Models;
+    using MySql.Data.MySqlClient;
+    using Allarel.Filters;
+    using System.Web.Configuration;
+
+    [SessionExpireFilter]
+    [NoCacheFilter]
+    [OpenDirectURLFilter]
     public partial class StoreController : Controller
     {
-        #region Order History
-        [HttpPost]
-        public PartialViewResult OrderHistoryData(string FromDateId, string ToDateId)
+        #region Variable
+
+        private MySqlConnection _sqlConn;
+        private MySqlDataAdapter _sqlAdp;
+        private MySqlDataReader _sqlRdr;
+        private MySqlCommand _sqlCmd;
+        private DataSet _ds = new DataSet();
+        #endregion
+
+        #region Category 
+        public List<SelectListItem> BrandDropdown(int cid)
         {
-            List<_AdminOrder> OHData = new List<_AdminOrder>();
+            List<SelectListItem> _item = new List<SelectListItem>();
             try
             {
-                DateTime Today = System.DateTime.Today;
-                DbOrderDetails objDNS = new DbOrderDetails();
-                if (FromDateId == "0" && ToDateId == "0" || FromDateId == null && ToDateId == null)
+                string strQuery = "select * from  tbl_brand_masterr where CategoryID=" + cid + "";
+                 _ds = new DataSet();
+                 _ds = objDAL.DataSet_return(strQuery);
+                 _item.Add(new SelectListItem { Value = "0", Text = "--Select Brand--" });
+                if (_ds.Tables[0].Rows.Count > 0)
                 {
-                    OHData = objDNS.getCustomerDeliveredOrderDetails(System.DateTime.Now.Date, System.DateTime.Now.Date, "1");
+                    foreach (DataRow _dr in _ds.Tables[0].Rows)
+                    {
+                        _item.Add(new SelectListItem { Value = _dr["BrandID"].ToString(), Text = _dr["BrandName"].ToString() });
+                    }
+                }
+                return _item;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "BrandDropdown", ex.Message, UserId, StoreID, "Panel Side");
+                ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                throw;
+            }
+        }
+
+        public List<SelectListItem> GetCatList(long id)
+        {
+            long generateIDU = 0;
+            List<SelectListItem> _item = new List<SelectListItem>();
+            string strQuery = "";
+            int Count = 0;
+            try
+            {
+
+                if (id != 0)
+                {
+                    strQuery = "select * from tbl_category_master where Status=1 and CategoryID=" + id + " order by Category_Name";
+                    _ds = new DataSet();
+                    _ds = objDAL.DataSet_return(strQuery);
+                    _item.Add(new SelectListItem { Value = _ds.Tables[0].Rows[0]["CategoryID"].ToString(), Text = _ds.Tables[0].Rows[0]["Category_Name"].ToString(), Selected = true });
+                    generateIDU = Convert.ToInt32(_ds.Tables[0].Rows[0]["CategoryID"].ToString());
                 }
                 else
                 {
-                    OHData = objDNS.getCustomerDeliveredOrderDetails(Convert.ToDateTime(FromDateId), Convert.ToDateTime(ToDateId), "2");
+                    _item.Add(new SelectListItem { Value = "0", Text = "--Select Category--", Selected = true });
                 }
+                strQuery = "select * from tbl_category_master where Status=1 order by Category_Name";
+                _ds = new DataSet();
+                _ds = objDAL.DataSet_return(strQuery);
+                if (_ds.Tables[0].Rows.Count > 0)
+                {
+                    foreach (DataRow _dr in _ds.Tables[0].Rows)
+                    {
+                        if (generateIDU != Convert.ToInt32(_dr["CategoryID"].ToString()))
+                        {
+                            _item.Add(new SelectListItem { Value = _dr["CategoryID"].ToString(), Text = _dr["Category_Name"].ToString() });
+                        }
+                    }
+                }
+                return _item;
             }
             catch (Exception ex)
             {
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController", "OrderHistoryData", ex.Message, AdminUserId, AdminStoreId,"Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController", "GetCatList(long)", ex.Message, UserId, StoreID, "Panel Side");
+                throw;
             }
 
-            return PartialView("_OrderHistoryData", OHData);
         }
+
+        public List<SelectListItem> GetTaxCodeList(long id)
+        {
+            long generateIDU = 0;
+            List<SelectListItem> _item = new List<SelectListItem>();
+            string strQuery = "";
+            int Count = 0;
+            try
+            {
+                long _storeid = 0;
+                if (System.Web.HttpContext.Current.Session["StoreID"] != null)
+                {
+                    _storeid = Convert.ToInt64(System.Web.HttpContext.Current.Session["StoreID"]);
+                }
+                if (id != 0)
+                {
+                    strQuery = "select * from tbl_taxcode_master where  ID=" + id + "";
+                    _ds = new DataSet();
+                    _ds = objDAL.DataSet_return(strQuery);
+                    _item.Add(new SelectListItem { Value = _ds.Tables[0].Rows[0]["ID"].ToString(), Text = _ds.Tables[0].Rows[0]["TaxCode"].ToString(), Selected = true });
+                    generateIDU = Convert.ToInt32(_ds.Tables[0].Rows[0]["ID"].ToString());
+                }
+                else
+                {
+                    _item.Add(new SelectListItem { Value = "0", Text = "--Select TaxCode--", Selected = true });
+                }
+                strQuery = "select * from tbl_taxcode_master where StoreID = "+_storeid +" ";
+                _ds = new DataSet();
+                _ds = objDAL.DataSet_return(strQuery);
+                if (_ds.Tables[0].Rows.Count > 0)
+                {
+                    foreach (DataRow _dr in _ds.Tables[0].Rows)
+                    {
+                        if (generateIDU != Convert.ToInt32(_dr["ID"].ToString()))
+                        {
+                            _item.Add(new SelectListItem { Value = _dr["ID"].ToString(), Text = _dr["TaxCode"].ToString() });
+                        }
+                    }
+                }
+                return _item;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetTaxCodeList(long)", ex.Message, UserId, StoreID, "Panel Side");
+                throw;
+            }
+
+        }
+
+
+        #endregion
+
+        public List<SelectListItem> GetBrandList1(long _id, long _brandID)
+        {
+            string strBrand = "";
+            List<SelectListItem> objBrand = new List<SelectListItem>();
+            try
+            {
+                if (_id == 0)//new
+                {
+                    strBrand = "select * from tbl_brand_masterr order by BrandName";
+                    _ds = new DataSet();
+                    _ds = objDAL.DataSet_return(strBrand);
+                    objBrand.Add(new SelectListItem { Value = "0", Text = "--Select Brand--" });
+                    foreach (DataRow _dr in _ds.Tables[0].Rows)
+                    {
+                        objBrand.Add(new SelectListItem { Value = _dr["BrandID"].ToString(), Text = _dr["BrandName"].ToString() });
+                    }
+                }
+                else//edit
+                {
+                    long generateID = 0;
+                    if (_brandID != 0)
+                    {
+                        strBrand = "select * from tbl_brand_masterr where CategoryID=" + _id + " and  BrandID=" + _brandID + " order by BrandName";
+                        _ds = new DataSet();
+                        _ds = objDAL.DataSet_return(strBrand);
+                        objBrand.Add(new SelectListItem { Value = _ds.Tables[0].Rows[0]["BrandID"].ToString(), Text = _ds.Tables[0].Rows[0]["BrandName"].ToString(), Selected = true });
+                        generateID = Convert.ToInt32(_ds.Tables[0].Rows[0]["BrandID"].ToString());
+                    }
+                    else
+                    {
+                        objBrand.Add(new SelectListItem { Value = "0", Text = "--Select Brand--" });
+                    }
+                    strBrand = "select * from tbl_brand_masterr where CategoryID=" + _id + " order by BrandName";
+                    _ds = new DataSet();
+                    _ds = objDAL.DataSet_return(strBrand);
+                    if (_ds.Tables[0].Rows.Count > 0)
+                    {
+                        foreach (DataRow _dr in _ds.Tables[0].Rows)
+                        {
+                            objBrand.Add(new SelectListItem { Value = _dr["BrandID"].ToString(), Text = _dr["BrandName"].ToString() });
+                        }
+                    }
+                }
+
+                return objBrand;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetBrandList1", ex.Message, UserId, StoreID, "Panel Side");
+                throw;
+            }
+        }
+        public List<SelectListItem> GetSizeListForVirtualItems()
+        {
+            int count = 0;
+            List<SelectListItem> objSize = new List<SelectListItem>();
+            try
+            {
+
+                string _strStoreID = string.Empty;
+                if (System.Web.HttpContext.Current.Session["StoreID"] != null)
+                {
+                    _strStoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                }
+                _ds = new DataSet();
+                _ds = objDAL.DataSet_return("select SizeName from tbl_size_master order by SizeName");
+                objSize.Add(new SelectListItem { Value = "0", Text = "--Select Size--" });
+                 foreach (DataRow _dr in _ds.Tables[0].Rows)
+                {
+                    if (_dr["SizeName"].ToString() != "" && _dr["SizeName"] != null)
+                    {
+                        objSize.Add(new SelectListItem { Value = _dr["SizeName"].ToString(), Text = _dr["SizeName"].ToString() });
+                    }
+                }
+                return objSize;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetBrandList1", ex.Message, UserId, StoreID, "Panel Side");
+                throw;
+            }
+        }
+        public List<SelectListItem> GetSizeList()
+        {
+            int count = 0;
+            List<SelectListItem> objSize = new List<SelectListItem>();
+            try
+            {
+
+                string _strStoreID = string.Empty;
+                if (System.Web.HttpContext.Current.Session["StoreID"] != null)
+                {
+                    _strStoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                }
+                _ds = new DataSet();
+                _ds = objDAL.DataSet_return(StrQuery._query6(_strStoreID));
+                objSize.Add(new SelectListItem { Value = "0", Text = "--Select Size--" });
+                foreach (DataRow _dr in _ds.Tables[0].Rows)
+                {
+                    if (_dr["Size"].ToString() != "" && _dr["Size"] != null)
+                    {
+                        objSize.Add(new SelectListItem { Value = _dr["Size"].ToString(), Text = _dr["Size"].ToString() });
+                    }
+                }
+                return objSize;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetBrandList1", ex.Message, UserId, StoreID, "Panel Side");
+                throw;
+            }
+        }
+
+        #region GetBrand
+
+        public string GetBrandList(long _id)
+        {
+            string strBrand = "";
+            string output = string.Empty;
+            int count = 0;
+            JavaScriptSerializer js = new JavaScriptSerializer();
+            List<SelectListItem> objBrand = new List<SelectListItem>();
+            try
+            {
+                if (_id == 0)//new
+                {
+                    strBrand = "select * from tbl_brand_masterr order by BrandName";
+                    _ds = new DataSet();
+                    _ds = objDAL.DataSet_return(strBrand);
+                    objBrand.Add(new SelectListItem { Value = "0", Text = "--Select Brand--" });
+                    foreach (DataRow _dr in _ds.Tables[0].Rows)
+                    {
+                        objBrand.Add(new SelectListItem { Value = _dr["BrandID"].ToString(), Text = _dr["BrandName"].ToString() });
+                    }
+                }
+                else//edit
+                {
+                    strBrand = "select * from tbl_brand_masterr where CategoryID=" + _id + " order by BrandName";
+                    _ds = new DataSet();
+                    _ds = objDAL.DataSet_return(strBrand);
+                    foreach (DataRow _dr in _ds.Tables[0].Rows)
+                    {
+                        objBrand.Add(new SelectListItem { Value = _dr["BrandID"].ToString(), Text = _dr["BrandName"].ToString() });
+                    }
+                }
+                output = js.Serialize(objBrand);
+                return output;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetBrandList(long)", ex.Message, UserId, StoreID, "Panel Side");
+                ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                throw;
+            }
+        }
+        #endregion
+
+        #region E. Dashboard
+        public ActionResult Index()
+        {
+            ViewBag.errorMessage = string.Empty;
+            DbActionStoreDashboard objdash = new DbActionStoreDashboard();
+            StoreDashboardCount objDVM = new StoreDashboardCount();
+            List<_AdminOrder> storeOrd = new List<_AdminOrder>();
+            try
+            {
+                int check = CheckSessionValue();
+                if (check == 0)
+                {
+                    ReturnConformation obj = new ReturnConformation();
+                    obj.Status = Constant._sessionExpiredMessage;
+                    return RedirectToAction("Login", "Home");
+                }
+                objDVM = objdash.CountCustomer();
+                ViewBag.CountCustomer = objDVM.CountCustomer;
+                ViewBag.CountCat = objDVM.CountCategory;
+                ViewBag.CountSubcat = objDVM.CountBrand;
+                ViewBag.CountItem = objDVM.CountItems;
+            }
+            catch (Exception ex)
+            {
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController", "Index", ex.Message, UserId, StoreID, "Store Admin Panel");
+                ViewBag.errorMessage = objDVM.ErrorMsg == "" ? "Something went wrong, Please try again !!" : objDVM.ErrorMsg;
+            }
+            return View();
+        }
+
+        public int CheckSessionValue()
+        {
+            if (System.Web.HttpContext.Current.Session["UserId"] != null)
+            {
+                return 1;
+            }
+            else
+            {
+                return 0;
+            }
+        }
+        [HttpGet]
+        public JsonResult GetSellingChart()
+        {
+            _responsechartmodel _resObj = new _responsechartmodel();
+            DbStoreOrderDetail objdash = new DbStoreOrderDetail();
+            try
+            {
+                _resObj = objdash._SellingChartDetail();
+                return Json(_resObj, JsonRequestBehavior.AllowGet);
+            }
+            catch (Exception ex)
+            {
+                ReturnConformation resObj = new ReturnConformation();
+                resObj.Status = "Failed";
+                resObj.ErrorMsg = "Something went wrong, Please try again !!";
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController", "GetSellingChart()", ex.Message, UserId, StoreID, "Store Admin Panel");
+                return Json(resObj, JsonRequestBehavior.AllowGet);
+            }
+        }
+        #endregion
+
+        #region Get new order Notification
+        [HttpGet]
+        public JsonResult GetNotifications()
+        {
+            _ListOrdermodel List = new _ListOrdermodel();
+            try
+            {
+                DbOrderDetails objDAL = new DbOrderDetails();
+                List = objDAL.getStoreNewOrderNotification();
+            }
+            catch (Exception ex)
+            {
+                ReturnConformation resObj = new ReturnConformation();
+                List.Status = "Failed";
+                List.ErrorMsg = "Something went wrong, Please try again !!";
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController", "GetNotifications", ex.Message, UserId, StoreID, "Store Admin Side");
+            }
+            return Json(List, JsonRequestBehavior.AllowGet);
+        }
+        #endregion
+
+        #region Confirm Order
+
         [HttpPost]
-        public PartialViewResult OrderHistorytable1()
+        public JsonResult ConfirmOrder(long id)
         {
-            List<_AdminOrder> OHData = new List<_AdminOrder>();
+            DbStoreOrderDetail objdash = new DbStoreOrderDetail();
+            ReturnConformation resObj = new ReturnConformation();
             try
             {
-                DateTime Today = System.DateTime.Today;
-                DbOrderDetails objDNS = new DbOrderDetails();
+                resObj = objdash._OrderConfimation(id);
 
-               
-                    OHData = objDNS.getCustomerDeliveredOrderDetails(System.DateTime.Now.Date, System.DateTime.Now.Date, "1");
-                
-                
             }
             catch (Exception ex)
             {
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController", "OrderHistorytable1", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                ReturnConformation resObj1 = new ReturnConformation();
+                resObj.Status = "Failed";
+                resObj.ErrorMsg = "Something went wrong, Please try again !!";
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController", "GetNotifications", ex.Message, UserId, StoreID, "Store Admin Side");
+
             }
-            return PartialView("_OrderHistoryPartial1", OHData);
+            return Json(resObj);
         }
-        public PartialViewResult getStoreOrders(string ordid)
+
+        #endregion
+
+        #region Complete  Order
+
+        [HttpPost]
+        public JsonResult CompleteOrder(long id)
         {
-            ReturnCustomerOrderHistoryDetail objop = new ReturnCustomerOrderHistoryDetail();
-            DbOrderDetails objDNS = new DbOrderDetails();
+            DbStoreOrderDetail objdash = new DbStoreOrderDetail();
+            ReturnConformation resObj = new ReturnConformation();
             try
             {
-                objop = objDNS.ReturnCustomerOrderHostoryDetails(ordid);
+                resObj = objdash._OrderCompletion(id);
             }
             catch (Exception ex)
             {
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController", "OrderHistorytable1", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
+                resObj.Status = "Failed";
+                resObj.ErrorMsg = "Something went wrong, Please try again !!";
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController ", "CompleteOrder", ex.Message, UserId, StoreID, "Store Admin Side");
             }
-            return PartialView("_GetStoreOrders", objop);
+            return Json(resObj);
         }
         #endregion
 
-        #region OrderReceivedScreen
-        public string ReadOrder()
+        #region Customer table data
+        [HttpPost]
+        public PartialViewResult OrderHistorytable()
         {
-            string opString = null;
+            List<_AdminOrder> StoreOrd = new List<_AdminOrder>();
             try
             {
-                DbStoreOrderDetail objStoreorders = new DbStoreOrderDetail();
-                string opStoreorders = objStoreorders.ReadNotification();
-                JavaScriptSerializer serializer = new JavaScriptSerializer();
+                DbOrderDetails objDAL = new DbOrderDetails();
+                StoreOrd = objDAL.getCustomerOrderDetails();
 
-                opString = opStoreorders;
             }
             catch (Exception ex)
             {
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController ", "ReadOrder", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
+                string UserId = Convert.ToString(System.Web.HttpContext.Current.Session["UserId"]);
+                string StoreID = Convert.ToString(System.Web.HttpContext.Current.Session["StoreID"]);
+                CommonMethods.ErrorLogEntryPanel("StoreController", "OrderHistorytable", ex.Message, UserId, StoreID, "Store Admin Side");
                 ViewBag.errorMessage = "Something went wrong, Please try again !!";
-            }
-            return opString;
-        }
 
-        public string RejectOrder(MsgDetail _objin)
-        {
-            string opString = null;
-            DbRejectOrder objPSC = new DbRejectOrder();
-            ReturnConformation objRC = new ReturnConformation();
-            try
-            {
-                objRC = objPSC.RejectOrder(_objin);
-                JavaScriptSerializer serializer = new JavaScriptSerializer();
-                opString = serializer.Serialize(objRC);
             }
-            catch (Exception ex)
-            {
-                objRC.Status = "Failed";
-                objRC.ErrorMsg = "Something went wrong, Please try again !!";
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController ", "RejectOrder", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-                opString = new JavaScriptSerializer().Serialize(objRC);
-            }
-            return opString.ToString();
-        }
-
-        public string GetDelivaryBoyList()
-        {
-            string opString = null;
-            try
-            {
-                DbDeliveryBoy objdb = new DbDeliveryBoy();
-                List<StoreDeliveryBoyDetails> opLfS = objdb.getDeliveryBoyDDList();
-                JavaScriptSerializer serializer = new JavaScriptSerializer();
-                opString = serializer.Serialize(opLfS);
-            }
-            catch (Exception ex)
-            {
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetDelivaryBoyList", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-                opString = "[]";
-            }
-
-            return opString;
-        }
-
-        public string savedata(_AssignOrder _objin)
-        {
-            string opString = null;
-            ReturnConformation objRC = new ReturnConformation();
-            DbAssigned objda = new DbAssigned();
-            try
-            {
-                objRC = objda.saveAssignedOrder(_objin);
-                JavaScriptSerializer serializer = new JavaScriptSerializer();
-                opString = serializer.Serialize(objRC);
-            }
-            catch (Exception ex)
-            {
-                objRC.Status = "Failed";
-                objRC.ErrorMsg = "Something went wrong, Please try again !!";
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController ", "savedata", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-                opString = new JavaScriptSerializer().Serialize(objRC);
-            }
-            return opString.ToString();
+            return PartialView("_OrderHistoryPartial", StoreOrd);
         }
         #endregion
 
-        #region Discount Coupons/ Inventory Management
-        public ActionResult InventoryUpdateInfo()
+        #region Order History View
+        [HttpGet]
+        public ActionResult OrderHistory()
         {
-
-            var sts = CheckSessionValue();
-            if (sts == 0)
+            int check = CheckSessionValue();
+            if (check == 0)
             {
-                ReturnConformation retC = new ReturnConformation();
-                retC.Status = Constant._sessionExpiredMessage;
+                ReturnConformation obj = new ReturnConformation();
+                obj.Status = Constant._sessionExpiredMessage;
                 return RedirectToAction("Login", "Home");
             }
             else
@@ -191,132 +498,6 @@ namespace Allarel.Controllers
                 return View();
             }
         }
-        [HttpPost]
-        public PartialViewResult InventoryUpdateInfoData(string FromDateId, string ToDateId)
-        {
-            Response<Models.Reports.PosDataUpload> Result = new Response<Models.Reports.PosDataUpload>();
-            Models.Reports.DBPosDataUpload _objDPI = new Models.Reports.DBPosDataUpload();
-            try
-            {
-                DateTime Today = System.DateTime.Today;
-
-                var sts = CheckSessionValue();
-                if (sts != 0)
-                {
-                    if (FromDateId == "0" && ToDateId == "0" || FromDateId == null && ToDateId == null)
-                        ToDateId = string.Format("{0:yyyy-MM-dd}", Today);
-                    else
-                        ToDateId = string.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(ToDateId));
-
-                    Result = _objDPI.Get(ToDateId);
-                }
-                else
-                {
-                    Result.status = Constant.sessionExpired;
-                    Result.errorMessage = Constant._sessionExpiredMessage;
-                }
-            }
-            catch (Exception ex)
-            {
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController", "InventoryUpdateInfoData", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-            }
-
-            return PartialView("_InventoryUpdateInfoData", Result);
-        }
         #endregion
-        public string GetDeliveryBoyLocationDetails(string ID)
-        {
-            string opString = null;
-            DeliveryBoyLocationList objDis = new DeliveryBoyLocationList();
-            DbActionCreateUsers objdba = new DbActionCreateUsers();
-            JavaScriptSerializer serializer = new JavaScriptSerializer();
-
-            var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-            var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-            try
-            {
-               
-                objDis = objdba.GetDeliveryBoyLocationDetails(Convert.ToInt64(AdminStoreId), ID);
-
-
-            }
-            catch (Exception ex)
-            {
-                CommonMethods.ErrorLogEntryPanel("StoreController ", "GetDeliveryBoyLocationDetails", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-                objDis.status = "Failed";
-                objDis.errorMessage = "Something went wrong, Please try again !!";
-            }
-            opString = serializer.Serialize(objDis);
-            return opString.ToString();
-          
-        }
-        #region User  
-        [HttpGet]
-        public ActionResult StoreUser()
-        {
-
-            var sts = CheckSessionValue();
-            if (sts == 0)
-            {
-                ReturnConformation retC = new ReturnConformation();
-                retC.Status = Constant._sessionExpiredMessage;
-                return RedirectToAction("Login", "Home");
-            }
-            else
-            {
-
-                ViewBag.State = new SelectList(_Objcommonmethod.StateList(), "Value", "Text");
-                return View("User");
-            }
-        }
-        [HttpPost]
-        public PartialViewResult UserTable()
-        {
-            DbStoreUser DbSTR = new DbStoreUser();
-            List<StoreUserDetails> Result = new List<StoreUserDetails>();
-            try
-            {
-                ViewBag.State = new SelectList(_Objcommonmethod.StateList(), "Value", "Text");
-                Result = DbSTR.getUserDetails();
-            }
-            catch (Exception ex)
-            {
-
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreControll ", "UserTable", ex.Message, AdminUserId, AdminStoreId, "Store Admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-            }
-            return PartialView("_UserTable", Result);
-        }
-        [HttpPost]
-        public JsonResult ActiveDeactiveUser(int strID, int strstsID, int strFID)
-        {
-            DbStoreUser DbSUR = new DbStoreUser();
-            ResponseConform RS = new ResponseConform();
-            try
-            {
-                RS = DbSUR.ActiveDeactiveUser(strID, strstsID, strFID);
-
-            }
-            catch (Exception ex)
-            {
-
-                var AdminUserId = Convert.ToString(HttpContext.Session["UserId"]);
-                var AdminStoreId = Convert.ToString(HttpContext.Session["StoreID"]);
-                CommonMethods.ErrorLogEntryPanel("StoreController ", "ActiveDeactiveUser", ex.Message, AdminUserId, AdminStoreId, "store admin Side");
-                ViewBag.errorMessage = "Something went wrong, Please try again !!";
-                RS.status = "Failed";
-                RS.errorMessage = "Something went wrong, Please try again !!";
-
-            }
-            return Json(RS, JsonRequestBehavior.AllowGet);
-        }
-        #endregion
-
     }
 }
