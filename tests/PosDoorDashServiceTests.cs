@@ -27,7 +27,7 @@ public class PosDoorDashServiceTests
         return (id, posId, email);
     }
 
-    static long Product(string upc, string name, int categoryId = 5, int brandId = 6) =>
+    static long Product(string upc, string name, int categoryId = 5, int brandId = 900006) =>
         Site.Exec("insert into tbl_product_master (Upc_Code,Product_Name,Size,CategoryID,BrandID) values (@u,@n,'750ML',@c,@b)", ("@u", upc), ("@n", name), ("@c", categoryId), ("@b", brandId));
 
     static void StoreItem(long storeId, string upc, decimal price, int qty) =>
@@ -73,7 +73,7 @@ public class PosDoorDashServiceTests
         Site.Exec("insert into tbl_store_setting_details (StoreID,MinutesForItemUpdate) values (@s,'20')", ("@s", storeId));
         Site.Exec("insert into tbl_store_category_ids_for_data_upload (storeid,posid,CategoryID,IsDeleted) values (@s,@p,31,0),(@s,@p,32,0),(@s,@p,33,1)", ("@s", storeId), ("@p", posId));
         string inCatalogue = Upc(), onShelf = Upc(), unknown = Upc(), notUploaded = Upc();
-        var productId = Product(inCatalogue, "Red Wine", 41, 42);
+        var productId = Product(inCatalogue, "Red Wine", 41, 900042);
         Product(onShelf, "White Wine");
         StoreItem(storeId, onShelf, 5m, 3);
         StoreItem(storeId, notUploaded, 9m, 7);
@@ -374,9 +374,13 @@ public class PosDoorDashServiceTests
         Product(b, "B");
         var (storeId, _, _) = NewStore();
         StoreItem(storeId, a, 3m, 1);
-        Site.Exec("insert into temp_prod_master (UPC,CategoryId,BrandId) values (@a,@c,71),(@b,@c,72)", ("@a", a), ("@b", b), ("@c", category));
+        var brandA = Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID) values (@n,@c)", ("@n", Site.Unique("Brand")), ("@c", category));
+        var brandB = Site.Exec("insert into tbl_brand_masterr (BrandName,CategoryID) values (@n,@c)", ("@n", Site.Unique("Brand")), ("@c", category));
+        Site.Exec("insert into temp_prod_master (UPC,CategoryId,BrandId) values (@a,@c,@x),(@b,@c,@y)", ("@a", a), ("@b", b), ("@c", category), ("@x", brandA), ("@y", brandB));
+
         Assert.Equal("Success", (await Call("UpdateData", new { CategoryID = category.ToString(), limit = "10", _oofset = "0" })).GetProperty("status").GetString());
-        Assert.Equal(72, Site.Scalar("select BrandID from tbl_product_master where Upc_Code=@u", ("@u", b)));
+        Assert.Equal((int)brandB, Site.Scalar("select BrandID from tbl_product_master where Upc_Code=@u", ("@u", b)));
+
         Assert.Equal(category, Site.Scalar("select CategoryID from tbl_product_store_master where Upc_Code=@u", ("@u", a)));
         Assert.Equal(2, Site.Scalar("select TotalUpdate from temp_update_log where CatID=@c", ("@c", category.ToString())));
 
