@@ -304,7 +304,7 @@ namespace Allarel.Controllers
                 {
                     var postedFile = httpRequest.Files[file];
                     var ext = Path.GetExtension(postedFile.FileName);
-                    if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(ext.ToLowerInvariant()))
+                    if (!IsAllowedProfileImageExtension(ext))
                     {
                         _objReturn.status = "Failed";
                         _objReturn.errorMessage = "Sorry, Only Image Files Are Allowed For Upload!";
