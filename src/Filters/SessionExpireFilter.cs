@@ -5,9 +5,9 @@ namespace Allarel.Filters
 {
     public class SessionExpireFilter : ActionFilterAttribute
     {
-        public override void OnActionExecuted(ActionExecutedContext filterContext)
+        public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
-            base.OnActionExecuted(filterContext);
+            base.OnActionExecuting(filterContext);
             if (filterContext.HttpContext.Session.Count == 0)
             {
                 filterContext.Result = new RedirectToRouteResult(new RouteValueDictionary(new { controller = "Home", action = "Login" }));
