@@ -619,6 +619,7 @@ namespace Allarel.Controllers
         [System.Web.Http.HttpPost]
         public void TestEPXCancelSave(EPX_Cancel_Transaction objInput)
         {
+            if (!Request.IsLocal()) throw new System.Web.Http.HttpResponseException(System.Net.HttpStatusCode.Forbidden);
             DbCustomerCard _objDbCustomerCard = new DbCustomerCard();
 
             _objDbCustomerCard.EPX_Save_Cancel_Transaction(objInput);
@@ -629,6 +630,7 @@ namespace Allarel.Controllers
         [System.Web.Http.HttpPost]
         public EPX_Cancel_Transaction_Response TestEPXCancel(EPX_Cancel_Transaction_Request objTestInput)
         {
+            if (!Request.IsLocal()) throw new System.Web.Http.HttpResponseException(System.Net.HttpStatusCode.Forbidden);
             EPX_Cancel_Transaction_Response _objResponse = new EPX_Cancel_Transaction_Response();
             DbCustomerCard _objDbCustomerCard = new DbCustomerCard();
             _objResponse = _objDbCustomerCard.EPX_Cancel_Transaction("0", "", "1", objTestInput);
