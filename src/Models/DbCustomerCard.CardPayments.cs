@@ -454,7 +454,10 @@ namespace Allarel.Models
             }
             catch (System.Exception ex)
             {
-                transaction.Rollback();
+                if (paymentRes != null && paymentRes._paymentResponse != null && paymentRes._paymentResponse.response_code == "100")
+                    transaction.Commit(); // the card is charged: its payment record stays, so the order can still be refunded
+                else
+                    transaction.Rollback();
                 CommonMethods.ErrorLogEntryPanel("PaymentCard", "PaymentCard", ex.Message, "0", "0", "Servise Side");
                 objResult.Status = "Failed";
                 objResult.errorMessage = "Something went wrong !!";
