@@ -490,7 +490,7 @@ namespace Allarel.Models
                                 _objorderOffer.OrderOfferID = Convert.ToString(item2["OrderOfferID"]);
                                 _objorderOffer.StoreID = Convert.ToString(item2["StoreID"]);
                                 _objorderOffer.Discount_Percentage = Convert.ToString(item2["Discount_Percentage"]);
-                                _objorderOffer.Max_Order = Convert.ToString(item2["Discount_Percentage"]);
+                                _objorderOffer.Max_Order = Convert.ToString(item2["Max_Order"]);
                                 _objorderOffer.Discount_Percentage = Convert.ToString(item2["Discount_Percentage"]);
 
                                 lstorderOffers.Add(_objorderOffer);
@@ -1024,6 +1024,12 @@ namespace Allarel.Models
                                 if (_paymentgetteyType == "CYGNUS")
                                 {
                                     objpaymentcard = customerpaymentdl.ReturnCustPaymentNodeJS(_objInput.OrderNumber, Convert.ToString(dt.Tables[0].Rows[0]["Total_Payment_Amount"]), _objInput.envoirmentType, _objInput.StoreID);
+                                    if (objpaymentcard.Status != "Success")
+                                    {
+                                        _objReturn.status = "Failed";
+                                        _objReturn.errorMessage = "Something Went Wrong !!";
+                                        return _objReturn;
+                                    }
 
                                 }
                                 else
