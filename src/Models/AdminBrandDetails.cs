@@ -186,8 +186,7 @@ namespace Allarel.Models
             ResponseConform _objresonse = new ResponseConform();
             _AdminBrand _objInput = new _AdminBrand();
             _objInput.BrandID = _BrandID.ToString();
-            AdminBrandAddData(_objInput, "6");
-            int _return = 1; 
+            int _return = objDAL.ExecuteNonQuery_IUD("delete from tbl_brand_masterr where BrandID=" + _BrandID.ToString());
             if (_return == 1)
             {
                 _objresonse.errorMessage = "Record Deleted Successfully !!";

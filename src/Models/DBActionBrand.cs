@@ -181,9 +181,7 @@ namespace Allarel.Models
             _query = "delete from tbl_brand_masterr where BrandID=" + _BrandID.ToString();
             _AdminBrand _objInput = new _AdminBrand();
             _objInput.BrandID = _BrandID.ToString();
-            objDAL.ExecuteNonQuery_IUD(_query);
-
-            int Resp = 1;
+            int Resp = objDAL.ExecuteNonQuery_IUD(_query);
             if (Resp == 1)
             {
                 _resp.errorMessage = "Record Deleted Successfully !!";
