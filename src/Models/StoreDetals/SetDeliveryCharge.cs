@@ -52,6 +52,7 @@ namespace Allarel.Models.StoreDetals
             _objInput.Store_AfterFirstCharge = _objInput.Store_AfterFirstCharge.Replace("$", "").Replace("%", "").Replace(",","");
             _objInput.Store_FirstMilesCharge = _objInput.Store_FirstMilesCharge.Replace("$", "").Replace("%", "").Replace(",", "");
 
+            string _objinsert = "Insert into tbl_store_delivery_through_charge_details (StoreID ,Delivery_Dhrough_Type,Store_FirstMilesCharge, Store_AfterFirstCharge,Store_ChargeType,Delivery_Dhrough_Type_ID,First_Miles_value,IsActive,UserID,Entry_Date)values(" + Convert.ToInt32(_objInput.StoreID).ToString() + ",'" + SqlText(_objInput.Delivery_Dhrough_Type) + "','" + Convert.ToDouble(_objInput.Store_FirstMilesCharge) + "','" + Convert.ToDouble(_objInput.Store_AfterFirstCharge).ToString() + "','CHARGE ON MILES','" + Convert.ToInt32(_objInput.Delivery_Dhrough_Type_ID) + "','" + Convert.ToDouble(_objInput.First_Miles_value).ToString() + "','1','" + Convert.ToInt32(_objInput.UserID) + "','" + string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "')";
             string _query = " select * from tbl_store_delivery_through_charge_details where StoreID ='" + SqlText(_objInput.StoreID) + "' and IsActive=1";
             DataSet _ds = new DataSet();
             _ds = _objMysqlhelper.DataSet_return(_query);
@@ -60,7 +61,6 @@ namespace Allarel.Models.StoreDetals
                 _query = "Update tbl_store_delivery_through_charge_details set IsActive=0 where StoreID ='" + SqlText(_objInput.StoreID) + "'";
                 _objhelper.ExecuteNonQuery_IUD(_query);
             }
-            string _objinsert = "Insert into tbl_store_delivery_through_charge_details (StoreID ,Delivery_Dhrough_Type,Store_FirstMilesCharge, Store_AfterFirstCharge,Store_ChargeType,Delivery_Dhrough_Type_ID,First_Miles_value,IsActive,UserID,Entry_Date)values(" + Convert.ToInt32(_objInput.StoreID).ToString() + ",'" + SqlText(_objInput.Delivery_Dhrough_Type) + "','" + Convert.ToDouble(_objInput.Store_FirstMilesCharge) + "','" + Convert.ToDouble(_objInput.Store_AfterFirstCharge).ToString() + "','CHARGE ON MILES','" + Convert.ToInt32(_objInput.Delivery_Dhrough_Type_ID) + "','" + Convert.ToDouble(_objInput.First_Miles_value).ToString() + "','1','" + Convert.ToInt32(_objInput.UserID) + "','" + string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "')";
             _objhelper.ExecuteNonQuery_IUD(_objinsert);
 
             response.status = "Success";
