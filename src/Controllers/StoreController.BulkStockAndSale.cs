@@ -82,9 +82,7 @@ namespace Allarel.Controllers
                                         //if calculation type is %
                                         if (model.CalculationType == 1)
                                         {
-                                            if (item.Qty == 0)
-                                                item.Qty = 1;
-                                            decimal val = (item.Qty * model.UpdateQty) / 100m;
+                                            decimal val = (Math.Max(item.Qty, 1) * model.UpdateQty) / 100m;
                                             updateValue = (int)Math.Ceiling(val);
                                         }
 
