@@ -1785,9 +1785,9 @@ namespace Allarel.Controllers
 
         }
         [HttpPost]
-        public MrchStoreDetails MrchAddDeliveryBoyByStoreID(MrchStoreDetails _objInput)
+        public MrchMainReturnDeliveryBoyDetail MrchAddDeliveryBoyByStoreID(MrchStoreDeliveryBoyDetails _objInput)
         {
-            MrchStoreDetails _objReturn = new MrchStoreDetails();
+            MrchMainReturnDeliveryBoyDetail _objReturn = new MrchMainReturnDeliveryBoyDetail();
             MrchStoreDetail _objStore = new MrchStoreDetail();
             try
             {
@@ -1799,7 +1799,7 @@ namespace Allarel.Controllers
                 }
                 else
                 {
-                    _objReturn = _objStore.MrchGetStoreDetail(_objInput);
+                    _objReturn = _objStore.MrchSaveUpdateDeliveryBoyDetails(_objInput);
                 }
                 if (_objReturn.status == "Error")
                 {
