@@ -43,8 +43,8 @@ namespace Allarel.Models.StoreDetals
                     lstNewItemData.Add(objne);
                 }
 
-                objRes.status = "Failed";
-                objRes.errorMessage = "Records Not Found.";
+                objRes.status = "Success";
+                objRes.errorMessage = "OK";
                 objRes._objDrpDownItems = lstNewItemData;
             }
             else
@@ -170,7 +170,7 @@ namespace Allarel.Models.StoreDetals
 
                 if (_objIn.chktoppic == "1")
                 {
-                    sqlQueryStore = "select BZOFF.itemcode as Upc_Code,BZOFF.categoryid, BZOFF.brandid,BZOFF.productid,CAT.Category_Name,BRND.BrandName,  tblprd.Product_Name, tblprd.Description_Small,tblprd.Description_Detail,  tblprd.Size, tblprd.ImagePath,tblprdMst.RegularPrice,   tblprdMst.SalePrice, tblprdMst.Deposit_Amount,tblprdMst.Tax_Amount,  tblprdMst.Item_Qty, tblprdMst.Discount,tblprdMst.ProductStoreID,   tblprdMst.Status, tblprdMst.Is_VirtualItem,tblprdMst.Is_Top_Pic,  tblprdMst.Is_In_Offers, tblprdMst.Is_VirtualItem,tblprdMst.Is_Top_Pic,tblprdMst.PurQtyLimit, tblprdMst.is_once_inday,  tblprdMst.Is_once_inlife,  tblprdMst.Is_once_on_Address  from tbl_itemtoppick_detail as BZOFF  inner join tbl_Category_master as CAT  on BZOFF.categoryid = CAT. categoryid  left join tbl_brand_masterr as BRND on BZOFF.brandid = BRND.brandid   inner join tbl_product_master as tblprd on BZOFF.ProductID =  tblprd.ProductID  inner join tbl_product_store_master  as tblprdMst on  BZOFF. ProductStoreID = tblprdMst.ProductStoreID  where BZOFF.storeid = " + _storeid.ToString() + " order by tblprd.Product_Name ";
+                    sqlQueryStore = "select BZOFF.itemcode as Upc_Code,BZOFF.categoryid, BZOFF.brandid,BZOFF.productid,CAT.Category_Name,BRND.BrandName,  tblprd.Product_Name, tblprd.Description_Small,tblprd.Description_Detail,  tblprd.Size, tblprd.ImagePath,tblprdMst.RegularPrice,   tblprdMst.SalePrice, tblprdMst.Deposit_Amount,tblprdMst.Tax_Amount,  tblprdMst.Item_Qty, tblprdMst.Discount,tblprdMst.ProductStoreID,   tblprdMst.Status, tblprdMst.Is_VirtualItem,tblprdMst.Is_Top_Pic,  tblprdMst.Is_In_Offers, tblprdMst.Is_VirtualItem,tblprdMst.Is_Top_Pic,tblprdMst.PurQtyLimit, tblprdMst.is_once_inday,  tblprdMst.Is_once_inlife,  tblprdMst.Is_once_on_Address, tblprdMst.Is_In_Sale, tblprdMst.Discount_Flat, tblprdMst.Discount_Percentage, tblprdMst.Exp_Date_From, tblprdMst.Exp_Date_To, tblprdMst.Is_In_Feature  from tbl_itemtoppick_detail as BZOFF  inner join tbl_Category_master as CAT  on BZOFF.categoryid = CAT. categoryid  left join tbl_brand_masterr as BRND on BZOFF.brandid = BRND.brandid   inner join tbl_product_master as tblprd on BZOFF.ProductID =  tblprd.ProductID  inner join tbl_product_store_master  as tblprdMst on  BZOFF. ProductStoreID = tblprdMst.ProductStoreID  where BZOFF.storeid = " + _storeid.ToString() + " order by tblprd.Product_Name ";
                 }
                 else
                 {
@@ -594,7 +594,7 @@ namespace Allarel.Models.StoreDetals
                         }
                         else
                         {
-                            _objRFes.errorMessage = "Item Added In Offerrs.";
+                            _objRFes.errorMessage = "Item Added as Top Pick";
                             _objRFes.status = "Success";
                         }
                     }
@@ -603,8 +603,6 @@ namespace Allarel.Models.StoreDetals
                         _objRFes.errorMessage = "Item Could't Add In ToPics.";
                         _objRFes.status = "Success";
                     }
-                    _objRFes.status = "Success";
-                    _objRFes.errorMessage = "Item Added as Top Pick";
                 }
                 else
                 {
@@ -626,12 +624,9 @@ namespace Allarel.Models.StoreDetals
                     }
                     else
                     {
-                        _objRFes.errorMessage = "Item Removed From Offers.";
+                        _objRFes.errorMessage = "Product Detail Successfully Removed as Top Pick";
                         _objRFes.status = "Success";
                     }
-
-                    _objRFes.status = "Success";
-                    _objRFes.errorMessage = "Product Detail Successfully Removed as Top Pick";
                 }
             }
             catch (Exception ex)
