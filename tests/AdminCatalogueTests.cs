@@ -188,6 +188,7 @@ public class AdminCatalogueTests
 
         Assert.Equal("Record Deleted Successfully !!", Str(await c.Post("/AdminArea/DeleteBrandPhy", ("id", free.ToString())).Json(), "errorMessage"));
         Assert.Equal(0L, Convert.ToInt64(One("select count(*) from tbl_brand_masterr where BrandID=@i", ("@i", free))));
+        Assert.Equal("Record Not Deleted Successfully !!", Str(await c.Post("/AdminArea/DeleteBrandPhy", ("id", free.ToString())).Json(), "errorMessage"));
     }
 
     [Fact]

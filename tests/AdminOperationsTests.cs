@@ -122,6 +122,8 @@ public class AdminOperationsTests
         Assert.Contains("SaleFlyer.pdf", await c.GetStringAsync("/AdminArea/SaleFlyer"));
         Assert.NotNull(Site.MailWith(sub));
 
+        Assert.Equal(HttpStatusCode.Redirect, (await Site.Client().Post("/AdminArea/DeleteSaleFlyer")).StatusCode);
+        Assert.Contains("SaleFlyer.pdf", await c.GetStringAsync("/AdminArea/SaleFlyer")); // no session: nothing is deleted
         Assert.Equal("Success", S(await c.Post("/AdminArea/DeleteSaleFlyer").Json(), "status"));
         Assert.Contains("No sale flyer uploaded", await c.GetStringAsync("/AdminArea/SaleFlyer"));
     }

@@ -444,6 +444,9 @@ public class CustomerAppApiTests
         await Call(App + "DeleteCustomerCardDetail", new { CardID = Str(cards[1], "CardID") });
         var left = Rows(await Call(App + "GetCustomerCardDetail", new { CustomerID = id }), "_objReturn").Single();
         Assert.Equal("AMEX|12/31", Str(left, "Cardtype") + "|" + Str(left, "ExpiryDate"));
+        var stranger = await Call(Api + "GetCustomerCardDetail", new { AppKey = "nope", AuthKey = "nope", CustomerID = id });
+        Assert.Equal("Failed", Str(stranger, "status"));
+        Assert.Empty(Rows(stranger, "_objReturn"));
     }
 
     [Fact] // S19 -> C7: a birthday offer is offered until the customer has used it that day
@@ -469,9 +472,11 @@ public class CustomerAppApiTests
             _objCustDetail = new { Email = email, Firstname = "Bea", Lastname = "Day", Phone = "5551112222" },
             _objShipAdress = new { Address1 = "5 Elm St", City = "Chicago", State = "IL", ZipCode = "60601" },
             _ShoppingCart = new[] { new { UpcNumber = shop.Upc["Bud Light"], ProductName = "Bud Light", Qty = "1", SalesPrice = "9", CategoryID = shop.Cat.ToString(), BrandID = shop.Brand.ToString() } },
-            _objOrderOfferDetails = new[] { new { OfferID = Str(offer, "OfferID"), TempleteID = Str(offer, "TempleteID"), Offer_No = "BDAY", Offer_Title = "Happy birthday", Discount_Flat = "3", Total_Offer_Amount = "3" } }
+            _objOrderOfferDetails = new[] { new { OfferID = Str(offer, "OfferID"), TempleteID = Str(offer, "TempleteID"), Offer_No = "BDAY", Offer_Title = "Happy birthday", Discount_Flat = "3", Max_Order = "1", Exp_Date_From = Str(offer, "Exp_Date_From"), Exp_Date_To = Str(offer, "Exp_Date_To"), Total_Offer_Amount = "3" } }
         });
         await Call(Api + "PaymentCard", new { OrderNo = Str(order, "OrderNumber"), storeID = shop.Id.ToString(), Amount = "6", tipAmount = "0", pamentType = "CASH ON DELIVERY" });
+        var seen = await Call("/api/AllarelApi/MrchGetOrderDetail", new { StoreID = shop.Id.ToString(), OrderNumber = Str(order, "OrderNumber") }); // M2: the merchant sees the offer as applied
+        Assert.Equal("1", Str(Rows(seen, "_objOrderOfferDetails").Single(), "Max_Order"));
         var after = await Offers(); // the store's other offers are still offered
         Assert.Equal("Success|FLAT|0", Str(after, "status") + "|" + Str(Rows(after, "_objOfferList").Single(), "Offer_No") + "|" + Rows(after, "_objBirthdayOfferList").Count);
     }
@@ -487,7 +492,7 @@ public class CustomerAppApiTests
         try
         {
             await Approve(Tunnel, true);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 5; i++)
             {
                 orders.Add(await PlaceOrder(shop, id));
                 Assert.Equal("Success", Str(await Call(Api + "PaymentCard", Payment(shop, orders[i], "CARD")), "Status"));
@@ -498,7 +503,9 @@ public class CustomerAppApiTests
             Assert.Equal("Your Order Has Been Cancelled Successfully.", Str(await Call(Api + "CancelCustomerOrderDetail", new { CustomerID = id, OrderNumber = orders[3] }), "ErrorMessage"));
         }
         finally { await Approve(Tunnel, false); }
-        Assert.Equal("Not Accept,Not Accept,Not Accept,Cancelled", string.Join(",", orders.Select(o => Db("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", o)))));
+        // a refund the gateway declines leaves the merchant's order as it was
+        Assert.Equal("Failed", Str(await Call("/api/AllarelApi/MrchRejectOrderDetail", new { StoreID = shop.Id.ToString(), OrderNumber = orders[4], ReasonForReject = "x" }), "status"));
+        Assert.Equal("Not Accept,Not Accept,Not Accept,Cancelled,Pending", string.Join(",", orders.Select(o => Db("select ProcessStatus from tbl_order_master where OrderNo=@o", ("@o", o)))));
         var refunds = (await Sent(Tunnel)).Where(b => b.Contains("\"refund\"")).ToList();
         // the TEST environment refunds with the seeded test login, the merchant app with the store's own
         foreach (var (o, user) in orders.Zip(new[] { "allarel-test", "allarel-test", "store-gw", "allarel-test" }))

@@ -340,8 +340,10 @@ public class DeliveryAndMerchantApiTests
         var dup = await Api("MrchAddDeliveryBoyByStoreID", new() { ["StoreID"] = store.ToString(), ["DeliveryBoyID"] = "0", ["FirstName"] = "Dup", ["LastName"] = "Rider", ["Email"] = Site.Unique("dup") + "@test.local", ["Password"] = "p", ["PhoneNo"] = phone, ["PaymentTermID"] = "0" });
         Assert.Equal("Delivery boy phone number already exists", S(dup, "errorMessage"));
         var (other, _, _) = DeliveryBoy(store);
+        var viaApp = await Api("MrchAddDeliveryBoyByStoreID", new() { ["StoreID"] = store.ToString(), ["DeliveryBoyID"] = "0", ["FirstName"] = "Ada", ["LastName"] = "Rider", ["Email"] = Site.Unique("appdb") + "@test.local", ["Password"] = "p", ["PhoneNo"] = Random.Shared.NextInt64(1000000000, 9999999999).ToString(), ["PaymentTermID"] = "0" }, "AppAllarelApi");
+        Assert.Equal("Success", S(viaApp, "status"));
         var list = await Api("MrchGetDeliveryBoyDetailsByStoreID", new() { ["StoreID"] = store.ToString() });
-        Assert.Equal(2, list.GetProperty("deliveryboylist").GetArrayLength());
+        Assert.Equal(3, list.GetProperty("deliveryboylist").GetArrayLength());
 
         await Api("MrchActiveDeactiveDeliveryBoy", new() { ["StoreID"] = store.ToString(), ["DeliveryBoyID"] = id.ToString(), ["Flag"] = "1", ["IsFlag"] = "2" });
         Assert.Equal(1L, Convert.ToInt64(Col("select IsAproved from tbl_deliveryboy_detail where DeliveryBoyID=@i", ("@i", id))));

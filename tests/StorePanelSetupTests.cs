@@ -262,6 +262,8 @@ public class StorePanelSetupTests
             ("ProductList[1].IsSelected", "false"), ("ProductList[1].ProductStoreId", b.ToString()), ("ProductList[1].Qty", "4"));
         await c.Post("/Store/BulkStockUpdate", ("btnMode", "update"), ("CalculationMethod", "1"), ("UpdateQty", "9"), ("ProductList[0].IsSelected", "true"), ("ProductList[0].ProductStoreId", b.ToString()), ("ProductList[0].Qty", "4"));
         Assert.Equal("15|0", One("select group_concat(Item_Qty order by ProductStoreID separator '|') from tbl_product_store_master where StoreID=@s", ("@s", store)));
+        await c.Post("/Store/BulkStockUpdate", ("btnMode", "update"), ("CalculationMethod", "0"), ("CalculationType", "1"), ("UpdateQty", "50"), ("ProductList[0].IsSelected", "true"), ("ProductList[0].ProductStoreId", b.ToString()), ("ProductList[0].Qty", "0"));
+        Assert.Equal("15|1", One("select group_concat(Item_Qty order by ProductStoreID separator '|') from tbl_product_store_master where StoreID=@s", ("@s", store)));
 
         var sale = await Page(c, "/Store/BulkOnSaleApply", ("btnMode", "add"), ("CalculationType", "1"), ("Value", "2.5"), ("ExpDateFrom", "2026-01-01"), ("ExpDateTo", "2026-12-31"),
             ("ProductList[0].IsSelected", "true"), ("ProductList[0].ProductStoreId", a.ToString()), ("ProductList[1].IsSelected", "true"), ("ProductList[1].ProductStoreId", b.ToString()));
