@@ -15,10 +15,7 @@ namespace Allarel.Models
 
         public int CheckAuthontication(string AppKey, string AuthKey)
         {
-            int IsAuthenticated = 0;
-            string _query = "Select * from tbl_appmaster where App_Key = @appKey and Auth_Key = @authKey";
-            if (MySql.Data.MySqlClient.MySqlHelper.ExecuteDataset(CommonMethods._ConStr, _query, new MySqlParameter("@appKey", AppKey), new MySqlParameter("@authKey", AuthKey)).Tables[0].Rows.Count == 1)
-                IsAuthenticated = 1;
+            int IsAuthenticated = new Customer().CheckAuthontication(AppKey, AuthKey);
             return IsAuthenticated;
         }
 
