@@ -425,13 +425,16 @@ public class CustomerAppApiTests
         var shop = NewShop();
         var (id, _, _) = await NewCustomer(shop.Id);
         var order = await PlaceOrder(shop, id);
-        var third = await Call(Api + "SaveOrderDetailsThird", new { OrderNumber = order, BillingFirstName = "Ann", BillingLastName = "Lee", BillingAddress1 = "5 Elm St", BillingCity = "Chicago", Payment_Type = "CARD", IsSuccess = "1", PaymentCardNo = "1111", ProcessorTransactionNo = "T-" + order });
+        var third = await Call(Api + "SaveOrderDetailsThird", new { OrderNumber = order, CustomerID = id, BillingFirstName = "Ann", BillingLastName = "Lee", BillingAddress1 = "5 Elm St", BillingCity = "Chicago", Payment_Type = "CARD", IsSuccess = "1", PaymentCardNo = "1111", ProcessorTransactionNo = "T-" + order });
         Assert.Equal("Success", Str(third, "Status"));
         Assert.Equal("Order Not Found.", Str(await Call(App + "SaveOrderDetailsThird", new { OrderNumber = "1" }), "ErrorMessage"));
+        var (other, _, _) = await NewCustomer(shop.Id);
+        Assert.Equal("Order Not Found.", Str(await Call(App + "SaveOrderDetailsThird", new { OrderNumber = order, CustomerID = other, BillingFirstName = "Eve" }), "ErrorMessage"));
         var web = await Site.Client().PostJson(Api + "PaymentCardWebsite", new { orderNumber = order, storeID = shop.Id.ToString(), Amount = "25.5", response_code = "100", responsetext = "SUCCESS", transactionid = "W-" + order }).Json();
         Assert.Equal("Success", Str(web, "status"));
         Assert.Equal("Ann|Pending|1", Db("select concat(Billing_First_Name,'|',ProcessStatus,'|',IsPayment_Completed+0) from tbl_order_master where OrderNo=@o", ("@o", order)));
         Assert.Equal("W-" + order, Db("select TransactonID from tbl_payment_transaction_details where OrderNo=@o and IsSuccess=1", ("@o", order)));
+        Assert.Equal("1", Db("select count(*) from tbl_payment_details where OrderNumber=@o", ("@o", order)));
         var declined = await Site.Client().PostJson(Api + "PaymentCardWebsite", new { orderNumber = order, storeID = shop.Id.ToString(), Amount = "25.5", response_code = "300", responsetext = "DECLINE", transactionid = "D-" + order }).Json();
         Assert.Equal("Failed", Str(declined, "status"));
 

@@ -799,7 +799,7 @@ namespace Allarel.Models
 
                 DateTime _estDate;
                 MySqlCommand cmd = new MySqlCommand("update tbl_order_master set Billing_First_Name=@firstName,Billing_Last_Name=@lastName,Billing_Address1=@address1,Billing_Address2=@address2," +
-                    "Billing_City=@city,Billing_State=@state,Billing_Zip=@zip,Estimated_Delivery_Date=@estDate,Payment_Type=@paymentType where OrderNo=@orderNo", con, tran);
+                    "Billing_City=@city,Billing_State=@state,Billing_Zip=@zip,Estimated_Delivery_Date=@estDate,Payment_Type=@paymentType where OrderNo=@orderNo and CustomerID=@customerID", con, tran);
                 cmd.Parameters.AddWithValue("@firstName", _objInput.BillingFirstName ?? string.Empty);
                 cmd.Parameters.AddWithValue("@lastName", _objInput.BillingLastName ?? string.Empty);
                 cmd.Parameters.AddWithValue("@address1", _objInput.BillingAddress1 ?? string.Empty);
@@ -810,6 +810,7 @@ namespace Allarel.Models
                 cmd.Parameters.AddWithValue("@estDate", DateTime.TryParse(_objInput.EstimatedDeliveryDate, out _estDate) ? (object)_estDate : DBNull.Value);
                 cmd.Parameters.AddWithValue("@paymentType", _objInput.Payment_Type ?? string.Empty);
                 cmd.Parameters.AddWithValue("@orderNo", _objInput.OrderNumber);
+                cmd.Parameters.AddWithValue("@customerID", _objInput.CustomerID ?? string.Empty);
                 int _rows = cmd.ExecuteNonQuery();
                 if (_rows <= 0)
                 {
@@ -822,7 +823,8 @@ namespace Allarel.Models
                 if (ToFlag(_objInput.IsSuccess) == "1")
                 {
                     cmd = new MySqlCommand("insert into tbl_payment_details(OrderNumber,OrderID,CustomerID,Payment_Type,Amount,Date,PaymentCardNo,PaymentVaultNo,PyamentResponseText,TransactionNo,IsSuccess) " +
-                        "select OrderNo,OrderID,CustomerID,@paymentType,Total_Payment_Amount,now(),@cardNo,@vaultNo,@responseText,@transactionNo,1 from tbl_order_master where OrderNo=@orderNo", con, tran);
+                        "select OrderNo,OrderID,CustomerID,@paymentType,Total_Payment_Amount,now(),@cardNo,@vaultNo,@responseText,@transactionNo,1 from tbl_order_master where OrderNo=@orderNo" +
+                        " and exists(select 1 from tbl_payment_transaction_details where OrderNo=@orderNo and TransactonID=@transactionNo and IsSuccess=1)", con, tran);
                     cmd.Parameters.AddWithValue("@paymentType", _objInput.Payment_Type ?? string.Empty);
                     cmd.Parameters.AddWithValue("@cardNo", _objInput.PaymentCardNo ?? string.Empty);
                     cmd.Parameters.AddWithValue("@vaultNo", _objInput.PaymentVaultNo ?? string.Empty);
