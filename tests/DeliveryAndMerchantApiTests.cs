@@ -400,6 +400,9 @@ public class DeliveryAndMerchantApiTests
         await Api("SetCategorySalleTime", new() { ["StoreID"] = store.ToString(), ["catid"] = cat.ToString(), ["_objSaleTimeList"] = times });
         var got = await Api("GetCategorySaleTIme", new() { ["StoreID"] = store.ToString(), ["catid"] = cat.ToString() });
         Assert.Equal(2, got.GetProperty("_objSaleTimeList").GetArrayLength());
+        var failed = await Api("SetCategorySalleTime", new() { ["StoreID"] = store.ToString(), ["catid"] = cat.ToString(), ["_objSaleTimeList"] = new[] { times[0], new { weekday = "Friday", starttime = "10:00:00 AM", endtime = "10:00:00 PM" } } });
+        Assert.Equal("Failed", S(failed, "Status"));
+        Assert.Equal(new[] { "Monday", "Sunday" }, failed.GetProperty("_objSaleTimeList").EnumerateArray().Select(t => S(t, "weekday")).ToArray());
     }
 
     [Fact]

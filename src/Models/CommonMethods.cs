@@ -23,6 +23,8 @@ namespace Allarel.Models
             int _logID = 0;
             try
             {
+                // the log row is kept even when the failing work is rolled back
+                using (new System.Transactions.TransactionScope(System.Transactions.TransactionScopeOption.Suppress))
                 using (MySqlConnection _con = new MySqlConnection(_ConStr))
                 {
                     MySqlCommand _cmd = new MySqlCommand("insert into tbl_error_log_details (ClassName,MethodName,ErrorMessage,UserID,StoreID,Source,EntryDate) values (@ClassName,@MethodName,@ErrorMessage,@UserID,@StoreID,@Source,now()); select last_insert_id();", _con);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Transactions;
 
 namespace Allarel.Models
 {
@@ -35,23 +36,28 @@ namespace Allarel.Models
             int _storeID = Convert.ToInt32(_objInput.StoreID);
             int flag = 0;
             int count = 0;
-            objDAL.ExecuteNonQuery_IUD("delete from tbl_item_sale_setting_details where cat_id=" + _catID.ToString() + " and StoreID=" + _storeID.ToString());
-            foreach (MrchSaleTimeSetting item in _objInput._objSaleTimeList)
+            using (TransactionScope _scope = new TransactionScope())
             {
-                SaleTimeSetting objSaleTime = new SaleTimeSetting();
-                objSaleTime.catid = _catID.ToString();
-                objSaleTime.weekday = item.weekday;
-                objSaleTime.starttime = item.starttime;
-                objSaleTime.endtime = item.endtime;
-                objSaleTime.storeid = _storeID.ToString();
-                if (objSaleTime.starttime != null && objSaleTime.endtime != null && !objSaleTime.starttime.Equals("00:00") && !objSaleTime.endtime.Equals("00:00"))
+                objDAL.ExecuteNonQuery_IUD("delete from tbl_item_sale_setting_details where cat_id=" + _catID.ToString() + " and StoreID=" + _storeID.ToString());
+                foreach (MrchSaleTimeSetting item in _objInput._objSaleTimeList)
                 {
-                    count++;
-                    if (objDbSaleTime.SaveSaleTime(objSaleTime) == 1)
+                    SaleTimeSetting objSaleTime = new SaleTimeSetting();
+                    objSaleTime.catid = _catID.ToString();
+                    objSaleTime.weekday = item.weekday;
+                    objSaleTime.starttime = item.starttime;
+                    objSaleTime.endtime = item.endtime;
+                    objSaleTime.storeid = _storeID.ToString();
+                    if (objSaleTime.starttime != null && objSaleTime.endtime != null && !objSaleTime.starttime.Equals("00:00") && !objSaleTime.endtime.Equals("00:00"))
                     {
-                        flag++;
+                        count++;
+                        if (objDbSaleTime.SaveSaleTime(objSaleTime) == 1)
+                        {
+                            flag++;
+                        }
                     }
                 }
+                if (count == flag)
+                    _scope.Complete();
             }
             InputSaleTimeSetting _objReturn = GetCategorySaleTIme(_objInput);
             if (count == flag)
